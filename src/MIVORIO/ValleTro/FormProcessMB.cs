@@ -1,0 +1,242 @@
+namespace ValleTro
+{
+    using System;
+    using System.IO;
+    using System.Management;
+    using System.Windows.Forms;
+    using Aspose.Email;
+    using Aspose.Email.Mapi;
+    using Microsoft.Exchange.WebServices.Data;
+
+    public partial class Form1 : Form
+    {
+        private void LoadEmlFileList()
+        {
+            string sender = "";
+            string reciver = string.Empty;
+            string ccs = string.Empty;
+            string bccs = string.Empty;
+            string subject = "";
+            string recieveddate = string.Empty;
+            int iFiles = 0;
+            try
+            {
+                MethodInvoker lbltriggerChecked = delegate
+                {
+                    if (EMLFileList.Count > 99)
+                    {
+                        this.iDNCA2kUHc.Maximum = EMLFileList.Count;
+                        this.iDNCA2kUHc.Value = 0;
+                    }
+                    else
+                    {
+                        this.iDNCA2kUHc.Maximum = 100;
+                        this.iDNCA2kUHc.Value = 0;
+                    }
+                };
+                MethodInvoker methodInvoker = delegate
+                {
+                    this.GOSCaV7200.Text = (iFiles).ToString() + ("/") + EMLFileList.Count;
+                    this.iDNCA2kUHc.Value = iFiles;
+                };
+                MethodInvoker methodInvoker2 = delegate
+                {
+                    if (subject != null)
+                        this.GOSCaV7200.Text = ("(") + iFiles + ("/") + EMLFileList.Count + ("): ") + subject.ToString() + ("...");
+                };
+                if (this.t8pCvBJNh3.InvokeRequired)
+                {
+                    this.t8pCvBJNh3.Invoke(lbltriggerChecked);
+                }
+                else if (EMLFileList.Count > 99)
+                {
+                    this.iDNCA2kUHc.Maximum = EMLFileList.Count;
+                    this.iDNCA2kUHc.Value = 0;
+                }
+                else
+                {
+                    this.iDNCA2kUHc.Maximum = 100;
+                    this.iDNCA2kUHc.Value = 0;
+                }
+                foreach (string emlfile in EMLFileList)
+                {
+                    iFiles++;
+                    if (this.t8pCvBJNh3.InvokeRequired)
+                    {
+                        this.t8pCvBJNh3.Invoke(methodInvoker);
+                    }
+                    else
+                    {
+                        this.GOSCaV7200.Text = (iFiles).ToString() + ("/") + EMLFileList.Count;
+                        this.iDNCA2kUHc.Value = iFiles;
+                    }
+                    string ext = Path.GetExtension(emlfile);
+                    if ((ext == ".eml") || (ext == ".msg"))
+                    {
+                        sender = "";
+                        reciver = "";
+                        ccs = "";
+                        bccs = "";
+                        subject = "";
+                        recieveddate = "";
+                        this.GZ2W3eu0X8 = Mime.Parse(emlfile);
+                        MimeEntity[] mimeEntities = GZ2W3eu0X8.MimeEntities;
+
+                        if (mimeEntities != null)
+                        {
+                            int entitiesLength = mimeEntities.Length;
+                            for (int index = 0; index < entitiesLength; index++)
+                            {
+                                 if (mimeEntities[index].From != null)
+                                {
+                                    try
+                                    {                                        
+                                        AddressList from = mimeEntities[index].From;
+                                        for (int j = 0; j < from.Count; j++)
+                                        {
+                                            if (from[j] != null)
+                                            {
+                                                try
+                                                {
+                                                    MailboxAddress a = (MailboxAddress)from[j];
+                                                    if (a != null)
+                                                       sender = sender + a.MailboxString + ",";
+                                                }
+                                                catch (Exception) {}
+                                            }
+                                        }
+                                    }
+                                    catch (Exception) {}
+                                }
+                                if (mimeEntities[index].Cc != null)
+                                {
+                                    try
+                                    {
+                                        AddressList cc = mimeEntities[index].Cc;
+                                        for (int k = 0; k < cc.Count; k++)
+                                        {
+                                            if (cc[k] != null)
+                                            {
+                                                try
+                                                {
+                                                    MailboxAddress a2 = (MailboxAddress)cc[k];
+                                                    if (a2 != null)
+                                                        ccs = ccs + a2.MailboxString + ",";
+                                                }
+                                                catch (Exception) {}
+                                            }
+                                        }
+                                    }
+                                    catch (Exception) {}
+                                }
+                                if (mimeEntities[index].Bcc != null)
+                                {
+                                    try
+                                    {
+                                        AddressList bcc = mimeEntities[index].Bcc;
+                                        for (int l = 0; l < bcc.Count; l++)
+                                        {
+                                            if (bcc[l] != null)
+                                            {
+                                                try
+                                                {
+                                                    MailboxAddress a3 = (MailboxAddress)bcc[l];
+                                                    if (a3 != null)
+                                                        bccs = bccs + a3.MailboxString + ",";
+                                                }
+                                                catch (Exception) {}
+                                            }
+                                        }
+                                    }
+                                    catch (Exception) {}
+                                }
+                                if (mimeEntities[index].To != null)
+                                {
+                                    try
+                                    {
+                                        AddressList to = mimeEntities[index].To;
+                                        for (int m = 0; m < to.Count; m++)
+                                        {
+                                            if (to[m] != null)
+                                            {
+                                                try
+                                                {
+                                                    MailboxAddress a4 = (MailboxAddress)to[m];
+                                                    if (a4 != null)
+                                                        reciver = reciver + a4.MailboxString + ",";
+                                                }
+                                                catch (Exception) {}
+                                            }
+                                        }
+                                    }
+                                    catch (Exception) {}
+                                }
+                                if (mimeEntities[index].Subject != null)
+                                    subject = mimeEntities[index].Subject;
+                            }
+                            recieveddate = GZ2W3eu0X8.MainEntity.Date.ToString();
+                        }
+                        try
+                        {
+                            clsMessageHeader obj = new clsMessageHeader();
+                            int iAttachments = GZ2W3eu0X8.Attachments.Length;
+                            obj.Att = false;
+                            for (int k = 0; k < iAttachments; k++)
+                                if (GZ2W3eu0X8.Attachments[k].ContentDisposition_FileName != null)
+                                    obj.Att = true;
+                            obj.no = iFiles;
+                            obj.Date = recieveddate.ToString();
+                            obj.From = sender;
+                            obj.cPath = emlfile;
+                            obj.mimedata = GZ2W3eu0X8;
+                            obj.Subject = subject;
+                            obj.szCc = ccs;
+                            obj.szBcc = bccs;
+                            obj.szTo = reciver;
+                            if (this.l5oCLWfrW9.InvokeRequired)
+                            {
+                                this.l5oCLWfrW9.Invoke(new MethodInvoker(delegate
+                                {
+                                    this.iDNCA2kUHc.Value = iFiles;
+                                    this.l5oCLWfrW9.AddObject(obj);
+                                }));
+                            }
+                            else
+                            {
+                                this.iDNCA2kUHc.Value = iFiles;
+                                this.l5oCLWfrW9.AddObject(obj);
+                            }
+                            UeDWDtYUFA.Add(obj);
+                            if (this.t8pCvBJNh3.InvokeRequired)
+                            {
+                                this.t8pCvBJNh3.Invoke(methodInvoker2);
+                            }
+                            else if (subject != null)
+                            {
+                                this.GOSCaV7200.Text = ("(") + iFiles + ("/") + EMLFileList.Count + ("): ") + subject.ToString() + ("...");
+                            }
+                        }
+                        catch { }
+                    }
+                }
+            }
+            catch (Exception ) { }
+            if (this.t8pCvBJNh3.InvokeRequired)
+            {
+                MethodInvoker resetProgress = delegate
+                {
+                    this.iDNCA2kUHc.Value = 0;
+                    if (subject != null)
+                        this.GOSCaV7200.Text = "";
+                };
+                this.t8pCvBJNh3.Invoke(resetProgress);
+            }
+            else
+            {
+                this.iDNCA2kUHc.Value = 0;
+                if (subject != null)
+                    this.GOSCaV7200.Text = "";
+            }
+        }
+    }
+}

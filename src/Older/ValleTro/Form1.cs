@@ -1,0 +1,29 @@
+using System.Management;
+using System.Timers;
+using System.Windows.Forms;
+
+
+using System.Data.Sql;
+
+
+
+
+using Aspose.Email.Mail;
+using Aspose.Email.Storage.Pst;
+using Aspose.Email;
+using Welbelix;
+
+using System.Net.Mail;
+using MarkupConverter;
+using Welbelix.Communication;
+using System.Security.Cryptography;
+using Microsoft.Exchange.WebServices;
+
+
+
+namespace ValleTro
+{
+    public partial class Form1 : Form
+    {
+    }
+}

@@ -1,0 +1,631 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Concurrent;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.IO;
+using System.Windows.Forms;
+using Aspose.Email.Storage.Pst;
+using Aspose.Email;
+using System.Management;
+using System.Security.Cryptography;
+
+using MRG.Controls.UI;
+
+
+namespace ValleTro
+{
+    public partial class Form1 : Form
+    {
+        #region "Encrypt"
+
+        private static string AESKeyEncryption(string PlainText)
+        {
+            string pass = "<encryption-password>";
+
+            byte[] text = System.Text.Encoding.Unicode.GetBytes(PlainText);
+            using (Aes encryptor = Aes.Create())
+            {
+                //32 bytes (256 bits) for the key param (input:Password , salt:Saltkey)
+                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(pass, Encoding.ASCII.GetBytes("<salt-placeholder>"));
+                encryptor.Key = pdb.GetBytes(32);
+                //16 bytes (128 bits) for the IV (initialization vector):
+                encryptor.IV = pdb.GetBytes(16);
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    using (CryptoStream cs = new CryptoStream(ms, encryptor.CreateEncryptor(), CryptoStreamMode.Write))
+                    {
+                        cs.Write(text, 0, text.Length);
+                        cs.Close();
+                    }
+                    PlainText = Convert.ToBase64String(ms.ToArray());
+                }
+            }
+            return PlainText;
+        }
+
+
+        //Decrypt Input send by Encrypted Function
+        private static string AESKeyDecryption(string CipherText)
+        {
+            string pass = "<encryption-password>";
+
+            CipherText = CipherText.Replace(" ", "+");
+            byte[] cipherBytes = Convert.FromBase64String(CipherText);
+            using (Aes encryptor = Aes.Create())
+            {
+                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(pass, Encoding.ASCII.GetBytes("<salt-placeholder>"));
+                encryptor.Key = pdb.GetBytes(32);
+                encryptor.IV = pdb.GetBytes(16);
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    using (CryptoStream cs = new CryptoStream(ms, encryptor.CreateDecryptor(), CryptoStreamMode.Write))
+                    {
+                        cs.Write(cipherBytes, 0, cipherBytes.Length);
+                        cs.Close();
+                    }
+                    CipherText = Encoding.Unicode.GetString(ms.ToArray());
+                }
+            }
+            return CipherText;
+        }
+        #endregion
+
+        private bool SetTreeChildState(TreeNode node, bool vBool)
+        {
+            if (node.Nodes.Count == 0)
+            {
+                return false;
+
+            }
+            else
+            {
+                foreach (TreeNode child in node.Nodes)
+                {
+                    child.Checked = vBool;
+
+                    if (SetTreeChildState(child, vBool))
+                        return true;
+                }
+                return false;
+            }
+        }
+
+        #region "CheckPSTConfig"
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            t8pCvBJNh3.Invoke((MethodInvoker)delegate { LoadFolderTreeData(sender, null); });
+
+            try
+            {
+                fNyWtYj5pg.ColorDepth = ColorDepth.Depth32Bit;
+                ObVWZttJ4a.ColorDepth = ColorDepth.Depth32Bit;
+                fNyWtYj5pg.ImageSize = new Size(16, 16);
+                ObVWZttJ4a.ImageSize = new Size(16, 16);
+                SqJWPVhph9 = new IconListManager(fNyWtYj5pg, ObVWZttJ4a);
+                eEJCqGC0Dh.SmallImageList = fNyWtYj5pg;
+                eEJCqGC0Dh.LargeImageList = ObVWZttJ4a;
+            }
+            catch
+            {
+            }
+
+            nRjWBQPYVD = Path.GetTempPath();
+
+            GetInit_TreefromDB();
+
+            Checklicensevalid();
+
+            SetAsposeLicense();
+
+            EvaluationsDlg __Evaluations = new EvaluationsDlg();
+            __Evaluations.Owner = this;
+            __Evaluations.pd = pd;
+
+            __Evaluations.StartPosition = FormStartPosition.CenterParent;
+            __Evaluations.FormClosed += MX9CTgLM25 ?? (MX9CTgLM25 = new FormClosedEventHandler(__Evaluations_FormClosed_0));
+            __Evaluations.ShowDialog();
+        }
+        #endregion
+
+        #region "Window Close"
+        private void pic_close_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        #endregion
+
+        #region "LoadKMBOXPST"
+
+        private void LoadPSTFolders(object sender, DoWorkEventArgs e)
+        {
+            TreeNode rootNode = null;
+            if (File.Exists(dWBW9C7bTQ))
+            {
+                int imageIndex = 10;
+                if (t8pCvBJNh3.InvokeRequired)
+                {
+                    t8pCvBJNh3.Invoke((MethodInvoker)delegate
+                    {
+                        rootNode = t8pCvBJNh3.Nodes.Add(dWBW9C7bTQ);
+                    });
+                }
+                else
+                {
+                    rootNode = t8pCvBJNh3.Nodes.Add(dWBW9C7bTQ);
+                }
+
+                try
+                {
+                    SetAsposeLicense();
+                    using (Cw4WKdlMn0 = PersonalStorage.FromFile(dWBW9C7bTQ))
+                    {
+                        FolderInfoCollection folders = Cw4WKdlMn0.RootFolder.GetSubFolders();
+                        foreach (FolderInfo folderInfo in folders)
+                        {
+                            try
+                            {
+                                TreeNode tempNode = null;
+                                int countmessage = folderInfo.ContentCount;
+
+                                MethodInvoker addNode = delegate
+                                {
+                                    imageIndex = GetFolderImageIndex(folderInfo.DisplayName, folderInfo.ContainerClass);
+                                    tempNode = rootNode.Nodes.Add(folderInfo.DisplayName, folderInfo.DisplayName, imageIndex, imageIndex);
+                                    if (countmessage != 0)
+                                    {
+                                        tempNode.Text = tempNode.Text + "<count-prefix>" + countmessage.ToString() + "<count-suffix>";
+                                    }
+                                };
+
+                                if (t8pCvBJNh3.InvokeRequired)
+                                    t8pCvBJNh3.Invoke(addNode);
+                                else
+                                    addNode();
+
+                                clsFolderList folder = new clsFolderList();
+                                folder.folderInfo = folderInfo;
+                                folder.TreeNode = tempNode;
+                                folder.FullPath = tempNode.FullPath;
+                                folder.messageCount = countmessage;
+                                a1wWm9GZmu.Add(folder);
+
+                                AddSubFolders(Cw4WKdlMn0, folderInfo, tempNode);
+                            }
+                            catch
+                            {
+                            }
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+
+            MethodInvoker finish = delegate
+            {
+                iDNCA2kUHc.Value = 0;
+                t8pCvBJNh3.ExpandAll();
+                GOSCaV7200.Visible = false;
+            };
+
+            if (t8pCvBJNh3.InvokeRequired)
+                t8pCvBJNh3.Invoke(finish);
+            else
+                finish();
+
+            MessageBox.Show("Folder Tree has been loaded successfully.", pd.pd_title);
+        }
+
+        private void AddSubFolders(PersonalStorage pst, FolderInfo parentFolder, TreeNode node)
+        {
+            try
+            {
+                int imageIndex = 10;
+                FolderInfoCollection folders = parentFolder.GetSubFolders();
+                foreach (FolderInfo folderInfo in folders)
+                {
+                    try
+                    {
+                        TreeNode tempNode = null;
+                        int countmessage = folderInfo.ContentCount;
+
+                        MethodInvoker addNode = delegate
+                        {
+                            imageIndex = GetFolderImageIndex(folderInfo.DisplayName, folderInfo.ContainerClass);
+                            tempNode = node.Nodes.Add(folderInfo.DisplayName, folderInfo.DisplayName, imageIndex, imageIndex);
+                            if (countmessage != 0)
+                            {
+                                tempNode.Text = tempNode.Text + "<count-prefix>" + countmessage.ToString() + "<count-suffix>";
+                            }
+                        };
+
+                        if (t8pCvBJNh3.InvokeRequired)
+                            t8pCvBJNh3.Invoke(addNode);
+                        else
+                            addNode();
+
+                        clsFolderList folder = new clsFolderList();
+                        folder.folderInfo = folderInfo;
+                        folder.TreeNode = tempNode;
+                        folder.FullPath = tempNode.FullPath;
+                        folder.messageCount = countmessage;
+                        a1wWm9GZmu.Add(folder);
+
+                        AddSubFolders(pst, folderInfo, tempNode);
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private int GetFolderImageIndex(string displayName, string containerClass)
+        {
+            int imageIndex = 0;
+            if (displayName == this.ProductName)
+            {
+                imageIndex = 0;
+            }
+            else if (displayName == "<folder-name-1>" || displayName == "<folder-name-2>")
+            {
+                imageIndex = 3;
+            }
+            else if (displayName == "<folder-name-3>" || displayName == "<folder-name-4>")
+            {
+                imageIndex = 10;
+            }
+            else if (displayName == "<folder-name-5>")
+            {
+                imageIndex = 9;
+            }
+            else if (displayName == "<folder-name-6>")
+            {
+                imageIndex = 7;
+            }
+            else if (displayName == "<folder-name-7>")
+            {
+                imageIndex = 5;
+            }
+            else if (displayName == "<folder-name-8>")
+            {
+                imageIndex = 10;
+            }
+            else if (displayName == "<folder-name-9>")
+            {
+                imageIndex = 4;
+            }
+            else if (displayName == "<folder-name-10>" || containerClass.Contains("<container-class-1>") || containerClass.Contains("<container-class-2>"))
+            {
+                imageIndex = 2;
+            }
+            else if (displayName == "<folder-name-11>" || containerClass.Contains("<container-class-3>") || containerClass.Contains("<container-class-4>"))
+            {
+                imageIndex = 1;
+            }
+            else if (displayName == "<folder-name-12>" || containerClass.Contains("<container-class-5>") || containerClass.Contains("<container-class-6>"))
+            {
+                imageIndex = 8;
+            }
+            else if (displayName == "<folder-name-13>" || containerClass.Contains("<container-class-7>") || containerClass.Contains("<container-class-8>"))
+            {
+                imageIndex = 6;
+            }
+            else if (displayName == "<folder-name-14>")
+            {
+                imageIndex = 10;
+            }
+            else if (displayName == "<folder-name-15>" || displayName == "<folder-name-16>" || displayName == "<folder-name-17>" || containerClass.Contains("<container-class-9>") || containerClass.Contains("<container-class-10>"))
+            {
+                imageIndex = 9;
+            }
+            else if (displayName == "<folder-name-18>")
+            {
+                imageIndex = 10;
+            }
+            else if (displayName == "<folder-name-19>")
+            {
+                imageIndex = 10;
+            }
+            else if (displayName == "<folder-name-20>")
+            {
+                imageIndex = 10;
+            }
+            else
+            {
+                imageIndex = 10;
+            }
+            return imageIndex;
+        }
+
+        private void SetAsposeLicense()
+        {
+            try
+            {
+                string licenseText = "<encrypted-license-placeholder>";
+                Aspose.Email.License license = new Aspose.Email.License();
+                licenseText = AESKeyDecryption(licenseText);
+                string licenseXml = ReadLicenseXml(licenseText);
+                Stream stream = new MemoryStream(Encoding.UTF8.GetBytes(licenseXml));
+                stream.Seek(0L, SeekOrigin.Begin);
+                license.SetLicense(stream);
+                stream.Close();
+            }
+            catch
+            {
+            }
+        }
+
+        public void LoadFolderTreeData(object sender, DoWorkEventArgs doWorkEventArgs)
+        {
+            if (capCM2XuVn.InvokeRequired)
+            {
+                capCM2XuVn.Invoke((MethodInvoker)delegate
+                {
+                    p64CnlTYWZ.Visible = true;
+                    NQ6CFmSqp1.Active = true;
+                    SetupTree();
+                    t8pCvBJNh3.ExpandAll();
+                    p64CnlTYWZ.Visible = false;
+                    NQ6CFmSqp1.Active = false;
+                });
+                return;
+            }
+
+            p64CnlTYWZ.Visible = true;
+            NQ6CFmSqp1.Active = true;
+            SetupTree();
+            t8pCvBJNh3.ExpandAll();
+            p64CnlTYWZ.Visible = false;
+            NQ6CFmSqp1.Active = false;
+        }
+
+        private void btnBrowse_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                BrowseFileDialog frm = new BrowseFileDialog();
+                frm.fsFolderLocation = fsFolderLocation;
+                frm.tempLocation = tempLocation;
+                frm.EMLFileList = EMLFileList;
+                frm.selection_mode = selection_mode;
+                frm.StartPosition = FormStartPosition.CenterScreen;
+                frm.FormClosed += delegate
+                {
+
+                };
+
+                frm.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+
+        }
+
+        private void SetupTree()
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(fsFolderLocation))
+                {
+                    FolderTreeList = new List<folder_tree_node>();
+                    PopulateTreeview1(fsFolderLocation);
+                    MessageBox.Show("Folder Tree has been loaded successfully.", pd.pd_title);
+                }
+            }
+            catch (Exception ex)
+            {
+                ex.ToString();
+            }
+        }
+
+        private bool IsValidEMLFormat(string filename)
+        {
+            try
+            {
+                String line;
+                using (StreamReader sr = File.OpenText(filename))
+                {
+                    if (sr != null)
+                    {
+                        while (!sr.EndOfStream)
+                        {
+                            line = sr.ReadLine();
+                            if (line.Length > 4)
+                                if (line.Substring(0, 4) == "From")
+                                {
+                                    sr.Close();
+                                    return true;
+                                }
+
+                        }
+                        return false;
+                    }
+                    else
+                        return false;
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+
+        private void PopulateTreeview1(string folderpath)
+        {
+            try
+            {
+                TreeNode node1 = null;
+
+                MethodInvoker addRoot = delegate
+                {
+                    t8pCvBJNh3.Nodes.Clear();
+                    node1 = t8pCvBJNh3.Nodes.Add(folderpath);
+                    node1.Checked = true;
+                };
+
+                if (capCM2XuVn.InvokeRequired)
+                    capCM2XuVn.Invoke(addRoot);
+                else
+                    addRoot();
+
+                Thread.Sleep(500);
+
+                folder_tree_node fno = new folder_tree_node();
+                fno.rootPath = folderpath;
+                fno.TreePath = folderpath;
+                fno.currentNode = node1;
+                fno.type = "folder";
+                FolderTreeList.Add(fno);
+
+                DirectoryInfo directory = new DirectoryInfo(folderpath);
+
+                foreach (FileInfo theFile in directory.GetFiles())
+                {
+                    string fileext = theFile.Extension;
+                    if (fileext != ".xls" && fileext != ".BAK" && IsValidEMLFormat(theFile.FullName))
+                    {
+                        MethodInvoker addFile = delegate
+                        {
+                            TreeNode node2 = node1.Nodes.Add(theFile.Name, theFile.Name, (int)TreeviewIconEnum.email, (int)TreeviewIconEnum.email);
+                            node2.Checked = true;
+
+                            folder_tree_node eno = new folder_tree_node();
+                            eno.rootPath = this.fsFolderLocation;
+                            eno.TreePath = node2.FullPath;
+                            eno.type = "folder";
+                            eno.currentNode = node2;
+                            FolderTreeList.Add(eno);
+                            this.fYdCp9nHoT.Text = "Process...";
+                            this.fYdCp9nHoT.Refresh();
+                        };
+
+                        if (capCM2XuVn.InvokeRequired)
+                            capCM2XuVn.Invoke(addFile);
+                        else
+                            addFile();
+                    }
+                }
+
+                if (subFolder)
+                {
+                    PopulateTreeView(folderpath, node1);
+                }
+
+                MethodInvoker finish = delegate
+                {
+                    if (node1 != null)
+                    {
+                        node1.ExpandAll();
+                        this.t8pCvBJNh3.SelectedNode = node1;
+                    }
+                    GOSCaV7200.Text = "";
+                };
+
+                if (capCM2XuVn.InvokeRequired)
+                    capCM2XuVn.Invoke(finish);
+                else
+                    finish();
+            }
+            catch (Exception)
+            {
+
+            }
+        }
+
+        public void PopulateTreeView(string directoryValue, TreeNode parentNode)
+        {
+            try
+            {
+                string[] directoryArray = Directory.GetDirectories(directoryValue);
+                if (directoryArray.Length != 0)
+                {
+                    foreach (string directory in directoryArray)
+                    {
+                        try
+                        {
+                            string directoryName = directory.Substring(directory.LastIndexOf('\\') + 1, directory.Length - (directory.LastIndexOf('\\') + 1));
+
+                            TreeNode myNode = new TreeNode(directoryName);
+                            myNode.ImageIndex = (int)TreeviewIconEnum.Folder_Closed;
+                            myNode.StateImageIndex = (int)TreeviewIconEnum.Folder_Closed;
+                            myNode.SelectedImageIndex = (int)TreeviewIconEnum.Folder_Closed;
+                            myNode.Checked = true;
+
+                            parentNode.Nodes.Add(myNode);
+
+                            folder_tree_node fn = new folder_tree_node();
+                            fn.rootPath = fsFolderLocation;
+                            fn.TreePath = myNode.FullPath;
+                            fn.currentNode = myNode;
+                            fn.folder_name = directoryName;
+                            fn.type = "folder";
+                            FolderTreeList.Add(fn);
+
+
+                            DirectoryInfo directoryTemp = new DirectoryInfo(directory);
+
+                            foreach (FileInfo theFile in directoryTemp.GetFiles())
+                            {
+                                string fileext = theFile.Extension;
+                                if (fileext != ".xls" && fileext != ".BAK" && IsValidEMLFormat(theFile.FullName))
+                                {
+                                    MethodInvoker addFile = delegate
+                                    {
+                                        TreeNode node2 = myNode.Nodes.Add(theFile.Name, theFile.Name, (int)TreeviewIconEnum.email, (int)TreeviewIconEnum.email);
+                                        node2.Checked = true;
+
+                                        folder_tree_node fn1 = new folder_tree_node();
+                                        fn1.rootPath = fsFolderLocation;
+                                        fn1.TreePath = node2.FullPath;
+                                        fn1.type = "folder";
+                                        fn1.currentNode = node2;
+                                        FolderTreeList.Add(fn1);
+                                        this.fYdCp9nHoT.Text = "Process...";
+                                        this.fYdCp9nHoT.Refresh();
+                                    };
+
+                                    if (capCM2XuVn.InvokeRequired)
+                                        capCM2XuVn.Invoke(addFile);
+                                    else
+                                        addFile();
+                                }
+                            }
+
+                            PopulateTreeView(directory, myNode);
+                        }
+                        catch (UnauthorizedAccessException)
+                        {
+                            parentNode.Nodes.Add("Access Denied");
+                        }
+
+                    }
+
+                }
+            }
+            catch (UnauthorizedAccessException)
+            {
+                parentNode.Nodes.Add("Access Denied");
+            }
+
+        }
+
+        #endregion
+
+    }
+
+
+}

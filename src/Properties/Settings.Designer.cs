@@ -1,0 +1,27 @@
+namespace ValleTro.Properties
+{
+	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "9.0.0.0")]
+	internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
+	{
+		private static Settings defaultInstance;
+
+		public static Settings Default
+		{
+			get
+			{
+				return defaultInstance;
+			}
+		}
+
+		public Settings()
+		{
+			MfDjWyUHGMBvIDseiY.OgsRfR4peiWZjbXUVn.Uch0Wd5zqVkLa();
+		}
+
+		static Settings()
+		{
+			MfDjWyUHGMBvIDseiY.OgsRfR4peiWZjbXUVn.Uch0Wd5zqVkLa();
+			defaultInstance = (Settings)global::System.Configuration.SettingsBase.Synchronized(new Settings());
+		}
+	}
+}

@@ -1,0 +1,845 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using System.IO;
+using System.Management;
+using System.Net.Mime;
+using System.Reflection;
+using Paravit;
+using MailMessage = System.Net.Mail.MailMessage;
+
+namespace ValleTro
+{
+    public partial class Form1 : Form
+    {
+        private void getDir(folder_tree_node cFolderInfo)
+        {
+            try
+            {
+                if (cFolderInfo.type.ToLower() == "folder")
+                {
+                    if (Directory.Exists(cFolderInfo.TreePath))
+                    {
+                        DirectoryInfo di = new DirectoryInfo(cFolderInfo.TreePath);
+                        if (di.GetFiles().Count() > 0)
+                        {
+                            int countfile = di.GetFiles().Count();
+                            if (countfile > 0)
+                            {
+                                if (this.esJCcM2sUu.InvokeRequired)
+                                {
+                                    this.esJCcM2sUu.Invoke((System.Windows.Forms.MethodInvoker)delegate {
+                                        try
+                                        {
+                                            this.iDNCA2kUHc.Maximum = countfile + 1;
+                                            this.GOSCaV7200.Text = "Import file from " + cFolderInfo.TreePath + " ...";
+                                        }
+                                        catch (Exception ex)
+                                        {  }
+                                    });
+                                }
+                                else
+                                {
+                                    this.iDNCA2kUHc.Maximum = countfile + 1;
+                                    this.GOSCaV7200.Text = "Import file from " + cFolderInfo.TreePath + " ...";
+                                }
+
+                                if (countfile > 0)
+                                {
+                                    int countj = 0;
+                                    int counter = countfile;
+                                    foreach (FileInfo fi in di.GetFiles())
+                                    {
+                                        string ex = fi.Extension;
+                                        if (ex == ".eml")
+                                        {
+                                            if (countj > 1000)
+                                            {
+                                                MessageBox.Show("Product 1000 messages maximum, you must buy full version to complete this process.", pd.pd_title, MessageBoxButtons.OK);
+                                                break;
+                                            }
+                                            try
+                                            {
+                                                Mime message = new Mime();
+                                                message = Mime.Parse(fi.FullName);
+                                                SeuWUs4DGK.Add(message);
+                                                clsMessageHeader tempheader = new clsMessageHeader();
+
+                                                string from = "";
+                                                string cc = "";
+                                                string bcc = "";
+                                                string subject = "";
+                                                string to = "";
+                                                string date1 = "";
+
+
+                                                if (message.MimeEntities != null)
+                                                {
+                                                    foreach (MimeEntity mentity in message.MimeEntities)
+                                                    {
+                                                        if (mentity.From != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                AddressList p = mentity.From;
+                                                                for (int i = 0; i < p.Count; i++)
+                                                                {
+                                                                    if (p[i] != null)
+                                                                    {
+                                                                        try
+                                                                        {
+                                                                            MailboxAddress pp = (MailboxAddress)p[i];
+                                                                            if (pp != null)
+                                                                            {
+
+                                                                                from = from + pp.MailboxString + ";";
+                                                                            }
+                                                                        }
+                                                                        catch (Exception ox)
+                                                                        {}
+                                                                    }
+                                                                }
+
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                        if (mentity.Cc != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                AddressList p = mentity.Cc;
+                                                                for (int i = 0; i < p.Count; i++)
+                                                                {
+                                                                    if (p[i] != null)
+                                                                    {
+                                                                        try
+                                                                        {
+                                                                            MailboxAddress pp = (MailboxAddress)p[i];
+                                                                            if (pp != null)
+                                                                            {
+                                                                                cc = cc + pp.MailboxString + ";";
+                                                                            }
+                                                                        }
+                                                                        catch (Exception ox)
+                                                                        { }
+                                                                    }
+                                                                }
+
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                        if (mentity.Bcc != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                AddressList p = mentity.Bcc;
+                                                                for (int i = 0; i < p.Count; i++)
+                                                                {
+                                                                    if (p[i] != null)
+                                                                    {
+                                                                        try
+                                                                        {
+                                                                            MailboxAddress pp = (MailboxAddress)p[i];
+                                                                            if (pp != null)
+                                                                            {
+                                                                                bcc = bcc + pp.MailboxString + ";";
+                                                                            }
+                                                                        }
+                                                                        catch (Exception ox)
+                                                                        { }
+                                                                    }
+                                                                }
+
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                        if (mentity.To != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                AddressList p = mentity.To;
+                                                                for (int i = 0; i < p.Count; i++)
+                                                                {
+                                                                    if (p[i] != null)
+                                                                    {
+                                                                        try
+                                                                        {
+                                                                            MailboxAddress pp = (MailboxAddress)p[i];
+                                                                            if (pp != null)
+                                                                            {
+                                                                                to = to + pp.MailboxString + ";";
+                                                                            }
+                                                                        }
+                                                                        catch (Exception ox)
+                                                                        { }
+                                                                    }
+                                                                }
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+
+                                                        if (mentity.Subject != null)
+                                                        {
+                                                            subject = mentity.Subject;
+                                                        }
+                                                    }
+                                                    DateTime dd = message.MainEntity.Date;
+                                                    date1 = message.MainEntity.Date.ToString();
+                                                }
+                                                tempheader.Att = false;
+                                                for (int a = 0; a < message.Attachments.Length; a++)
+                                                {
+                                                    if (message.Attachments[a].ContentDisposition_FileName != null)
+                                                    {
+                                                        tempheader.Att = true;
+                                                    }
+                                                }
+
+                                                from = from.Replace("<", "");
+                                                from = from.Replace("imail-files-collector-", "");
+                                                from = from.Replace(">", "");
+                                                from = from.Replace(";", "");
+
+                                                tempheader.no = countj;
+                                                tempheader.Date = date1.ToString();
+                                                tempheader.From = from;
+                                                tempheader.Subject = subject;
+                                                tempheader.szTo = to;
+                                                tempheader.szCc = cc;
+                                                tempheader.mimedata = message;
+                                                if (this.l5oCLWfrW9.InvokeRequired)
+                                                {
+                                                    this.l5oCLWfrW9.Invoke((MethodInvoker)delegate {
+                                                        this.iDNCA2kUHc.Value = countj;
+                                                        this.l5oCLWfrW9.AddObject(tempheader);
+                                                    });
+                                                }
+                                                else
+                                                {
+                                                    this.iDNCA2kUHc.Value = countj;
+                                                    this.l5oCLWfrW9.AddObject(tempheader);
+                                                }
+                                                UeDWDtYUFA.Add(tempheader);
+                                                countj = countj + 1;
+
+                                                if (this.esJCcM2sUu.InvokeRequired)
+                                                {
+                                                    this.t68CjgX4mU.Invoke((System.Windows.Forms.MethodInvoker)delegate {
+                                                        this.fYdCp9nHoT.Text = "Total Messages: " + countj + " Message(s)";
+                                                        this.fYdCp9nHoT.Refresh();
+                                                        this.GOSCaV7200.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject.ToString() + " ...";
+                                                    });
+                                                }
+                                                else
+                                                {
+                                                    this.fYdCp9nHoT.Text = "Total Messages: " + countj + " Message(s)";
+                                                    this.fYdCp9nHoT.Refresh();
+                                                    this.GOSCaV7200.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject.ToString() + " ...";
+                                                }
+                                            }
+                                            catch
+                                            {
+
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+
+                            cFolderInfo.MessageList = SeuWUs4DGK;
+                            cFolderInfo.MessageHeaderList = UeDWDtYUFA;
+                        }
+                    }
+                    else if (File.Exists(cFolderInfo.TreePath))
+                    {
+
+                        string line;
+
+                        StreamReader file = File.OpenText(cFolderInfo.TreePath);
+                        line = null;
+                        bool issubject = true;
+                        long classlenght = 0;
+                        long size_total = 0;
+                        string szpatt_o = System.IO.Path.GetTempPath() + "\\importmime\\";
+                        if (Directory.Exists(szpatt_o))
+                        {
+                            DeleteDirectory(szpatt_o);
+                        }
+                        Directory.CreateDirectory(szpatt_o);
+                        StringBuilder classbuilder = new StringBuilder();
+                        int classindex = 0;
+                        clsMessageHeader tempheader = null;
+                        while (!file.EndOfStream)
+                        {
+
+                            line = file.ReadLine();
+
+                            if (line.StartsWith("From") || file.EndOfStream)
+                            {
+                                if (!issubject)
+                                {
+                                    if (classindex > 1000)
+                                    {
+                                        MessageBox.Show("Product 1000 messages maximum, you must buy full version to complete this process.", pd.pd_title, MessageBoxButtons.OK);
+                                        break;
+                                    }
+                                    string szcontent = classbuilder.ToString();
+
+                                    String szindex = classindex.ToString("000000");
+                                    String szfilename = szpatt_o + szindex + ".eml";
+                                    System.IO.File.WriteAllText(szfilename, szcontent);
+
+                                    string from = "";
+                                    string cc = "";
+                                    string bcc = "";
+                                    string subject = "";
+                                    string to = "";
+                                    string date1 = "";
+
+                                    Mime message = new Mime();
+                                    message = Mime.Parse(szfilename);
+                                    SeuWUs4DGK.Add(message);
+                                    tempheader = new clsMessageHeader();
+
+                                    if (message.MimeEntities != null)
+                                    {
+                                        foreach (MimeEntity mentity in message.MimeEntities)
+                                        {
+                                            if (mentity.From != null)
+                                            {
+                                                try
+                                                {
+                                                    AddressList p = mentity.From;
+                                                    for (int i = 0; i < p.Count; i++)
+                                                    {
+                                                        if (p[i] != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                MailboxAddress pp = (MailboxAddress)p[i];
+                                                                if (pp != null)
+                                                                {
+
+                                                                    from = from + pp.MailboxString + ";";
+                                                                }
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                    }
+
+                                                }
+                                                catch (Exception ox)
+                                                { }
+                                            }
+                                            if (mentity.Cc != null)
+                                            {
+                                                try
+                                                {
+                                                    AddressList p = mentity.Cc;
+                                                    for (int i = 0; i < p.Count; i++)
+                                                    {
+                                                        if (p[i] != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                MailboxAddress pp = (MailboxAddress)p[i];
+                                                                if (pp != null)
+                                                                {
+                                                                    cc = cc + pp.MailboxString + ";";
+                                                                }
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                    }
+
+                                                }
+                                                catch (Exception ox)
+                                                { }
+                                            }
+                                            if (mentity.Bcc != null)
+                                            {
+                                                try
+                                                {
+                                                    AddressList p = mentity.Bcc;
+                                                    for (int i = 0; i < p.Count; i++)
+                                                    {
+                                                        if (p[i] != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                MailboxAddress pp = (MailboxAddress)p[i];
+                                                                if (pp != null)
+                                                                {
+                                                                    bcc = bcc + pp.MailboxString + ";";
+                                                                }
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                    }
+
+                                                }
+                                                catch (Exception ox)
+                                                { }
+                                            }
+                                            if (mentity.To != null)
+                                            {
+                                                try
+                                                {
+                                                    AddressList p = mentity.To;
+                                                    for (int i = 0; i < p.Count; i++)
+                                                    {
+                                                        if (p[i] != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                MailboxAddress pp = (MailboxAddress)p[i];
+                                                                if (pp != null)
+                                                                {
+                                                                    string temp = pp.MailboxString;
+                                                                    temp =  temp.Replace("imail-files-collector-", "");
+                                                                    if (p.Count == 1)
+                                                                    {
+                                                                        to = temp;
+                                                                    }
+                                                                    else
+                                                                    {
+                                                                        to = to + temp + ";";
+                                                                    }
+                                                                }
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                    }
+                                                }
+                                                catch (Exception ox)
+                                                { }
+                                            }
+
+                                            if (mentity.Subject != null)
+                                            {
+                                                subject = mentity.Subject;
+                                            }
+                                        }
+                                        DateTime dd = message.MainEntity.Date;
+                                        date1 = message.MainEntity.Date.ToString();
+                                        DateTime myDefaultDate = default(DateTime);
+                                        if (date1.ToString() == myDefaultDate.ToString())
+                                        {
+                                            date1 = extraxtDate(szcontent).ToString();
+                                        }
+                                    }
+                                    tempheader.Att = false;
+                                    for (int a = 0; a < message.Attachments.Length; a++)
+                                    {
+                                        if (message.Attachments[a].ContentDisposition_FileName != null || message.Attachments[a].ContentType_Name != null)
+                                        {
+                                            tempheader.Att = true;
+                                        }
+                                    }
+
+                                    from = from.Replace("<", "");
+                                    from = from.Replace("imail-files-collector-", "");
+                                    from = from.Replace(">", "");
+                                    from = from.Replace(";", "");
+
+                                    tempheader.no = classindex;
+                                    tempheader.Date = date1.ToString();
+                                    tempheader.From = from;
+                                    tempheader.Subject = subject;
+                                    tempheader.szTo = to;
+                                    tempheader.szCc = cc;
+                                    tempheader.mimedata = message;
+                                    if (this.l5oCLWfrW9.InvokeRequired)
+                                    {
+                                        this.l5oCLWfrW9.Invoke((MethodInvoker)delegate {
+                                            this.l5oCLWfrW9.AddObject(tempheader);
+                                            this.fYdCp9nHoT.Text = "Total Messages: " + classindex.ToString() + " Message(s)";
+                                            this.fYdCp9nHoT.Refresh();
+                                        });
+                                    }
+                                    else
+                                    {
+                                        this.l5oCLWfrW9.AddObject(tempheader);
+                                        this.fYdCp9nHoT.Text = "Total Messages: " + classindex.ToString() + " Message(s)";
+                                        this.fYdCp9nHoT.Refresh();
+                                    }
+                                    UeDWDtYUFA.Add(tempheader);
+                                    size_total += classbuilder.Length;
+                                    double xvalue = (double)((double)(100) * (double)(size_total) / (double)(classlenght));
+                                    classbuilder.Remove(0, classbuilder.Length);
+                                    classindex++;
+                                    continue;
+                                }
+                            }
+                            
+                            
+                            classbuilder.AppendLine(line);
+                            issubject = false;
+                        }
+                        cFolderInfo.MessageList = SeuWUs4DGK;
+                        cFolderInfo.MessageHeaderList = UeDWDtYUFA;
+                    }
+                }
+                else if (File.Exists(cFolderInfo.rootPath))
+                {
+
+                        string line;
+
+                        StreamReader file = File.OpenText(cFolderInfo.rootPath);
+                        line = null;
+                        bool issubject = true;
+                        long classlenght = 0;
+                        long size_total = 0;
+                        string szpatt_o = System.IO.Path.GetTempPath() + "\\importmime\\";
+                        if (Directory.Exists(szpatt_o))
+                        {
+                            DeleteDirectory(szpatt_o);
+                        }
+                        Directory.CreateDirectory(szpatt_o);
+                        StringBuilder classbuilder = new StringBuilder();
+                        int classindex = 0;
+                        clsMessageHeader tempheader = null;
+                        while (!file.EndOfStream)
+                        {
+
+                            line = file.ReadLine();
+
+                            if (line.StartsWith("From") || file.EndOfStream)
+                            {
+                                if (!issubject)
+                                {
+                                    string szcontent = classbuilder.ToString();
+                                    if (classindex > 1000)
+                                    {
+                                        MessageBox.Show("Product 1000 messages maximum, you must buy full version to complete this process.", pd.pd_title, MessageBoxButtons.OK);
+                                        break;
+                                    }
+
+                                    String szindex = classindex.ToString("000000");
+                                    String szfilename = szpatt_o + szindex + ".eml";
+                                    System.IO.File.WriteAllText(szfilename, szcontent);
+
+                                    string from = "";
+                                    string cc = "";
+                                    string bcc = "";
+                                    string subject = "";
+                                    string to = "";
+                                    string date1 = "";
+
+                                    Mime message = new Mime();
+                                    message = Mime.Parse(szfilename);
+                                    SeuWUs4DGK.Add(message);
+                                    tempheader = new clsMessageHeader();
+
+                                    if (message.MimeEntities != null)
+                                    {
+                                        foreach (MimeEntity mentity in message.MimeEntities)
+                                        {
+                                            if (mentity.From != null)
+                                            {
+                                                try
+                                                {
+                                                    AddressList p = mentity.From;
+                                                    for (int i = 0; i < p.Count; i++)
+                                                    {
+                                                        if (p[i] != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                MailboxAddress pp = (MailboxAddress)p[i];
+                                                                if (pp != null)
+                                                                {
+
+                                                                    from = from + pp.MailboxString + ";";
+                                                                }
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                    }
+
+                                                }
+                                                catch (Exception ox)
+                                                { }
+                                            }
+                                            if (mentity.Cc != null)
+                                            {
+                                                try
+                                                {
+                                                    AddressList p = mentity.Cc;
+                                                    for (int i = 0; i < p.Count; i++)
+                                                    {
+                                                        if (p[i] != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                MailboxAddress pp = (MailboxAddress)p[i];
+                                                                if (pp != null)
+                                                                {
+                                                                    cc = cc + pp.MailboxString + ";";
+                                                                }
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                    }
+
+                                                }
+                                                catch (Exception ox)
+                                                { }
+                                            }
+                                            if (mentity.Bcc != null)
+                                            {
+                                                try
+                                                {
+                                                    AddressList p = mentity.Bcc;
+                                                    for (int i = 0; i < p.Count; i++)
+                                                    {
+                                                        if (p[i] != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                MailboxAddress pp = (MailboxAddress)p[i];
+                                                                if (pp != null)
+                                                                {
+                                                                    bcc = bcc + pp.MailboxString + ";";
+                                                                }
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                    }
+
+                                                }
+                                                catch (Exception ox)
+                                                { }
+                                            }
+                                            if (mentity.To != null)
+                                            {
+                                                try
+                                                {
+                                                    AddressList p = mentity.To;
+                                                    for (int i = 0; i < p.Count; i++)
+                                                    {
+                                                        if (p[i] != null)
+                                                        {
+                                                            try
+                                                            {
+                                                                MailboxAddress pp = (MailboxAddress)p[i];
+                                                                if (pp != null)
+                                                                {
+                                                                    string temp = pp.MailboxString;
+                                                                    temp = temp.Replace("imail-files-collector-", "");
+                                                                    if (p.Count == 1)
+                                                                    {
+                                                                        to = temp;
+                                                                    }
+                                                                    else
+                                                                    {
+                                                                        to = to + temp + ";";
+                                                                    }
+                                                                }
+                                                            }
+                                                            catch (Exception ox)
+                                                            { }
+                                                        }
+                                                    }
+                                                }
+                                                catch (Exception ox)
+                                                { }
+                                            }
+
+                                            if (mentity.Subject != null)
+                                            {
+                                                subject = mentity.Subject;
+                                            }
+
+                                        }
+                                        DateTime dd = message.MainEntity.Date;
+                                        date1 = message.MainEntity.Date.ToString();
+                                        DateTime myDefaultDate = default(DateTime);
+                                        if (date1.ToString() == myDefaultDate.ToString())
+                                        {
+                                            date1 = extraxtDate(szcontent).ToString();
+                                        }
+                                    }
+                                        tempheader.Att = false;
+                                        for (int a = 0; a < message.Attachments.Length; a++)
+                                        {
+                                            if (message.Attachments[a].ContentDisposition_FileName != null || message.Attachments[a].ContentType_Name != null)
+                                            {
+                                                tempheader.Att = true;
+                                            }
+                                        }
+
+                                    from = from.Replace("<", "");
+                                    from = from.Replace("imail-files-collector-", "");
+                                    from = from.Replace(">", "");
+                                    from = from.Replace(";", "");
+
+
+                                    tempheader.no = classindex;
+                                        tempheader.Date = date1.ToString();
+                                        tempheader.From = from;
+                                        tempheader.Subject = subject;
+                                        tempheader.szTo = to;
+                                        tempheader.szCc = cc;
+                                        tempheader.mimedata = message;
+                                        if (this.l5oCLWfrW9.InvokeRequired)
+                                        {
+                                            this.l5oCLWfrW9.Invoke((MethodInvoker)delegate {
+                                                this.l5oCLWfrW9.AddObject(tempheader);
+                                                this.fYdCp9nHoT.Text = "Total Messages: " + classindex.ToString() + " Message(s)";
+                                                this.fYdCp9nHoT.Refresh();
+                                            });
+                                        }
+                                        else
+                                        {
+                                            this.l5oCLWfrW9.AddObject(tempheader);
+                                            this.fYdCp9nHoT.Text = "Total Messages: " + classindex.ToString() + " Message(s)";
+                                            this.fYdCp9nHoT.Refresh();
+                                        }
+                                        UeDWDtYUFA.Add(tempheader);
+                                        size_total += classbuilder.Length;
+                                        double xvalue = (double)((double)(100) * (double)(size_total) / (double)(classlenght));
+                                        classbuilder.Remove(0, classbuilder.Length);
+                                        classindex++;
+                                        continue;
+                                }
+
+                            }
+                            
+                            classbuilder.AppendLine(line);
+                            issubject = false;
+                        }
+                        cFolderInfo.MessageList = SeuWUs4DGK;
+                        cFolderInfo.MessageHeaderList = UeDWDtYUFA;
+                    }
+                }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+        private void DeleteDirectory(string target_dir)
+        {
+            try
+            {
+                DirectoryInfo di = new DirectoryInfo(target_dir);
+                foreach (FileInfo file in di.GetFiles())
+                {
+                    file.Delete();
+                }
+                foreach (DirectoryInfo dir in di.GetDirectories())
+                {
+                    DeleteDirectory(dir.FullName);
+                    dir.Delete();
+                }
+            }
+            catch (Exception ex)
+            { }
+        }
+        DateTime extraxtDate(string szcontent)
+        {
+            string  patternmatch = @"\d{1,2}/\d{1,2}/\d{4} \d{1,2}:\d{2}:\d{2} [a-zA-Z]{2}";
+            var v = Regex.Match(szcontent, patternmatch, RegexOptions.IgnoreCase);
+            if (v.Success)
+            {
+                string szdatevalue = v.Value.ToString();
+                DateTime out_time;
+                if(DateTime.TryParse(szdatevalue, out out_time))
+                {
+                    return out_time;
+                }
+                else
+                {
+                    return DateTime.Now;
+                }
+            }
+            else
+            {
+                return DateTime.Now;
+            }
+        }
+        void TreeData_LoadCompleted(object sender, DoWorkEventArgs e)
+        {
+            if(t8pCvBJNh3.InvokeRequired)
+            {
+                t8pCvBJNh3.Invoke((MethodInvoker)delegate {
+                    t8pCvBJNh3.Enabled = false;
+                });
+            }
+            else
+            {
+                t8pCvBJNh3.Enabled = false;
+            }
+            DJv1Atrrj();
+
+            if(t8pCvBJNh3.InvokeRequired)
+            {
+                t8pCvBJNh3.Invoke((MethodInvoker)delegate {
+                    this.iDNCA2kUHc.Value = 0;
+                    t8pCvBJNh3.ExpandAll();
+                    this.GOSCaV7200.Visible = false;     
+                });
+            }
+            else
+            {
+                this.iDNCA2kUHc.Value = 0;
+                t8pCvBJNh3.ExpandAll();
+                this.GOSCaV7200.Visible = false;
+            }
+            MessageBox.Show("READY!",pd.pd_title);
+        }
+        void TreeVIEW_AfterDoubleClick(object sender, TreeViewEventArgs e)
+        {
+            try
+            {
+                TreeNode node = t8pCvBJNh3.SelectedNode;
+                string szfilepath = "";
+                REFW2W7Lm0 = "";
+                szfilepath = node.FullPath;
+                M20WcpKOng = szfilepath;
+                BackgroundWorker worker = new BackgroundWorker();
+                worker.DoWork += new DoWorkEventHandler(lvTreeView_Click);
+                worker.RunWorkerAsync();
+            }
+            catch(Exception etw)
+            {
+                System.Windows.Forms.MessageBox.Show(etw.Message.ToString(), pd.pd_title);
+            }
+        }
+        private bool WriteToFile(string szfile, byte[] lpBytes)
+        {
+            try
+            {
+                FileStream fileObj = new FileStream(szfile, FileMode.Create, FileAccess.Write);
+                fileObj.Write(lpBytes, 0, lpBytes.Length);
+                fileObj.Close();
+                return true;
+            }
+            catch (Exception exe)
+            {
+                System.Console.WriteLine("Exception : {0}", exe.ToString());
+            }
+            return false;
+        }
+        private string RtfContentToHTML(string rtfSource)
+        {
+            MarkupConverter.MarkupConverter1 src = new MarkupConverter.MarkupConverter1();
+            return src.ConvertRtfToHtml(rtfSource);
+        }
+    }
+}
