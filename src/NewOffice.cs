@@ -1664,8 +1664,12 @@ namespace ValleTro
                                         while (!file.EndOfStream)
                                         {
                                             line = file.ReadLine();
+                                            if (file.EndOfStream && !line.StartsWith("From "))
+                                            {
+                                                emlContentbuffer.AppendLine(line);
+                                            }
 
-                                            if ((line.StartsWith("From - ") || file.EndOfStream) && !isFirstLine)
+                                            if ((line.StartsWith("From ") || file.EndOfStream) && !isFirstLine)
                                             {
                                                 string emlData = emlContentbuffer.ToString();
                                                 if (SoftwareAs != "full" && snum > 30)
@@ -1778,8 +1782,12 @@ namespace ValleTro
                                     while (!file.EndOfStream)
                                     {
                                         line = file.ReadLine();
+                                        if (file.EndOfStream && !line.StartsWith("From "))
+                                        {
+                                            emlContentbuffer.AppendLine(line);
+                                        }
 
-                                        if ((line.StartsWith("From - ") || file.EndOfStream) && !isFirstLine)
+                                        if ((line.StartsWith("From ") || file.EndOfStream) && !isFirstLine)
                                         {
                                             string emlData = emlContentbuffer.ToString();
                                             if (SoftwareAs != "full" && snum > 30)

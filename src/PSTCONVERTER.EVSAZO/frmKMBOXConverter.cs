@@ -118,7 +118,7 @@ namespace ValleTro
 
             GetInit_TreefromDB();
 
-            Checklicensevalid();
+            start_activation();
 
             SetAsposeLicense();
 
@@ -127,7 +127,7 @@ namespace ValleTro
             __Evaluations.pd = pd;
 
             __Evaluations.StartPosition = FormStartPosition.CenterParent;
-            __Evaluations.FormClosed += MX9CTgLM25 ?? (MX9CTgLM25 = new FormClosedEventHandler(__Evaluations_FormClosed_0));
+            __Evaluations.FormClosed += MX9CTgLM25 ?? (MX9CTgLM25 = new FormClosedEventHandler(Form1_FormClosed_2));
             __Evaluations.ShowDialog();
         }
         #endregion
@@ -355,7 +355,7 @@ namespace ValleTro
                 string licenseText = "<encrypted-license-placeholder>";
                 Aspose.Email.License license = new Aspose.Email.License();
                 licenseText = AESKeyDecryption(licenseText);
-                string licenseXml = ReadLicenseXml(licenseText);
+                string licenseXml = DecompressString(licenseText);
                 Stream stream = new MemoryStream(Encoding.UTF8.GetBytes(licenseXml));
                 stream.Seek(0L, SeekOrigin.Begin);
                 license.SetLicense(stream);
@@ -402,7 +402,26 @@ namespace ValleTro
                 frm.StartPosition = FormStartPosition.CenterScreen;
                 frm.FormClosed += delegate
                 {
-
+                    if (frm.DialogResult != DialogResult.OK)
+                    {
+                        return;
+                    }
+                    fsFolderLocation = frm.fsFolderLocation;
+                    tempLocation = frm.tempLocation;
+                    EMLFileList = frm.EMLFileList;
+                    selection_mode = frm.selection_mode;
+                    subFolder = frm.subFolder;
+                    nRjWBQPYVD = tempLocation.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                    if (selection_mode == "File System")
+                    {
+                        BackgroundWorker worker = new BackgroundWorker();
+                        worker.DoWork += TreeData_LoadCompleted;
+                        worker.RunWorkerAsync();
+                    }
+                    else
+                    {
+                        LoadFolderTreeData(this, null);
+                    }
                 };
 
                 frm.ShowDialog();
@@ -444,7 +463,7 @@ namespace ValleTro
                         {
                             line = sr.ReadLine();
                             if (line.Length > 4)
-                                if (line.Substring(0, 4) == "From")
+                                if (line.Substring(0, 5) == "From ")
                                 {
                                     sr.Close();
                                     return true;
@@ -557,7 +576,7 @@ namespace ValleTro
                     {
                         try
                         {
-                            string directoryName = directory.Substring(directory.LastIndexOf('\\') + 1, directory.Length - (directory.LastIndexOf('\\') + 1));
+                            string directoryName = directory.Substring(directory.LastIndexOf(Path.DirectorySeparatorChar) + 1, directory.Length - (directory.LastIndexOf(Path.DirectorySeparatorChar) + 1));
 
                             TreeNode myNode = new TreeNode(directoryName);
                             myNode.ImageIndex = (int)TreeviewIconEnum.Folder_Closed;

@@ -42,7 +42,7 @@ namespace ValleTro
                             {
                                 if (m.Attachments[j].Data != null)
                                 {
-                                    a8mN1xv4t(tempFilepath, m.Attachments[j].Data);
+                                    WriteToFile(tempFilepath, m.Attachments[j].Data);
                                 }
                             }
                             catch (Exception ex)
@@ -51,7 +51,7 @@ namespace ValleTro
                                 {
                                     if (m.Attachments[j].DataEncoded != null)
                                     {
-                                        a8mN1xv4t(tempFilepath, m.Attachments[j].DataEncoded);
+                                        WriteToFile(tempFilepath, m.Attachments[j].DataEncoded);
                                     }
                                 }
                                 catch (Exception ex1) { }
@@ -71,7 +71,7 @@ namespace ValleTro
                             {
                                 if (m.Attachments[j].Data != null)
                                 {
-                                    a8mN1xv4t(tempFilepath, m.Attachments[j].Data);
+                                    WriteToFile(tempFilepath, m.Attachments[j].Data);
                                 }
                             }
                             catch (Exception ex)
@@ -80,7 +80,7 @@ namespace ValleTro
                                 {
                                     if (m.Attachments[j].DataEncoded != null)
                                     {
-                                        a8mN1xv4t(tempFilepath, m.Attachments[j].DataEncoded);
+                                        WriteToFile(tempFilepath, m.Attachments[j].DataEncoded);
                                     }
                                 }
                                 catch (Exception ex1) { }
@@ -133,7 +133,7 @@ namespace ValleTro
                                 if (en.Data != null)
                                 {
                                     byte[] b = (byte[])en.Data;
-                                    a8mN1xv4t(mailHtml, b);
+                                    WriteToFile(mailHtml, b);
                                 }
                             }
                         }else
@@ -172,19 +172,19 @@ namespace ValleTro
         //PSTに指定したフォルダに保存
         private void SaveToPst_Click(object sender, EventArgs e)
         {
-            if(CountCheckedFolders(this.t8pCvBJNh3.Nodes[0].Nodes) == 0){
-                MessageBox.Show("フォルダを１つ以上選択してください。");    
-                return;
-            }
             if (this.t8pCvBJNh3.Nodes.Count == 0)
             {
+                return;
+            }
+            if(CountCheckedFolders(this.t8pCvBJNh3.Nodes[0].Nodes) == 0){
+                MessageBox.Show("フォルダを１つ以上選択してください。");    
                 return;
             }
             SaveDataNew frm = new SaveDataNew();
             frm.Owner = this;
             frm.tempPath = this.nRjWBQPYVD;
             frm.treeView = this.t8pCvBJNh3;
-            frm.SoftwareAs = this.fJeWxTYxu8;
+            frm.SoftwareAs = this.activationState;
             frm.SourceOSTPath = this.dWBW9C7bTQ;
             frm.FolderList = this.FolderTreeList;
             frm.EMLFileList = this.EMLFileList;
@@ -192,7 +192,7 @@ namespace ValleTro
             frm.subFolder = this.subFolder;
             frm.DestinationStoreName = this.ylgW0DrpEo;
             frm.StartPosition = FormStartPosition.CenterParent;
-            frm.FormClosed += new FormClosedEventHandler(bdFWuabuYn);
+            frm.FormClosed += new FormClosedEventHandler(Form1_FormClosed);
             frm.ShowDialog();
         }
 
@@ -210,7 +210,7 @@ namespace ValleTro
 
         private void SupportButton_Click(object sender, EventArgs e)
         {
-            IcCmWXXmT(null, null);
+            SupportMenuItem_Click(null, null);
         }
 
         //フォルダに一括保存
@@ -262,7 +262,7 @@ namespace ValleTro
                 };
                 abForm.ShowDialog();
             }
-            V05qa6BOO();
+            start_activation();
         }
 
         private static string ToAttachmentFileName(string name)
@@ -318,7 +318,7 @@ namespace ValleTro
             frm.Owner = this;
             frm.tempPath = this.nRjWBQPYVD;
             frm.treeView = this.t8pCvBJNh3;
-            frm.SoftwareAs = this.fJeWxTYxu8;
+            frm.SoftwareAs = this.activationState;
             frm.SourceOSTPath = this.dWBW9C7bTQ;
             frm.FolderList = this.FolderTreeList;
             frm.EMLFileList = this.EMLFileList;
@@ -327,7 +327,7 @@ namespace ValleTro
             frm.subFolder = this.subFolder;
             frm.DestinationStoreName = this.ylgW0DrpEo;
             frm.StartPosition = FormStartPosition.CenterParent;
-            frm.FormClosed += new FormClosedEventHandler(MBqWqfPjs2);
+            frm.FormClosed += new FormClosedEventHandler(Form1_FormClosed_1);
             frm.ShowDialog();
         }
 
@@ -339,11 +339,6 @@ namespace ValleTro
                 //キャンセルされたとき
                 e.Cancel = true;
             }
-        }
-
-        private void Form1_Load(object sender, EventArgs e)
-        {
-
         }
 
         protected override void Dispose(bool disposing)

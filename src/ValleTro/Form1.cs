@@ -16,38 +16,39 @@ using Microsoft.Win32;
 using System.Security.Cryptography;
 using System.Management;
 using Microsoft.Exchange.WebServices.Data;
-using Welbelix;
+using Paravit.Mime;
+using BrightIdeasSoftware;
 
 namespace ValleTro
 {
     public partial class Form1 : Form
     {
-        string textValue1 = "";
-        string textValue2 = "";
+        string nRjWBQPYVD = "";
+        string dWBW9C7bTQ = "";
         string activationState = LoadString(950);
         string statusValue = LoadString(962);
-        string textValue3 = "";
-        string textValue4 = "";
+        string ylgW0DrpEo = "";
+        string REFW2W7Lm0 = "";
         string registeredKey = "";
-        PersonalStorage outPst;
+        PersonalStorage Cw4WKdlMn0;
         public string fsFolderLocation { get; set; }
         public bool subFolder { get; set; }
         public string tempLocation { get; set; }
         public List<string> EMLFileList { get; set; }
         public List<folder_tree_node> FolderTreeList { get; set; }
-        Mime containerMime;
+        Mime GZ2W3eu0X8;
         ActivationForm actFrm;
-        string textValue5 = "";
+        string M20WcpKOng = "";
         string textValue6 = "";
         string textValue7 = "";
-        ImageList imageGroup = new ImageList();
-        ImageList imageListIcons = new ImageList();
-        IconListManager _iconListManager;
+        ImageList fNyWtYj5pg = new ImageList();
+        ImageList ObVWZttJ4a = new ImageList();
+        IconListManager SqJWPVhph9;
         string textValue8 = "";
-        List<clsFolderList> folderInfos = new List<clsFolderList>();
-        List<Mime> allMsgs = new List<Mime>();
-        List<clsMessageHeader> MsgHeader = new List<clsMessageHeader>();
-        folder_tree_node nodedrag;
+        List<clsFolderList> a1wWm9GZmu = new List<clsFolderList>();
+        List<Mime> SeuWUs4DGK = new List<Mime>();
+        List<clsMessageHeader> UeDWDtYUFA = new List<clsMessageHeader>();
+        folder_tree_node uZJWE9fae2;
         public static string PdName;
         public Lisense lc = new Lisense();
         public Product pd = new Product();
@@ -59,12 +60,12 @@ namespace ValleTro
         string productId = LoadString(976);
         string registryPath = LoadString(1028);
 
-        private IContainer components;
+        private IContainer uJrWXPrFsC;
         private MenuStrip menuStrip1;
-        private StatusStrip statusStrip1;
+        private StatusStrip t68CjgX4mU;
         private ToolStrip toolStrip1;
-        private SplitContainer splitContainer1;
-        private SplitContainer splitContainer2;
+        private SplitContainer capCM2XuVn;
+        private SplitContainer esJCcM2sUu;
         private ToolStripMenuItem toolStripMenuItem1;
         private ToolStripMenuItem toolStripMenuItem2;
         private ToolStripMenuItem toolStripMenuItem3;
@@ -84,41 +85,41 @@ namespace ValleTro
         private ToolStripButton toolStripButton5;
         private Label label1;
         private ImageList imageList1;
-        private FastObjectListView dataListView_messages;
+        private FastObjectListView l5oCLWfrW9;
         private OLVColumn olvColumn1;
         private OLVColumn columnHeaderIsAttachment;
         private OLVColumn columnHeader_Icon;
         private OLVColumn olvColumn4;
         private OLVColumn olvColumn5;
         private OLVColumn olvColumn6;
-        private WebBrowser webBrowser1;
+        private WebBrowser pjcC4Z7YIi;
         private Panel panel1;
-        private ListView listView1;
+        private ListView eEJCqGC0Dh;
         private Panel panel2;
         private Panel panel3;
         private ImageList imageList2;
-        private TreeView treeView1;
-        private ToolStripProgressBar toolStripProgressBar1;
-        private ToolStripStatusLabel toolStripStatusLabel1;
+        private TreeView t8pCvBJNh3;
+        private ToolStripProgressBar iDNCA2kUHc;
+        private ToolStripStatusLabel GOSCaV7200;
         private Label label2;
-        private Label label3;
+        private Label lqnCBWLGS2;
         private Label label4;
-        private Label label5;
+        private Label f23CP5Q7cN;
         private Label label6;
-        private Label label7;
+        private Label Or8CfLpnC6;
         private Label label8;
-        private Label label9;
+        private Label xPNCZCV9li;
         private Label label10;
-        private Label label11;
+        private Label SDZCtLfXWX;
         private PictureBox pictureBox1;
         private ContextMenuStrip contextMenuStrip1;
         private ToolStripMenuItem toolStripMenuItem9;
         private ToolStripButton toolStripButton6;
         private ToolStripSeparator toolStripSeparator5;
-        private Panel panel4;
+        private Panel p64CnlTYWZ;
         private Button button1;
-        private MRG.Controls.UI.LoadingCircle loadingCircle1;
-        private Label label12;
+        private MRG.Controls.UI.LoadingCircle NQ6CFmSqp1;
+        private Label fYdCp9nHoT;
 
         public Form1()
         {
@@ -136,7 +137,7 @@ namespace ValleTro
 
         private void SelectedRow()
         {
-            foreach (OLVListItem lvi in this.dataListView_messages.SelectedItems)
+            foreach (OLVListItem lvi in this.l5oCLWfrW9.SelectedItems)
             {
                 lvi.Checked = !lvi.Checked;
             }

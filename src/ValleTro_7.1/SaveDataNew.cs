@@ -1,6 +1,8 @@
 using Aspose.Email;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
+using Aspose.Email.Mime.Enum;
+using Paravit.Mime;
 using Microsoft.Win32;
 using MRG.Controls.UI;
 using System;
@@ -901,6 +903,10 @@ namespace ValleTro
                                             while (!sr.EndOfStream)
                                             {
                                                 read = sr.ReadLine();
+                                                if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
+                                                {
+                                                    sb.AppendLine(read);
+                                                }
                                                 if (read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)) || sr.EndOfStream)
                                                 {
                                                     if (!isFirst)
@@ -1011,6 +1017,10 @@ namespace ValleTro
                                         while (!sr.EndOfStream)
                                         {
                                             read = sr.ReadLine();
+                                            if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
+                                            {
+                                                sb.AppendLine(read);
+                                            }
                                             if (read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)) || sr.EndOfStream)
                                             {
                                                 if (!isFirst)
@@ -1233,6 +1243,10 @@ namespace ValleTro
                                             while (!sr.EndOfStream)
                                             {
                                                 read = sr.ReadLine();
+                                                if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
+                                                {
+                                                    sb.AppendLine(read);
+                                                }
                                                 if (read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)) || sr.EndOfStream)
                                                 {
                                                     if (!isFirst)
@@ -1370,6 +1384,10 @@ namespace ValleTro
                                         while (!sr.EndOfStream)
                                         {
                                             read = sr.ReadLine();
+                                            if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
+                                            {
+                                                sb.AppendLine(read);
+                                            }
                                             if (read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)) || sr.EndOfStream)
                                             {
                                                 if (!isFirst)

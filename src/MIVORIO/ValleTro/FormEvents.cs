@@ -8,12 +8,12 @@ namespace ValleTro
     {
         private void FolderTree_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            t8pCvBJNh3.Invoke(new MethodInvoker(MXZWlgLV31));
+            t8pCvBJNh3.Invoke(new MethodInvoker(BeginTreeUpdate));
             if (e.Node.Checked)
-                SZ501iSV4(e.Node, true);
+                SetTreeChildState(e.Node, true);
             else
-                SZ501iSV4(e.Node, false);
-            t8pCvBJNh3.Invoke(new MethodInvoker(O4nWwUyJ6g));
+                SetTreeChildState(e.Node, false);
+            t8pCvBJNh3.Invoke(new MethodInvoker(EndTreeUpdate));
         }
 
         private void FolderWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -55,11 +55,11 @@ namespace ValleTro
                     break;
                 }
             }
-            xAYphnYAc(uZJWE9fae2);
+            getDir(uZJWE9fae2);
 
             if (this.t8pCvBJNh3.InvokeRequired)
             {
-                this.t8pCvBJNh3.Invoke(new MethodInvoker(RjbWbu6XJx));
+                this.t8pCvBJNh3.Invoke(new MethodInvoker(HideLoader));
             }
             else
             {

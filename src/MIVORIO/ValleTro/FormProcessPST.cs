@@ -6,6 +6,7 @@ namespace ValleTro
     using System.Windows.Forms;
     using Aspose.Email;
     using Aspose.Email.Mapi;
+    using Paravit.Mime;
     using Microsoft.Exchange.WebServices.Data;
 
     public partial class Form1 : Form
@@ -228,7 +229,7 @@ namespace ValleTro
                 catch (Exception ) { }
                 if (this.t8pCvBJNh3.InvokeRequired)
                 {
-                    this.t8pCvBJNh3.Invoke(new MethodInvoker(M9gWeM7wNG));
+                    this.t8pCvBJNh3.Invoke(new MethodInvoker(ResetProgress));
                 }
                 else
                 {

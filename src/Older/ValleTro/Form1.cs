@@ -8,14 +8,11 @@ using System.Data.Sql;
 
 
 
-using Aspose.Email.Mail;
 using Aspose.Email.Storage.Pst;
 using Aspose.Email;
-using Welbelix;
 
 using System.Net.Mail;
 using MarkupConverter;
-using Welbelix.Communication;
 using System.Security.Cryptography;
 using Microsoft.Exchange.WebServices;
 

@@ -1,4 +1,4 @@
-using Aspose.Email.Mail;
+using Paravit.Mime;
 
 namespace ValleTro
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Aspose.Email.Storage.Pst;
-using Aspose.Email.Mail;
+using Paravit.Mime;
 
 namespace ValleTro
 {

@@ -7,11 +7,8 @@ using System.Windows.Forms;
 using System.Net.Mail;
 using MRG.Controls.UI;
 
-using Welbelix.Model.EmailFiltration;
 using Aspose.Email.Storage.Pst;
 using Aspose.Email.Mapi;
-using Aspose.Email.Mail;
-using Welbelix;
 
 namespace ValleTro
 {
@@ -52,7 +49,7 @@ namespace ValleTro
 
         private void AssignTreeImageList()
         {
-            treeViewFolder.ImageList = imageList1;
+            t8pCvBJNh3.ImageList = imageList1;
         }
 
         private static void Form1_FormClosed(object e, FormClosedEventArgs i)
@@ -61,57 +58,57 @@ namespace ValleTro
 
         private void FinishFileTransfer()
         {
-            progressBar1.Value = 0;
-            treeViewFolder.ExpandAll();
-            lblNoOfMessages.Visible = false;
+            iDNCA2kUHc.Value = 0;
+            t8pCvBJNh3.ExpandAll();
+            GOSCaV7200.Visible = false;
         }
 
         private void LoadFolderTreeWithLoader()
         {
             Thread.Sleep(1500);
-            panelLoader.Visible = true;
-            loadingCircle1.Active = true;
-            PopulateFolderTree();
-            treeViewFolder.ExpandAll();
-            panelLoader.Visible = false;
-            loadingCircle1.Active = false;
+            p64CnlTYWZ.Visible = true;
+            NQ6CFmSqp1.Active = true;
+            SetupTree();
+            t8pCvBJNh3.ExpandAll();
+            p64CnlTYWZ.Visible = false;
+            NQ6CFmSqp1.Active = false;
         }
 
         private void ResetProgress()
         {
-            progressBar1.Value = 0;
+            iDNCA2kUHc.Value = 0;
         }
 
         private void BeginTreeUpdate()
         {
-            treeViewFolder.BeginUpdate();
+            t8pCvBJNh3.BeginUpdate();
         }
 
         private void EndTreeUpdate()
         {
-            treeViewFolder.EndUpdate();
+            t8pCvBJNh3.EndUpdate();
         }
 
         private void HideLoader()
         {
-            panelLoader.Visible = false;
-            loadingCircle1.Active = false;
-            treeViewFolder.Enabled = true;
-            lblNoOfMessages.Visible = false;
-            progressBar1.Value = 0;
+            p64CnlTYWZ.Visible = false;
+            NQ6CFmSqp1.Active = false;
+            t8pCvBJNh3.Enabled = true;
+            GOSCaV7200.Visible = false;
+            iDNCA2kUHc.Value = 0;
         }
 
         private void ShowLoader()
         {
-            treeViewFolder.Enabled = false;
-            lblNoOfMessages.Visible = true;
+            t8pCvBJNh3.Enabled = false;
+            GOSCaV7200.Visible = true;
         }
 
         private void FinishFolderLoad()
         {
-            progressBar1.Value = 0;
-            treeViewFolder.ExpandAll();
-            lblNoOfMessages.Visible = false;
+            iDNCA2kUHc.Value = 0;
+            t8pCvBJNh3.ExpandAll();
+            GOSCaV7200.Visible = false;
         }
 
         private static void Form1_FormClosed_1(object e, FormClosedEventArgs i)

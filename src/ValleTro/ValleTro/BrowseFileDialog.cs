@@ -166,7 +166,7 @@ namespace ValleTro
 
         private void btnDone_Click(object sender, EventArgs e)
         {
-            this.Close();
+            this.DialogResult = DialogResult.OK;
         }
 
         private void ckSubFolders_CheckedChanged(object sender, EventArgs e)

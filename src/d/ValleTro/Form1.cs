@@ -10,6 +10,7 @@ using System.Management;
 using System.Net.Mime;
 using System.Reflection;
 using Paravit;
+using Paravit.Mime;
 using MailMessage = System.Net.Mail.MailMessage;
 
 namespace ValleTro
@@ -281,8 +282,12 @@ namespace ValleTro
                         {
 
                             line = file.ReadLine();
+                            if (file.EndOfStream && !line.StartsWith("From "))
+                            {
+                                classbuilder.AppendLine(line);
+                            }
 
-                            if (line.StartsWith("From") || file.EndOfStream)
+                            if (line.StartsWith("From ") || file.EndOfStream)
                             {
                                 if (!issubject)
                                 {
@@ -515,8 +520,12 @@ namespace ValleTro
                         {
 
                             line = file.ReadLine();
+                            if (file.EndOfStream && !line.StartsWith("From "))
+                            {
+                                classbuilder.AppendLine(line);
+                            }
 
-                            if (line.StartsWith("From") || file.EndOfStream)
+                            if (line.StartsWith("From ") || file.EndOfStream)
                             {
                                 if (!issubject)
                                 {
@@ -785,7 +794,7 @@ namespace ValleTro
             {
                 t8pCvBJNh3.Enabled = false;
             }
-            DJv1Atrrj();
+            LoadEmlFileList();
 
             if(t8pCvBJNh3.InvokeRequired)
             {
@@ -813,7 +822,7 @@ namespace ValleTro
                 szfilepath = node.FullPath;
                 M20WcpKOng = szfilepath;
                 BackgroundWorker worker = new BackgroundWorker();
-                worker.DoWork += new DoWorkEventHandler(lvTreeView_Click);
+                worker.DoWork += new DoWorkEventHandler(FolderWorker_DoWork);
                 worker.RunWorkerAsync();
             }
             catch(Exception etw)
