@@ -1538,7 +1538,7 @@ namespace ValleTro
                 {
                     foreach (folder_tree_node node in FolderList)
                     {
-                        if (node.type == "FOLDER")
+                        if (node.type == "folder")
                         {
                             if (CheckState(node.currentNode))
                             {
@@ -1652,7 +1652,7 @@ namespace ValleTro
                                         string line = null;
                                         bool isFirstLine = true;
 
-                                        string _tempPath = System.IO.Path.GetTempPath() + "eml\\";
+                                        string _tempPath = System.IO.Path.GetTempPath() + "eml" + Path.DirectorySeparatorChar;
                                         if (System.IO.Directory.Exists(_tempPath))
                                             DeleteDirectoryContents(_tempPath);
                                         System.IO.Directory.CreateDirectory(_tempPath);
@@ -1770,7 +1770,7 @@ namespace ValleTro
                                     string line = null;
                                     bool isFirstLine = true;
 
-                                    string _tempPath = System.IO.Path.GetTempPath() + "eml\\";
+                                    string _tempPath = System.IO.Path.GetTempPath() + "eml" + Path.DirectorySeparatorChar;
                                     if (System.IO.Directory.Exists(_tempPath))
                                         DeleteDirectoryContents(_tempPath);
                                     System.IO.Directory.CreateDirectory(_tempPath);

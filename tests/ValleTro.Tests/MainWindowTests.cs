@@ -1,0 +1,220 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BrightIdeasSoftware;
+using Xunit;
+
+namespace ValleTro.Tests
+{
+    public class MainWindowTests
+    {
+        // A folder with two .eml files, an mbox of three messages (the second with an attachment and ending on its
+        // closing boundary, the last ending on its body line) and a sub-folder with an mbox of one message.
+        static string MakeMailFolder()
+        {
+            string dir = Ui.TempDir();
+            File.WriteAllText(Path.Combine(dir, "a.eml"), Ui.Eml("alice@example.com", "Eml one", "one"));
+            File.WriteAllText(Path.Combine(dir, "b.eml"), Ui.Eml("bob@example.com", "Eml two", "two"));
+            File.WriteAllText(Path.Combine(dir, "box.mbox"),
+                "From alice@example.com Mon Sep  2 10:00:00 2024\n" + Ui.Eml("alice@example.com", "Mbox one", "first") + "\n" +
+                "From bob@example.com Mon Sep  2 11:00:00 2024\n" + Ui.Eml("bob@example.com", "Mbox two", "second", "note.txt") + "\n" +
+                "From carol@example.com Mon Sep  2 12:00:00 2024\n" + Ui.Eml("carol@example.com", "Mbox three", "third"));
+            Directory.CreateDirectory(Path.Combine(dir, "sub"));
+            File.WriteAllText(Path.Combine(dir, "sub", "inner.mbox"),
+                "From dave@example.com Mon Sep  2 13:00:00 2024\n" + Ui.Eml("dave@example.com", "Inner", "inner"));
+            return dir;
+        }
+
+        // Opens the Browse dialog from the toolbar's handler and closes it with Okay after setting what its
+        // pickers would set.
+        static List<string> Browse(Form1 form, string folder, string temp, List<string> files = null)
+        {
+            using (var answers = Ui.Answer(f =>
+            {
+                var dialog = f as BrowseFileDialog;
+                if (dialog == null) return DialogResult.OK;
+                dialog.fsFolderLocation = folder;
+                dialog.tempLocation = temp;
+                if (files != null)
+                {
+                    dialog.selection_mode = "File System";
+                    dialog.EMLFileList.AddRange(files);
+                }
+                dialog.BeginInvoke((MethodInvoker)(() => Ui.Get<Button>(dialog, "btnDone").PerformClick()));
+                return null;
+            }))
+            {
+                Ui.Call(form, "btnBrowse_Click", null, null);
+                Ui.Pump(() => answers.Log.Any(l => l.Contains("loaded successfully") || l.Contains("READY!")));
+                return answers.Log;
+            }
+        }
+
+        static FastObjectListView List(Form1 form) { return Ui.Get<FastObjectListView>(form, "l5oCLWfrW9"); }
+
+        static TreeView Tree(Form1 form) { return Ui.Get<TreeView>(form, "t8pCvBJNh3"); }
+
+        static string[] Subjects(Form1 form)
+        {
+            return List(form).Items.Cast<OLVListItem>().Select(i => ((clsMessageHeader)i.RowObject).Subject).ToArray();
+        }
+
+        static void SelectNode(Form1 form, TreeNode node, int messages)
+        {
+            Tree(form).SelectedNode = node;
+            Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == messages);
+        }
+
+        [Fact]
+        public void BrowseFolderLoadsTreeOfMboxFilesAndListsItsEmlFiles()
+        {
+            Ui.Run(() =>
+            {
+                string dir = MakeMailFolder(), temp = Ui.TempDir();
+                using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
+                {
+                    Form1 form = Ui.StartMainWindow(answers);
+                    try
+                    {
+                        Browse(form, dir, temp);
+                        TreeNode root = Tree(form).Nodes.Cast<TreeNode>().Single();
+                        Assert.Equal(dir, root.FullPath);
+                        Assert.Equal(new[] { "box.mbox", "sub" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
+                        TreeNode sub = root.Nodes.Cast<TreeNode>().Single(n => n.Text == "sub");
+                        Assert.Equal("inner.mbox", sub.Nodes[0].Text);
+                        Assert.Equal(Path.Combine(dir, "sub", "inner.mbox"), sub.Nodes[0].FullPath);
+                        Assert.True(root.Checked && sub.Checked && sub.Nodes[0].Checked);
+                        Assert.Equal(temp + Path.DirectorySeparatorChar, Ui.Get<string>(form, "nRjWBQPYVD"));
+
+                        // The root is selected after loading: its .eml files are listed.
+                        Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
+                        Assert.Equal(new[] { "Eml one", "Eml two" }, Subjects(form).OrderBy(s => s));
+                    }
+                    finally
+                    {
+                        Ui.Close(form);
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void MboxIsSplitAtFromLinesAndPreviewWritesAttachmentAndBody()
+        {
+            Ui.Run(() =>
+            {
+                string dir = MakeMailFolder(), temp = Ui.TempDir();
+                using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
+                {
+                    Form1 form = Ui.StartMainWindow(answers);
+                    try
+                    {
+                        Browse(form, dir, temp);
+                        Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
+                        SelectNode(form, Tree(form).Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "box.mbox"), 3);
+                        Assert.Equal(new[] { "Mbox one", "Mbox two", "Mbox three" }, Subjects(form));
+                        var headers = List(form).Items.Cast<OLVListItem>().Select(i => (clsMessageHeader)i.RowObject).ToArray();
+                        Assert.Equal(new[] { false, true, false }, headers.Select(h => h.Att));
+                        Assert.Equal("bob@example.com", headers[1].From);
+
+                        List(form).Items[1].Selected = true;
+                        Assert.Equal("Mbox two", Ui.Get<Label>(form, "f23CP5Q7cN").Text);
+                        Assert.Equal("carol@example.com;", Ui.Get<Label>(form, "SDZCtLfXWX").Text);
+                        Assert.Equal("hello attachment", File.ReadAllText(Path.Combine(temp, "note.txt")));
+                        Assert.Equal("note.txt", Ui.Get<ListView>(form, "eEJCqGC0Dh").Items[0].Text);
+
+                        List(form).Items[1].Selected = false;
+                        List(form).Items[2].Selected = true;
+                        Assert.Contains("<p>third</p>", File.ReadAllText(Path.Combine(temp, "mail.html")));
+                    }
+                    finally
+                    {
+                        Ui.Close(form);
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void UncheckingFolderUnchecksItsChildren()
+        {
+            Ui.Run(() =>
+            {
+                string dir = MakeMailFolder();
+                using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
+                {
+                    Form1 form = Ui.StartMainWindow(answers);
+                    try
+                    {
+                        Browse(form, dir, Ui.TempDir());
+                        TreeNode root = Tree(form).Nodes[0];
+                        root.Checked = false;
+                        Assert.All(root.Nodes.Cast<TreeNode>().Concat(root.Nodes[1].Nodes.Cast<TreeNode>()), n => Assert.False(n.Checked));
+                        root.Checked = true;
+                        Assert.True(root.Nodes[1].Nodes[0].Checked);
+                    }
+                    finally
+                    {
+                        Ui.Close(form);
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void FileModeListsTheChosenFiles()
+        {
+            Ui.Run(() =>
+            {
+                string dir = MakeMailFolder();
+                using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
+                {
+                    Form1 form = Ui.StartMainWindow(answers);
+                    try
+                    {
+                        Browse(form, null, Ui.TempDir(), new List<string> { Path.Combine(dir, "b.eml"), Path.Combine(dir, "a.eml") });
+                        Ui.Pump(() => List(form).Items.Count == 2);
+                        Assert.Equal(new[] { "Eml two", "Eml one" }, Subjects(form));
+                        Assert.Empty(Tree(form).Nodes);
+                    }
+                    finally
+                    {
+                        Ui.Close(form);
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void CancelledBrowseChangesNothing()
+        {
+            Ui.Run(() =>
+            {
+                using (var answers = Ui.Answer(f =>
+                {
+                    if (f is BrowseFileDialog)
+                    {
+                        ((BrowseFileDialog)f).fsFolderLocation = "/nonexistent";
+                        f.BeginInvoke((MethodInvoker)(() => Ui.Get<Button>(f, "btnCancel").PerformClick()));
+                        return null;
+                    }
+                    return DialogResult.OK;
+                }))
+                {
+                    Form1 form = Ui.StartMainWindow(answers);
+                    try
+                    {
+                        Ui.Call(form, "btnBrowse_Click", null, null);
+                        Assert.Null(form.fsFolderLocation);
+                        Assert.Empty(Tree(form).Nodes);
+                    }
+                    finally
+                    {
+                        Ui.Close(form);
+                    }
+                }
+            });
+        }
+    }
+}
