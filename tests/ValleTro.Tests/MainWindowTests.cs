@@ -114,6 +114,7 @@ namespace ValleTro.Tests
                         Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
                         SelectNode(form, Tree(form).Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "box.mbox"), 3);
                         Assert.Equal(new[] { "Mbox one", "Mbox two", "Mbox three" }, Subjects(form));
+                        Assert.Equal("Total Messages: 3 Message(s)", Ui.Get<Label>(form, "fYdCp9nHoT").Text);
                         var headers = List(form).Items.Cast<OLVListItem>().Select(i => (clsMessageHeader)i.RowObject).ToArray();
                         Assert.Equal(new[] { false, true, false }, headers.Select(h => h.Att));
                         Assert.Equal("bob@example.com", headers[1].From);

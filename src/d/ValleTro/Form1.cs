@@ -470,14 +470,14 @@ namespace ValleTro
                                     {
                                         this.l5oCLWfrW9.Invoke((MethodInvoker)delegate {
                                             this.l5oCLWfrW9.AddObject(tempheader);
-                                            this.fYdCp9nHoT.Text = "Total Messages: " + classindex.ToString() + " Message(s)";
+                                            this.fYdCp9nHoT.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
                                             this.fYdCp9nHoT.Refresh();
                                         });
                                     }
                                     else
                                     {
                                         this.l5oCLWfrW9.AddObject(tempheader);
-                                        this.fYdCp9nHoT.Text = "Total Messages: " + classindex.ToString() + " Message(s)";
+                                        this.fYdCp9nHoT.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
                                         this.fYdCp9nHoT.Refresh();
                                     }
                                     UeDWDtYUFA.Add(tempheader);
@@ -710,14 +710,14 @@ namespace ValleTro
                                         {
                                             this.l5oCLWfrW9.Invoke((MethodInvoker)delegate {
                                                 this.l5oCLWfrW9.AddObject(tempheader);
-                                                this.fYdCp9nHoT.Text = "Total Messages: " + classindex.ToString() + " Message(s)";
+                                                this.fYdCp9nHoT.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
                                                 this.fYdCp9nHoT.Refresh();
                                             });
                                         }
                                         else
                                         {
                                             this.l5oCLWfrW9.AddObject(tempheader);
-                                            this.fYdCp9nHoT.Text = "Total Messages: " + classindex.ToString() + " Message(s)";
+                                            this.fYdCp9nHoT.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
                                             this.fYdCp9nHoT.Refresh();
                                         }
                                         UeDWDtYUFA.Add(tempheader);
