@@ -69,121 +69,77 @@ namespace ValleTro.Tests
         [Fact]
         public void BrowseFolderLoadsTreeOfMboxFilesAndListsItsEmlFiles()
         {
-            Ui.Run(() =>
+            string dir = MakeMailFolder(), temp = Ui.TempDir();
+            Ui.WithMainWindow(form =>
             {
-                string dir = MakeMailFolder(), temp = Ui.TempDir();
-                using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
-                {
-                    Form1 form = Ui.StartMainWindow(answers);
-                    try
-                    {
-                        Browse(form, dir, temp);
-                        TreeNode root = Tree(form).Nodes.Cast<TreeNode>().Single();
-                        Assert.Equal(dir, root.FullPath);
-                        Assert.Equal(new[] { "box.mbox", "sub" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
-                        TreeNode sub = root.Nodes.Cast<TreeNode>().Single(n => n.Text == "sub");
-                        Assert.Equal("inner.mbox", sub.Nodes[0].Text);
-                        Assert.Equal(Path.Combine(dir, "sub", "inner.mbox"), sub.Nodes[0].FullPath);
-                        Assert.True(root.Checked && sub.Checked && sub.Nodes[0].Checked);
-                        Assert.Equal(temp + Path.DirectorySeparatorChar, Ui.Get<string>(form, "nRjWBQPYVD"));
+                Browse(form, dir, temp);
+                TreeNode root = Tree(form).Nodes.Cast<TreeNode>().Single();
+                Assert.Equal(dir, root.FullPath);
+                Assert.Equal(new[] { "box.mbox", "sub" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
+                TreeNode sub = root.Nodes.Cast<TreeNode>().Single(n => n.Text == "sub");
+                Assert.Equal("inner.mbox", sub.Nodes[0].Text);
+                Assert.Equal(Path.Combine(dir, "sub", "inner.mbox"), sub.Nodes[0].FullPath);
+                Assert.True(root.Checked && sub.Checked && sub.Nodes[0].Checked);
+                Assert.Equal(temp + Path.DirectorySeparatorChar, Ui.Get<string>(form, "nRjWBQPYVD"));
 
-                        // The root is selected after loading: its .eml files are listed.
-                        Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
-                        Assert.Equal(new[] { "Eml one", "Eml two" }, Subjects(form).OrderBy(s => s));
-                    }
-                    finally
-                    {
-                        Ui.Close(form);
-                    }
-                }
+                // The root is selected after loading: its .eml files are listed.
+                Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
+                Assert.Equal(new[] { "Eml one", "Eml two" }, Subjects(form).OrderBy(s => s));
             });
         }
 
         [Fact]
         public void MboxIsSplitAtFromLinesAndPreviewWritesAttachmentAndBody()
         {
-            Ui.Run(() =>
+            string dir = MakeMailFolder(), temp = Ui.TempDir();
+            Ui.WithMainWindow(form =>
             {
-                string dir = MakeMailFolder(), temp = Ui.TempDir();
-                using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
-                {
-                    Form1 form = Ui.StartMainWindow(answers);
-                    try
-                    {
-                        Browse(form, dir, temp);
-                        Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
-                        SelectNode(form, Tree(form).Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "box.mbox"), 3);
-                        Assert.Equal(new[] { "Mbox one", "Mbox two", "Mbox three" }, Subjects(form));
-                        Assert.Equal("Total Messages: 3 Message(s)", Ui.Get<Label>(form, "fYdCp9nHoT").Text);
-                        var headers = List(form).Items.Cast<OLVListItem>().Select(i => (clsMessageHeader)i.RowObject).ToArray();
-                        Assert.Equal(new[] { false, true, false }, headers.Select(h => h.Att));
-                        Assert.Equal("bob@example.com", headers[1].From);
+                Browse(form, dir, temp);
+                Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
+                SelectNode(form, Tree(form).Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "box.mbox"), 3);
+                Assert.Equal(new[] { "Mbox one", "Mbox two", "Mbox three" }, Subjects(form));
+                Assert.Equal("Total Messages: 3 Message(s)", Ui.Get<Label>(form, "fYdCp9nHoT").Text);
+                var headers = List(form).Items.Cast<OLVListItem>().Select(i => (clsMessageHeader)i.RowObject).ToArray();
+                Assert.Equal(new[] { false, true, false }, headers.Select(h => h.Att));
+                Assert.Equal("bob@example.com", headers[1].From);
 
-                        List(form).Items[1].Selected = true;
-                        Assert.Equal("Mbox two", Ui.Get<Label>(form, "f23CP5Q7cN").Text);
-                        Assert.Equal("carol@example.com;", Ui.Get<Label>(form, "SDZCtLfXWX").Text);
-                        Assert.Equal("hello attachment", File.ReadAllText(Path.Combine(temp, "note.txt")));
-                        Assert.Equal("note.txt", Ui.Get<ListView>(form, "eEJCqGC0Dh").Items[0].Text);
+                List(form).Items[1].Selected = true;
+                Assert.Equal("Mbox two", Ui.Get<Label>(form, "f23CP5Q7cN").Text);
+                Assert.Equal("carol@example.com;", Ui.Get<Label>(form, "SDZCtLfXWX").Text);
+                Assert.Equal("hello attachment", File.ReadAllText(Path.Combine(temp, "note.txt")));
+                Assert.Equal("note.txt", Ui.Get<ListView>(form, "eEJCqGC0Dh").Items[0].Text);
 
-                        List(form).Items[1].Selected = false;
-                        List(form).Items[2].Selected = true;
-                        Assert.Contains("<p>third</p>", File.ReadAllText(Path.Combine(temp, "mail.html")));
-                    }
-                    finally
-                    {
-                        Ui.Close(form);
-                    }
-                }
+                List(form).Items[1].Selected = false;
+                List(form).Items[2].Selected = true;
+                Assert.Contains("<p>third</p>", File.ReadAllText(Path.Combine(temp, "mail.html")));
             });
         }
 
         [Fact]
         public void UncheckingFolderUnchecksItsChildren()
         {
-            Ui.Run(() =>
+            string dir = MakeMailFolder();
+            Ui.WithMainWindow(form =>
             {
-                string dir = MakeMailFolder();
-                using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
-                {
-                    Form1 form = Ui.StartMainWindow(answers);
-                    try
-                    {
-                        Browse(form, dir, Ui.TempDir());
-                        TreeNode root = Tree(form).Nodes[0];
-                        root.Checked = false;
-                        Assert.All(root.Nodes.Cast<TreeNode>().Concat(root.Nodes[1].Nodes.Cast<TreeNode>()), n => Assert.False(n.Checked));
-                        root.Checked = true;
-                        Assert.True(root.Nodes[1].Nodes[0].Checked);
-                    }
-                    finally
-                    {
-                        Ui.Close(form);
-                    }
-                }
+                Browse(form, dir, Ui.TempDir());
+                TreeNode root = Tree(form).Nodes[0];
+                root.Checked = false;
+                Assert.All(root.Nodes.Cast<TreeNode>().Concat(root.Nodes[1].Nodes.Cast<TreeNode>()), n => Assert.False(n.Checked));
+                root.Checked = true;
+                Assert.True(root.Nodes[1].Nodes[0].Checked);
             });
         }
 
         [Fact]
         public void FileModeListsTheChosenFiles()
         {
-            Ui.Run(() =>
+            string dir = MakeMailFolder();
+            Ui.WithMainWindow(form =>
             {
-                string dir = MakeMailFolder();
-                using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
-                {
-                    Form1 form = Ui.StartMainWindow(answers);
-                    try
-                    {
-                        Browse(form, null, Ui.TempDir(), new List<string> { Path.Combine(dir, "b.eml"), Path.Combine(dir, "a.eml") });
-                        Ui.Pump(() => List(form).Items.Count == 2);
-                        Assert.Equal(new[] { "Eml two", "Eml one" }, Subjects(form));
-                        Assert.Empty(Tree(form).Nodes);
-                    }
-                    finally
-                    {
-                        Ui.Close(form);
-                    }
-                }
+                Browse(form, null, Ui.TempDir(), new List<string> { Path.Combine(dir, "b.eml"), Path.Combine(dir, "a.eml") });
+                Ui.Pump(() => List(form).Items.Count == 2);
+                Assert.Equal(new[] { "Eml two", "Eml one" }, Subjects(form));
+                Assert.Empty(Tree(form).Nodes);
             });
         }
 

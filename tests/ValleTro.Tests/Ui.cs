@@ -146,6 +146,26 @@ namespace ValleTro.Tests
             return form;
         }
 
+        // Runs a test's body against the main window, started past the trial dialog and closed afterwards.
+        public static void WithMainWindow(Action<Form1> body)
+        {
+            Run(() =>
+            {
+                using (Answerer answers = Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
+                {
+                    Form1 form = StartMainWindow(answers);
+                    try
+                    {
+                        body(form);
+                    }
+                    finally
+                    {
+                        Close(form);
+                    }
+                }
+            });
+        }
+
         public static void Close(Form form)
         {
             using (Answer(f => DialogResult.Yes))
