@@ -21,6 +21,7 @@ namespace ValleTro.Tests
                         Assert.Contains("Unregistered", form.Text);
                         Assert.Equal(Form1.LoadString(950), Ui.Get<string>(form, "activationState"));
                         Assert.NotEqual(Form1.LoadString(1150), Ui.Get<string>(form, "activationState"));
+                        Assert.Equal(form.pd.pd_title + Form1.LoadString(1200) + form.pd.pd_version, form.Text);
                         Assert.Equal("http://localhost/buy", form.pd.pd_buyurl);
                         using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Form1.LoadString(1028)))
                         {
