@@ -198,5 +198,18 @@ namespace ValleTro.Tests
                 Assert.Equal(31, Names(Path.Combine(output, "sub", "box.mbox"), "*.eml").Length);
             });
         }
+
+        [Fact]
+        public void SaveWithAnEmptyTreeOpensNothing()
+        {
+            Ui.WithMainWindow(form =>
+            {
+                using (var answers = Ui.Answer(f => DialogResult.Cancel))
+                {
+                    Ui.Call(form, "SaveToPst_Click", null, null);
+                    Assert.Empty(answers.Log);
+                }
+            });
+        }
     }
 }
