@@ -14,7 +14,7 @@ namespace ValleTro.Tests
             {
                 using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
                 {
-                    Form1 form = Ui.StartMainWindow(answers);
+                    Form1 form = Ui.StartMainWindow();
                     try
                     {
                         Assert.Contains(answers.Log, l => l.StartsWith("EvaluationsDlg"));
@@ -60,7 +60,7 @@ namespace ValleTro.Tests
                     return null;
                 }))
                 {
-                    Form1 form = Ui.StartMainWindow(answers);
+                    Form1 form = Ui.StartMainWindow();
                     try
                     {
                         Ui.Call(form, "Activation_Click", null, null);
@@ -85,7 +85,7 @@ namespace ValleTro.Tests
             {
                 using (var answers = Ui.Answer(f => f is EvaluationsDlg ? DialogResult.OK : DialogResult.No))
                 {
-                    Form1 form = Ui.StartMainWindow(answers);
+                    Form1 form = Ui.StartMainWindow();
                     try
                     {
                         Ui.Call(form, "ExitMenuItem_Click", null, null);

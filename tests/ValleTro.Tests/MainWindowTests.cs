@@ -159,7 +159,7 @@ namespace ValleTro.Tests
                     return DialogResult.OK;
                 }))
                 {
-                    Form1 form = Ui.StartMainWindow(answers);
+                    Form1 form = Ui.StartMainWindow();
                     try
                     {
                         Ui.Call(form, "btnBrowse_Click", null, null);

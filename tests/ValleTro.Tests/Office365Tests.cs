@@ -35,7 +35,7 @@ namespace ValleTro.Tests
                 return done ? DialogResult.Cancel : (DialogResult?)null;
             }))
             {
-                Form1 form = Ui.StartMainWindow(answers);
+                Form1 form = Ui.StartMainWindow();
                 try
                 {
                     form.fsFolderLocation = folder;

@@ -69,7 +69,7 @@ namespace ValleTro.Tests
                 return DialogResult.Yes;
             }))
             {
-                Form1 form = Ui.StartMainWindow(answers);
+                Form1 form = Ui.StartMainWindow();
                 try
                 {
                     form.fsFolderLocation = mail;

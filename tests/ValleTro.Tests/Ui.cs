@@ -138,7 +138,7 @@ namespace ValleTro.Tests
         }
 
         // Starts the main window as Program does, past the trial dialog, and waits for the licence check.
-        public static Form1 StartMainWindow(Answerer answerer)
+        public static Form1 StartMainWindow()
         {
             Form1 form = new Form1();
             form.Show();
@@ -153,7 +153,7 @@ namespace ValleTro.Tests
             {
                 using (Answerer answers = Answer(f => f is EvaluationsDlg ? DialogResult.OK : (DialogResult?)null))
                 {
-                    Form1 form = StartMainWindow(answers);
+                    Form1 form = StartMainWindow();
                     try
                     {
                         body(form);
