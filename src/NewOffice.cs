@@ -756,23 +756,23 @@ namespace ValleTro
             }
             else if (versionString == "Exchange Server 2007 SP1")
             {
-                selectedVersion = ExchangeVersion.Exchange2010;
+                selectedVersion = ExchangeVersion.Exchange2007_SP1;
             }
             else if (versionString == "Exchange Server 2010")
             {
-                selectedVersion = ExchangeVersion.Exchange2010_SP1;
+                selectedVersion = ExchangeVersion.Exchange2010;
             }
             else if (versionString == "Exchange Server 2010 SP1")
             {
-                selectedVersion = ExchangeVersion.Exchange2010_SP2;
+                selectedVersion = ExchangeVersion.Exchange2010_SP1;
             }
             else if (versionString == "Exchange Server 2010 SP2")
             {
-                selectedVersion = ExchangeVersion.Exchange2013;
+                selectedVersion = ExchangeVersion.Exchange2010_SP2;
             }
             else if (versionString == "Exchange Server 2013")
             {
-                selectedVersion = ExchangeVersion.Exchange2013_SP1;
+                selectedVersion = ExchangeVersion.Exchange2013;
             }
             else
             {
@@ -853,9 +853,9 @@ namespace ValleTro
                 {
                     email.Save(foldid);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message);
                 }
                 email = null;
             }
@@ -1869,9 +1869,16 @@ namespace ValleTro
                     MessageBox.Show("Completed", pd.pd_title);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                //ignored
+                BtnClose.Invoke(new MethodInvoker(delegate
+                {
+                    pnlLoading.Visible = false;
+                    loadingCircle.Active = false;
+                    BtnClose.Enabled = true;
+                    grpLogin.Enabled = true;
+                    MessageBox.Show(ex.Message, pd.pd_title);
+                }));
             }
         }
 

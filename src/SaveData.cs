@@ -272,6 +272,10 @@ namespace ValleTro
                         String path = "";
                         foreach (folder_tree_node node in FolderList)
                         {
+                            if (stop_flag == 1)
+                            {
+                                break;
+                            }
                             // 상위에서 체크 해제 할 경우를 체크합니다...
                             if (node.type == "DIRECTORY")
                             {
@@ -337,6 +341,10 @@ namespace ValleTro
 
                                                 foreach (System.IO.FileInfo theFile in fileReader.GetFiles())
                                                 {
+                                                    if (stop_flag == 1)
+                                                    {
+                                                        break;
+                                                    }
                                                     counter++;
                                                     
                                                     String ext = theFile.Extension.ToLower();
@@ -408,7 +416,7 @@ namespace ValleTro
                                             Directory.CreateDirectory(tmpDir);
                                             StringBuilder data = new StringBuilder();
                                             int workpack = 0;
-                                            while (!s.EndOfStream)
+                                            while (!s.EndOfStream && stop_flag == 0)
                                             {
                                                 line = s.ReadLine();
                                                 if (line.StartsWith("From ") || s.EndOfStream)
@@ -530,7 +538,7 @@ namespace ValleTro
                                         Directory.CreateDirectory(tmpDir);
                                         StringBuilder data = new StringBuilder();
                                         int workpack = 0;
-                                        while (!s.EndOfStream)
+                                        while (!s.EndOfStream && stop_flag == 0)
                                         {
                                             line = s.ReadLine();
                                             if (line.StartsWith("From ") || s.EndOfStream)
@@ -605,6 +613,10 @@ namespace ValleTro
                     {
                         foreach (folder_tree_node node in FolderList)
                         {
+                            if (stop_flag == 1)
+                            {
+                                break;
+                            }
                             // 상위에서 체크 해제 할 경우를 체크합니다...
                             if (node.type == "DIRECTORY")
                             {
@@ -668,6 +680,10 @@ namespace ValleTro
 
                                                 foreach (System.IO.FileInfo theFile in fileReader.GetFiles())
                                                 {
+                                                    if (stop_flag == 1)
+                                                    {
+                                                        break;
+                                                    }
                                                     counter++;
                                                     
                                                     String ext = theFile.Extension.ToLower();
@@ -698,6 +714,10 @@ namespace ValleTro
                                                             folFileName = folFileName.Replace("\"", "");
                                                             folFileName = folFileName.Replace("*", "");
                                                             folFileName = RemoveInvalidFileNameChars(folFileName);
+                                                            while (Directory.EnumerateFiles(exportPath).Any(f => System.IO.Path.GetFileNameWithoutExtension(f) == folFileName))
+                                                            {
+                                                                folFileName = folFileName + " (" + counter + ")";
+                                                            }
 
                                                             try
                                                             {
@@ -766,7 +786,7 @@ namespace ValleTro
                                             Directory.CreateDirectory(tmpDir);
                                             StringBuilder data = new StringBuilder();
                                             int workpack = 0;
-                                            while (!s.EndOfStream)
+                                            while (!s.EndOfStream && stop_flag == 0)
                                             {
                                                 line = s.ReadLine();
                                                 if (line.StartsWith("From ") || s.EndOfStream)
@@ -796,6 +816,10 @@ namespace ValleTro
                                                         folFileName = folFileName.Replace("\"", "");
                                                         folFileName = folFileName.Replace("*", "");
                                                         folFileName = RemoveInvalidFileNameChars(folFileName);
+                                                        while (Directory.EnumerateFiles(exportPath).Any(f => System.IO.Path.GetFileNameWithoutExtension(f) == folFileName))
+                                                        {
+                                                            folFileName = folFileName + " (" + workpack + ")";
+                                                        }
 
                                                         try
                                                         {
@@ -915,7 +939,7 @@ namespace ValleTro
                                         Directory.CreateDirectory(tmpDir);
                                         StringBuilder data = new StringBuilder();
                                         int workpack = 0;
-                                        while (!s.EndOfStream)
+                                        while (!s.EndOfStream && stop_flag == 0)
                                         {
                                             line = s.ReadLine();
                                             if (line.StartsWith("From ") || s.EndOfStream)
@@ -948,6 +972,10 @@ namespace ValleTro
                                                     folFileName = folFileName.Replace("\"", "");
                                                     folFileName = folFileName.Replace("*", "");
                                                     folFileName = RemoveInvalidFileNameChars(folFileName);
+                                                    while (Directory.EnumerateFiles(exportPath).Any(f => System.IO.Path.GetFileNameWithoutExtension(f) == folFileName))
+                                                    {
+                                                        folFileName = folFileName + " (" + workpack + ")";
+                                                    }
 
                                                     try
                                                     {
@@ -1021,6 +1049,11 @@ namespace ValleTro
                     }
                 }
 
+                if (stop_flag == 1)
+                {
+                    ReleaseStore();
+                    return;
+                }
                 if (Cancel_button.InvokeRequired)
                 {
                     Cancel_button.Invoke(new MethodInvoker(delegate
@@ -1049,9 +1082,17 @@ namespace ValleTro
 
                 ReleaseStore();
             }
-            catch
+            catch (Exception ex)
             {
-
+                ReleaseStore();
+                Cancel_button.Invoke(new MethodInvoker(delegate
+                {
+                    process_panel.Visible = false;
+                    loadingCircle1.Active = false;
+                    Cancel_button.Enabled = true;
+                    folderTreeView.Enabled = true;
+                    MessageBox.Show(ex.Message, pd.pd_title);
+                }));
             }
         }
 
@@ -1139,12 +1180,12 @@ namespace ValleTro
                 pstDestFile.Store.ChangeDisplayName(PSTStoreName);
                 try
                 {
-                    pstDestFile.CreatePredefinedFolder("Inbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Tasks);
-                    pstDestFile.CreatePredefinedFolder("Outbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Inbox);
-                    pstDestFile.CreatePredefinedFolder("Serch Folder", Aspose.Email.Storage.Pst.StandardIpmFolder.Outbox);
-                    pstDestFile.CreatePredefinedFolder("Send Items", Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
+                    pstDestFile.CreatePredefinedFolder("Inbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Inbox);
+                    pstDestFile.CreatePredefinedFolder("Outbox", Aspose.Email.Storage.Pst.StandardIpmFolder.Outbox);
+                    pstDestFile.CreatePredefinedFolder("Serch Folder", Aspose.Email.Storage.Pst.StandardIpmFolder.Tasks);
+                    pstDestFile.CreatePredefinedFolder("Send Items", Aspose.Email.Storage.Pst.StandardIpmFolder.SentItems);
                     pstDestFile.CreatePredefinedFolder("Common View", Aspose.Email.Storage.Pst.StandardIpmFolder.Journal);
-                    pstDestFile.CreatePredefinedFolder("Calendar", Aspose.Email.Storage.Pst.StandardIpmFolder.Notes);
+                    pstDestFile.CreatePredefinedFolder("Calendar", Aspose.Email.Storage.Pst.StandardIpmFolder.Appointments);
                     pstDestFile.CreatePredefinedFolder("Deleted Items", Aspose.Email.Storage.Pst.StandardIpmFolder.DeletedItems);
                 } catch { }
             }
@@ -1725,6 +1766,7 @@ namespace ValleTro
 
         private void SaveData_FormClosing(object sender, FormClosingEventArgs e)
         {
+            stop_flag = 1;
             try
             {
                 if (backgroundThread.ThreadState.ToString() == System.Threading.ThreadState.Running.ToString())

@@ -585,7 +585,7 @@ namespace ValleTro
                 }
                 else
                 {
-                    if ((txtUserName.Text.Length <= 4) || (!txtUserName.Text.Contains("@")) || (!txtUserName.Text.Contains(".com")))
+                    if ((txtUserName.Text.Length <= 4) || (!txtUserName.Text.Contains("@")) || (!txtUserName.Text.Substring(txtUserName.Text.IndexOf('@')).Contains(".")))
                     {
                         MessageBox.Show("Please enter valid emailid.", pd.pd_title);
                         txtUserName.Focus();
@@ -878,7 +878,7 @@ namespace ValleTro
                 {
                     message.Save(fid);
                 }
-                catch (Exception) { }
+                catch (Exception ex) { MessageBox.Show(ex.Message); }
                 message = null;
             }
             catch (Exception ex)

@@ -771,6 +771,10 @@ namespace ValleTro
                         this.CreatePST(this.getPSTPath(this.rootProductFolder), this.DestinationStoreName);
                         foreach (folder_tree_node node in this.FolderList)
                         {
+                            if (this.CancelSave == 1)
+                            {
+                                break;
+                            }
                             if (node.type == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9626))
                             {
                                 if (this.IsChecked(node.currentNode))
@@ -828,6 +832,10 @@ namespace ValleTro
                                                 int counter = filecount;
                                                 foreach (FileInfo theFile in di.GetFiles())
                                                 {
+                                                    if (this.CancelSave == 1)
+                                                    {
+                                                        break;
+                                                    }
                                                     i++;
                                                     string extension = theFile.Extension.ToLower();
                                                     try
@@ -900,7 +908,7 @@ namespace ValleTro
                                             Directory.CreateDirectory(tpath);
                                             var sb = new StringBuilder();
                                             int j = 0;
-                                            while (!sr.EndOfStream)
+                                            while (!sr.EndOfStream && this.CancelSave == 0)
                                             {
                                                 read = sr.ReadLine();
                                                 if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
@@ -1014,7 +1022,7 @@ namespace ValleTro
                                         Directory.CreateDirectory(tpath);
                                         var sb = new StringBuilder();
                                         int j = 0;
-                                        while (!sr.EndOfStream)
+                                        while (!sr.EndOfStream && this.CancelSave == 0)
                                         {
                                             read = sr.ReadLine();
                                             if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
@@ -1079,6 +1087,10 @@ namespace ValleTro
                     {
                         foreach (folder_tree_node node in this.FolderList)
                         {
+                            if (this.CancelSave == 1)
+                            {
+                                break;
+                            }
                             if (node.type == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9626))
                             {
                                 if (this.IsChecked(node.currentNode))
@@ -1139,6 +1151,10 @@ namespace ValleTro
                                                 int counter = filecount;
                                                 foreach (FileInfo theFile in di.GetFiles())
                                                 {
+                                                    if (this.CancelSave == 1)
+                                                    {
+                                                        break;
+                                                    }
                                                     i++;
                                                     string extension = theFile.Extension.ToLower();
                                                     try
@@ -1170,6 +1186,10 @@ namespace ValleTro
                                                             filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15464), "");
                                                             filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15470), "");
                                                             filename = RemoveInvalidCharacters(filename);
+                                                            while (Directory.EnumerateFiles(destinationDirectory).Any(f => Path.GetFileNameWithoutExtension(f) == filename))
+                                                            {
+                                                                filename = filename + " (" + i + ")";
+                                                            }
                                                             try
                                                             {
                                                                 if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15402))
@@ -1240,7 +1260,7 @@ namespace ValleTro
                                             Directory.CreateDirectory(tpath);
                                             var sb = new StringBuilder();
                                             int j = 0;
-                                            while (!sr.EndOfStream)
+                                            while (!sr.EndOfStream && this.CancelSave == 0)
                                             {
                                                 read = sr.ReadLine();
                                                 if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
@@ -1272,6 +1292,10 @@ namespace ValleTro
                                                         filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15464), "");
                                                         filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15470), "");
                                                         filename = RemoveInvalidCharacters(filename);
+                                                        while (Directory.EnumerateFiles(destinationDirectory).Any(f => Path.GetFileNameWithoutExtension(f) == filename))
+                                                        {
+                                                            filename = filename + " (" + j + ")";
+                                                        }
                                                         try
                                                         {
                                                             if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15402))
@@ -1381,7 +1405,7 @@ namespace ValleTro
                                         Directory.CreateDirectory(tpath);
                                         var sb = new StringBuilder();
                                         int j = 0;
-                                        while (!sr.EndOfStream)
+                                        while (!sr.EndOfStream && this.CancelSave == 0)
                                         {
                                             read = sr.ReadLine();
                                             if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
@@ -1413,6 +1437,10 @@ namespace ValleTro
                                                     filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15464), "");
                                                     filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15470), "");
                                                     filename = RemoveInvalidCharacters(filename);
+                                                    while (Directory.EnumerateFiles(destinationDirectory).Any(f => Path.GetFileNameWithoutExtension(f) == filename))
+                                                    {
+                                                        filename = filename + " (" + j + ")";
+                                                    }
                                                     try
                                                     {
                                                         if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15402))
@@ -1473,6 +1501,11 @@ namespace ValleTro
                     }
                 }
 
+                if (this.CancelSave == 1)
+                {
+                    this.ReleaseStore();
+                    return;
+                }
                 if (this.btnConvert.InvokeRequired)
                 {
                     this.btnConvert.Invoke((MethodInvoker)delegate ()
@@ -1498,8 +1531,16 @@ namespace ValleTro
                 }
                 this.ReleaseStore();
             }
-            catch
+            catch (Exception ex)
             {
+                this.ReleaseStore();
+                this.btnConvert.Invoke((MethodInvoker)delegate ()
+                {
+                    this.pnlLoading.Visible = false;
+                    this.loadingCircle2.Active = false;
+                    this.btnConvert.Enabled = true;
+                    MessageBox.Show(ex.Message, this.pd.pd_title);
+                });
             }
         }
 
@@ -1595,12 +1636,12 @@ namespace ValleTro
 				this.f_storage.Store.ChangeDisplayName(PSTStoreName);
 				try
 				{
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3786), StandardIpmFolder.DeletedItems);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3714), StandardIpmFolder.Outbox);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3952), StandardIpmFolder.SentItems);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3662), StandardIpmFolder.Appointments);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15598), StandardIpmFolder.Journal);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3574), StandardIpmFolder.Contacts);
+					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3786), StandardIpmFolder.Appointments);
+					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3714), StandardIpmFolder.Contacts);
+					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3952), StandardIpmFolder.Journal);
+					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3662), StandardIpmFolder.Inbox);
+					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15598), StandardIpmFolder.Outbox);
+					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3574), StandardIpmFolder.SentItems);
 					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3698), StandardIpmFolder.Tasks);
 				}
 				catch
@@ -2150,6 +2191,7 @@ namespace ValleTro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SaveDataNew_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			this.CancelSave = 1;
 			try
 			{
 				if ((this.workerThread.ThreadState).ToString() == (System.Threading.ThreadState.Running).ToString() && this.workerThread != null)

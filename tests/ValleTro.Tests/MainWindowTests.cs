@@ -136,9 +136,12 @@ namespace ValleTro.Tests
             string dir = MakeMailFolder();
             Ui.WithMainWindow(form =>
             {
-                Browse(form, null, Ui.TempDir(), new List<string> { Path.Combine(dir, "b.eml"), Path.Combine(dir, "a.eml") });
+                string empty = Path.Combine(dir, "empty.eml"); // cannot be parsed: reported, and the others still listed
+                File.WriteAllText(empty, "");
+                List<string> log = Browse(form, null, Ui.TempDir(), new List<string> { empty, Path.Combine(dir, "b.eml"), Path.Combine(dir, "a.eml") });
                 Ui.Pump(() => List(form).Items.Count == 2);
                 Assert.Equal(new[] { "Eml two", "Eml one" }, Subjects(form));
+                Assert.Contains(log, l => l.StartsWith("MessageBoxForm: " + empty + ": "));
                 Assert.Empty(Tree(form).Nodes);
             });
         }

@@ -85,15 +85,18 @@ namespace ValleTro.Tests
                     "\nFrom ben@example.com Mon Sep  2 11:00:00 2024\n" + Ui.Eml("ben@example.com", "Mbox two", "last line"));
                 string root = Mailbox();
                 bool urlOff = false, urlOn = false;
+                NewOffice365 dialog = null;
 
                 string[] log = Upload(src, dlg =>
                 {
+                    dialog = dlg;
                     urlOff = !Ui.Get<TextBox>(dlg, "txtServerUrl").Enabled;
                     if (exchange)
                     {
                         Ui.Get<RadioButton>(dlg, "rbExchangeServer").Checked = true;
                         urlOn = Ui.Get<TextBox>(dlg, "txtServerUrl").Enabled && Ui.Get<ComboBox>(dlg, "cmbVersion").Enabled;
                         Set(dlg, "txtServerUrl", host);
+                        Ui.Get<ComboBox>(dlg, "cmbVersion").SelectedItem = "Exchange Server 2010";
                     }
                     Set(dlg, "txtUserName", User);
                     Set(dlg, "txtPassword", "secret");
@@ -102,6 +105,8 @@ namespace ValleTro.Tests
                 Assert.Contains("MessageBoxForm: Completed", log);
                 Assert.True(urlOff);
                 Assert.Equal(exchange, urlOn);
+                if (exchange) // the schema version asked for is the one picked
+                    Assert.Equal("Exchange2010", Ui.Get<object>(Ui.Get<object>(dialog, "exservices"), "Version").ToString());
                 string box = Path.Combine(root, host, User, "Mail");
                 Assert.Equal("IPF.Note", File.ReadAllText(Path.Combine(box, ".folderclass")));
                 Assert.Equal(new[] { "Root one" }, Subjects(box));

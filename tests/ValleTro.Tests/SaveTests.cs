@@ -36,8 +36,10 @@ namespace ValleTro.Tests
         // Loads the folder into the main window's tree as Browse does, lets prepare change the tree, then runs
         // Save: the dialog's Browse (its folder picker answered with a new destination), the radio whose caption
         // names the format (its handler sets the type), Convert,
-        // the trial prompt (Yes) and the done message; returns the dated output folder and the dialogs seen.
-        static (string output, List<string> log) Convert(string mail, string format, Action<TreeNode> prepare = null)
+        // the trial prompt (Yes) and the done message (or the message that finished names); beforeConvert sees the
+        // dialog just before Convert, running while it converts. Returns the dated output folder (if any) and the dialogs seen.
+        static (string output, List<string> log) Convert(string mail, string format, Action<TreeNode> prepare = null,
+            Action<SaveDataNew> beforeConvert = null, Action<SaveDataNew> running = null, Func<string, bool> finished = null)
         {
             string dest = Ui.TempDir();
             bool started = false, done = false;
@@ -55,9 +57,11 @@ namespace ValleTro.Tests
                             Ui.Get<Button>(s, "btnBrowseSaveData").PerformClick();
                             Ui.Get<GroupBox>(s, "gbDestinationStoreName").Controls.OfType<RadioButton>()
                                 .First(r => r.Text.Split(' ').Contains(format)).Checked = true;
+                            beforeConvert?.Invoke(s);
                             Ui.Get<Button>(s, "btnConvert").PerformClick();
                         });
                     }
+                    else running?.Invoke(s);
                     return done || DateTime.Now > giveUp ? DialogResult.Cancel : (DialogResult?)null;
                 }
                 if (f.GetType().Name == "DialogForm" && Ui.Get<object>(f, "owner") is FolderBrowserDialog fb) // Mono's folder picker
@@ -65,7 +69,7 @@ namespace ValleTro.Tests
                     fb.SelectedPath = dest;
                     return DialogResult.OK;
                 }
-                done |= Ui.MessageText(f) == Form1.LoadString(15502);
+                done |= (finished ?? (t => t == Form1.LoadString(15502)))(Ui.MessageText(f));
                 return DialogResult.Yes;
             }))
             {
@@ -83,7 +87,7 @@ namespace ValleTro.Tests
                     Ui.Close(form);
                 }
                 Assert.True(done, string.Join("\n", answers.Log));
-                return (Directory.GetDirectories(dest).Single(), answers.Log);
+                return (Directory.GetDirectories(dest).SingleOrDefault(), answers.Log);
             }
         }
 
@@ -106,6 +110,12 @@ namespace ValleTro.Tests
                     Assert.Equal(2, mail.ContentCount);
                     Assert.Equal(new[] { "box.mbox:3", "sub:1" }, mail.GetSubFolders().Select(f => f.DisplayName + ":" + f.ContentCount).OrderBy(n => n));
                     Assert.Equal("\\mail\\sub", mail.GetSubFolders().Single(f => f.DisplayName == "sub").RetrieveFullPath());
+                    var classes = pst.RootFolder.GetSubFolders().ToDictionary(f => f.DisplayName, f => f.ContainerClass);
+                    Assert.Equal("IPF.Appointment", classes["Calendar"]);
+                    Assert.Equal("IPF.Contact", classes["Contacts"]);
+                    Assert.Equal("IPF.Journal", classes["Journal"]);
+                    Assert.Equal("IPF.Note", classes["Inbox"]);
+                    Assert.Equal("IPF.Note", classes["Sent Items"]);
                 }
             });
         }
@@ -130,12 +140,16 @@ namespace ValleTro.Tests
         {
             Ui.Run(() =>
             {
-                string mail = Path.Combine(Convert(MakeMail(), "EML").output, "mail");
-                Assert.Equal(new[] { "Alpha.eml", "Beta.eml" }, Names(mail, "*"));
+                string source = MakeMail();
+                File.WriteAllText(Path.Combine(source, "d.eml"), Ui.Eml("dora@example.com", "Alpha", "second alpha")); // same subject
+                string mail = Path.Combine(Convert(source, "EML").output, "mail");
+                Assert.Equal(new[] { "Alpha.eml", "Beta.eml" }, Names(mail, "*").Where(n => !n.StartsWith("Alpha (")));
                 Assert.Equal(new[] { "Gamma.eml" }, Names(Path.Combine(mail, "sub"), "*"));
-                string alpha = File.ReadAllText(Path.Combine(mail, "Alpha.eml"));
-                Assert.Contains("Subject: Alpha", alpha);
-                Assert.Contains("alpha body", alpha);
+                string[] alphas = Names(mail, "Alpha*.eml").Select(n => File.ReadAllText(Path.Combine(mail, n))).ToArray();
+                Assert.Equal(2, alphas.Length); // both messages named Alpha are kept
+                Assert.All(alphas, alpha => Assert.Contains("Subject: Alpha", alpha));
+                Assert.Single(alphas, alpha => alpha.Contains("alpha body"));
+                Assert.Single(alphas, alpha => alpha.Contains("second alpha"));
                 string three = File.ReadAllText(Path.Combine(mail, "box.mbox", "Mbox 3.eml"));
                 Assert.StartsWith("From: box@example.com", three);
                 Assert.Contains("mbox body 3", three);
@@ -196,6 +210,55 @@ namespace ValleTro.Tests
                 string output = Path.Combine(Convert(many, "EML").output, "many");
                 Assert.Equal(30, Names(output, "*.eml").Length);
                 Assert.Equal(31, Names(Path.Combine(output, "sub", "box.mbox"), "*.eml").Length);
+            });
+        }
+
+        [Fact]
+        public void CancelStopsAfterTheMessageBeingSaved()
+        {
+            Ui.Run(() =>
+            {
+                string many = Path.Combine(Ui.TempDir(), "many");
+                for (int d = 0; d < 3; d++)
+                {
+                    Directory.CreateDirectory(Path.Combine(many, "f" + d));
+                    for (int i = 0; i < 30; i++)
+                        File.WriteAllText(Path.Combine(many, "f" + d, i + ".eml"), Ui.Eml("x@example.com", "Many " + i, "many"));
+                }
+                string output = null;
+                int atCancel = -1;
+                Func<int> count = () => Directory.GetFiles(output, "*.eml", SearchOption.AllDirectories).Length;
+                Convert(many, "EML", running: s =>
+                {
+                    if (output != null || !Ui.Get<Panel>(s, "pnlLoading").Visible) return;
+                    output = Ui.Get<string>(s, "archiveAllMessagesPath"); // converting: Cancel, then Yes
+                    s.BeginInvoke((MethodInvoker)Ui.Get<Button>(s, "btnCancel").PerformClick);
+                }, finished: t => t == Form1.LoadString(17100) && (atCancel = count()) >= 0);
+
+                using (var late = Ui.Answer(f => DialogResult.OK))
+                {
+                    DateTime end = DateTime.Now.AddSeconds(3);
+                    Ui.Pump(() => DateTime.Now > end);
+                    Assert.DoesNotContain(late.Log, l => l.Contains(Form1.LoadString(15502)));
+                    Assert.InRange(count(), atCancel, atCancel + 2);
+                }
+            });
+        }
+
+        [Fact]
+        public void FailedConvertIsReportedAndTheDialogIsUsableAgain()
+        {
+            Ui.Run(() =>
+            {
+                SaveDataNew dialog = null;
+                var (output, log) = Convert(MakeMail(), "PST", beforeConvert: s =>
+                {
+                    dialog = s;
+                    Directory.Delete(Ui.Get<string>(s, "archiveAllMessagesPath")); // the chosen destination is removed
+                }, finished: t => t.Contains("Could not find a part of the path"));
+                Assert.Null(output);
+                Assert.DoesNotContain(log, l => l.Contains(Form1.LoadString(15502)));
+                Assert.True(Ui.Get<Button>(dialog, "btnConvert").Enabled);
             });
         }
 

@@ -80,7 +80,15 @@ namespace ValleTro
                         bccs = "";
                         subject = "";
                         recieveddate = "";
-                        this.GZ2W3eu0X8 = Mime.Parse(emlfile);
+                        try
+                        {
+                            this.GZ2W3eu0X8 = Mime.Parse(emlfile);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(emlfile + ": " + ex.Message, pd.pd_title);
+                            continue;
+                        }
                         MimeEntity[] mimeEntities = GZ2W3eu0X8.MimeEntities;
 
                         if (mimeEntities != null)

@@ -86,7 +86,15 @@ namespace ValleTro
                             bccs = "";
                             subject = "";
                             recieveddate = "";
-                            this.GZ2W3eu0X8 = Mime.Parse(filsInfo.FullName);
+                            try
+                            {
+                                this.GZ2W3eu0X8 = Mime.Parse(filsInfo.FullName);
+                            }
+                            catch (Exception ex)
+                            {
+                                MessageBox.Show(filsInfo.FullName + ": " + ex.Message, pd.pd_title);
+                                continue;
+                            }
                             MimeEntity[] mimeEntities = GZ2W3eu0X8.MimeEntities;
                             if (mimeEntities != null)
                             {
