@@ -714,7 +714,7 @@ namespace ValleTro
                                                             folFileName = folFileName.Replace("\"", "");
                                                             folFileName = folFileName.Replace("*", "");
                                                             folFileName = RemoveInvalidFileNameChars(folFileName);
-                                                            while (Directory.EnumerateFiles(exportPath).Any(f => System.IO.Path.GetFileNameWithoutExtension(f) == folFileName))
+                                                            while (new[] { ".eml", ".emlx", ".msg", ".htm" }.Any(ext => File.Exists(exportPath + "\\" + folFileName + ext)))
                                                             {
                                                                 folFileName = folFileName + " (" + counter + ")";
                                                             }
@@ -816,7 +816,7 @@ namespace ValleTro
                                                         folFileName = folFileName.Replace("\"", "");
                                                         folFileName = folFileName.Replace("*", "");
                                                         folFileName = RemoveInvalidFileNameChars(folFileName);
-                                                        while (Directory.EnumerateFiles(exportPath).Any(f => System.IO.Path.GetFileNameWithoutExtension(f) == folFileName))
+                                                        while (new[] { ".eml", ".emlx", ".msg", ".htm" }.Any(ext => File.Exists(exportPath + "\\" + folFileName + ext)))
                                                         {
                                                             folFileName = folFileName + " (" + workpack + ")";
                                                         }
@@ -972,7 +972,7 @@ namespace ValleTro
                                                     folFileName = folFileName.Replace("\"", "");
                                                     folFileName = folFileName.Replace("*", "");
                                                     folFileName = RemoveInvalidFileNameChars(folFileName);
-                                                    while (Directory.EnumerateFiles(exportPath).Any(f => System.IO.Path.GetFileNameWithoutExtension(f) == folFileName))
+                                                    while (new[] { ".eml", ".emlx", ".msg", ".htm" }.Any(ext => File.Exists(exportPath + "\\" + folFileName + ext)))
                                                     {
                                                         folFileName = folFileName + " (" + workpack + ")";
                                                     }

@@ -1186,7 +1186,7 @@ namespace ValleTro
                                                             filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15464), "");
                                                             filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15470), "");
                                                             filename = RemoveInvalidCharacters(filename);
-                                                            while (Directory.EnumerateFiles(destinationDirectory).Any(f => Path.GetFileNameWithoutExtension(f) == filename))
+                                                            while (new[] { vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15476), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15488) }.Any(ext => File.Exists(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + ext)))
                                                             {
                                                                 filename = filename + " (" + i + ")";
                                                             }
@@ -1292,7 +1292,7 @@ namespace ValleTro
                                                         filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15464), "");
                                                         filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15470), "");
                                                         filename = RemoveInvalidCharacters(filename);
-                                                        while (Directory.EnumerateFiles(destinationDirectory).Any(f => Path.GetFileNameWithoutExtension(f) == filename))
+                                                        while (new[] { vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15476), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15488) }.Any(ext => File.Exists(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + ext)))
                                                         {
                                                             filename = filename + " (" + j + ")";
                                                         }
@@ -1437,7 +1437,7 @@ namespace ValleTro
                                                     filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15464), "");
                                                     filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15470), "");
                                                     filename = RemoveInvalidCharacters(filename);
-                                                    while (Directory.EnumerateFiles(destinationDirectory).Any(f => Path.GetFileNameWithoutExtension(f) == filename))
+                                                    while (new[] { vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15476), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15488) }.Any(ext => File.Exists(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + ext)))
                                                     {
                                                         filename = filename + " (" + j + ")";
                                                     }
