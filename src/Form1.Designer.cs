@@ -9,7 +9,6 @@ namespace ValleTro
 {
     partial class Form1
     {
-        private static FormClosedEventHandler MX9CTgLM25;
         private string actDays;
         private ToolStripMenuItem helpMenuItem;
         private ToolStripMenuItem aboutMenuItem;
@@ -32,7 +31,7 @@ namespace ValleTro
 
         private void InitializeComponent()
         {
-            this.uJrWXPrFsC = new System.ComponentModel.Container();
+            this.components = new System.ComponentModel.Container();
             this.menuStrip1 = new MenuStrip();
             this.toolStripMenuItem1 = new ToolStripMenuItem();
             this.toolStripMenuItem2 = new ToolStripMenuItem();
@@ -58,55 +57,55 @@ namespace ValleTro
             this.toolStripButton5 = new ToolStripButton();
             this.toolStripSeparator5 = new ToolStripSeparator();
             this.toolStripButton6 = new ToolStripButton();
-            this.t68CjgX4mU = new StatusStrip();
-            this.iDNCA2kUHc = new ToolStripProgressBar();
-            this.GOSCaV7200 = new ToolStripStatusLabel();
-            this.capCM2XuVn = new SplitContainer();
-            this.esJCcM2sUu = new SplitContainer();
+            this.statusStrip1 = new StatusStrip();
+            this.progressBar1 = new ToolStripProgressBar();
+            this.lblNoOfMessages = new ToolStripStatusLabel();
+            this.splitContainer1 = new SplitContainer();
+            this.splitContainer2 = new SplitContainer();
             this.label1 = new Label();
-            this.t8pCvBJNh3 = new TreeView();
-            this.contextMenuStrip1 = new ContextMenuStrip(this.uJrWXPrFsC);
+            this.treeViewFolder = new TreeView();
+            this.contextMenuStrip1 = new ContextMenuStrip(this.components);
             this.toolStripMenuItem9 = new ToolStripMenuItem();
-            this.imageList1 = new ImageList(this.uJrWXPrFsC);
-            this.p64CnlTYWZ = new Panel();
-            this.NQ6CFmSqp1 = new MRG.Controls.UI.LoadingCircle();
-            this.fYdCp9nHoT = new Label();
-            this.l5oCLWfrW9 = new FastObjectListView();
+            this.imageList1 = new ImageList(this.components);
+            this.panelLoader = new Panel();
+            this.loadingCircle1 = new MRG.Controls.UI.LoadingCircle();
+            this.label12 = new Label();
+            this.dataListView_messages = new FastObjectListView();
             this.columnHeaderIsAttachment = new OLVColumn();
             this.olvColumn1 = new OLVColumn();
             this.olvColumn4 = new OLVColumn();
             this.olvColumn5 = new OLVColumn();
             this.olvColumn6 = new OLVColumn();
             this.columnHeader_Icon = new OLVColumn();
-            this.imageList2 = new ImageList(this.uJrWXPrFsC);
+            this.imageList2 = new ImageList(this.components);
             this.panel1 = new Panel();
             this.pictureBox1 = new PictureBox();
             this.button1 = new Button();
             this.label2 = new Label();
-            this.lqnCBWLGS2 = new Label();
+            this.label3 = new Label();
             this.label4 = new Label();
-            this.f23CP5Q7cN = new Label();
+            this.label5 = new Label();
             this.label6 = new Label();
-            this.Or8CfLpnC6 = new Label();
+            this.label7 = new Label();
             this.label8 = new Label();
-            this.xPNCZCV9li = new Label();
+            this.label9 = new Label();
             this.label10 = new Label();
-            this.SDZCtLfXWX = new Label();
+            this.label11 = new Label();
             this.panel2 = new Panel();
-            this.eEJCqGC0Dh = new ListView();
+            this.listView1 = new ListView();
             this.panel3 = new Panel();
-            this.pjcC4Z7YIi = new WebBrowser();
+            this.webBrowser1 = new WebBrowser();
             this.menuStrip1.SuspendLayout();
             this.toolStrip1.SuspendLayout();
-            this.t68CjgX4mU.SuspendLayout();
-            this.capCM2XuVn.Panel1.SuspendLayout();
-            this.capCM2XuVn.Panel2.SuspendLayout();
-            this.capCM2XuVn.SuspendLayout();
-            this.esJCcM2sUu.Panel1.SuspendLayout();
-            this.esJCcM2sUu.Panel2.SuspendLayout();
-            this.esJCcM2sUu.SuspendLayout();
+            this.statusStrip1.SuspendLayout();
+            this.splitContainer1.Panel1.SuspendLayout();
+            this.splitContainer1.Panel2.SuspendLayout();
+            this.splitContainer1.SuspendLayout();
+            this.splitContainer2.Panel1.SuspendLayout();
+            this.splitContainer2.Panel2.SuspendLayout();
+            this.splitContainer2.SuspendLayout();
             this.contextMenuStrip1.SuspendLayout();
-            this.p64CnlTYWZ.SuspendLayout();
+            this.panelLoader.SuspendLayout();
             this.panel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.panel2.SuspendLayout();
@@ -212,32 +211,32 @@ namespace ValleTro
             this.toolStripButton6.Text = "Support";
             this.toolStripButton6.Click += new EventHandler(this.SupportButton_Click);
             // 
-            // t68CjgX4mU
+            // statusStrip1
             // 
-            this.t68CjgX4mU.Items.AddRange(new ToolStripItem[] {
-            this.iDNCA2kUHc,
-            this.GOSCaV7200});
-            this.t68CjgX4mU.Location = new Point(0, 678);
-            this.t68CjgX4mU.Name = "t68CjgX4mU";
-            this.t68CjgX4mU.Size = new Size(1000, 22);
-            this.t68CjgX4mU.TabIndex = 3;
-            this.iDNCA2kUHc.Name = "iDNCA2kUHc";
-            this.iDNCA2kUHc.Size = new Size(200, 16);
-            this.GOSCaV7200.Name = "GOSCaV7200";
-            this.GOSCaV7200.Size = new Size(0, 17);
+            this.statusStrip1.Items.AddRange(new ToolStripItem[] {
+            this.progressBar1,
+            this.lblNoOfMessages});
+            this.statusStrip1.Location = new Point(0, 678);
+            this.statusStrip1.Name = "statusStrip1";
+            this.statusStrip1.Size = new Size(1000, 22);
+            this.statusStrip1.TabIndex = 3;
+            this.progressBar1.Name = "progressBar1";
+            this.progressBar1.Size = new Size(200, 16);
+            this.lblNoOfMessages.Name = "lblNoOfMessages";
+            this.lblNoOfMessages.Size = new Size(0, 17);
             // 
-            // capCM2XuVn
+            // splitContainer1
             // 
-            this.capCM2XuVn.Dock = DockStyle.Fill;
-            this.capCM2XuVn.Location = new Point(0, 49);
-            this.capCM2XuVn.Name = "capCM2XuVn";
-            this.capCM2XuVn.Panel1.Controls.Add(this.p64CnlTYWZ);
-            this.capCM2XuVn.Panel1.Controls.Add(this.t8pCvBJNh3);
-            this.capCM2XuVn.Panel1.Controls.Add(this.label1);
-            this.capCM2XuVn.Panel2.Controls.Add(this.esJCcM2sUu);
-            this.capCM2XuVn.Size = new Size(1000, 629);
-            this.capCM2XuVn.SplitterDistance = 280;
-            this.capCM2XuVn.TabIndex = 2;
+            this.splitContainer1.Dock = DockStyle.Fill;
+            this.splitContainer1.Location = new Point(0, 49);
+            this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Panel1.Controls.Add(this.panelLoader);
+            this.splitContainer1.Panel1.Controls.Add(this.treeViewFolder);
+            this.splitContainer1.Panel1.Controls.Add(this.label1);
+            this.splitContainer1.Panel2.Controls.Add(this.splitContainer2);
+            this.splitContainer1.Size = new Size(1000, 629);
+            this.splitContainer1.SplitterDistance = 280;
+            this.splitContainer1.TabIndex = 2;
             // 
             // label1
             // 
@@ -246,17 +245,17 @@ namespace ValleTro
             this.label1.Size = new Size(280, 20);
             this.label1.Text = "Folders";
             // 
-            // t8pCvBJNh3
+            // treeViewFolder
             // 
-            this.t8pCvBJNh3.CheckBoxes = true;
-            this.t8pCvBJNh3.ContextMenuStrip = this.contextMenuStrip1;
-            this.t8pCvBJNh3.Dock = DockStyle.Fill;
-            this.t8pCvBJNh3.HideSelection = false;
-            this.t8pCvBJNh3.Name = "t8pCvBJNh3";
-            this.t8pCvBJNh3.PathSeparator = Path.DirectorySeparatorChar.ToString();
-            this.t8pCvBJNh3.TabIndex = 0;
-            this.t8pCvBJNh3.AfterCheck += new TreeViewEventHandler(this.FolderTree_AfterCheck);
-            this.t8pCvBJNh3.AfterSelect += new TreeViewEventHandler(this.TreeVIEW_AfterDoubleClick);
+            this.treeViewFolder.CheckBoxes = true;
+            this.treeViewFolder.ContextMenuStrip = this.contextMenuStrip1;
+            this.treeViewFolder.Dock = DockStyle.Fill;
+            this.treeViewFolder.HideSelection = false;
+            this.treeViewFolder.Name = "treeViewFolder";
+            this.treeViewFolder.PathSeparator = Path.DirectorySeparatorChar.ToString();
+            this.treeViewFolder.TabIndex = 0;
+            this.treeViewFolder.AfterCheck += new TreeViewEventHandler(this.FolderTree_AfterCheck);
+            this.treeViewFolder.AfterSelect += new TreeViewEventHandler(this.TreeVIEW_AfterDoubleClick);
             // 
             // contextMenuStrip1
             // 
@@ -276,62 +275,62 @@ namespace ValleTro
                 this.imageList1.Images.Add(new Bitmap(16, 16));
             }
             // 
-            // p64CnlTYWZ
+            // panelLoader
             // 
-            this.p64CnlTYWZ.Anchor = AnchorStyles.None;
-            this.p64CnlTYWZ.Controls.Add(this.NQ6CFmSqp1);
-            this.p64CnlTYWZ.Location = new Point(110, 280);
-            this.p64CnlTYWZ.Name = "p64CnlTYWZ";
-            this.p64CnlTYWZ.Size = new Size(60, 60);
-            this.p64CnlTYWZ.Visible = false;
+            this.panelLoader.Anchor = AnchorStyles.None;
+            this.panelLoader.Controls.Add(this.loadingCircle1);
+            this.panelLoader.Location = new Point(110, 280);
+            this.panelLoader.Name = "panelLoader";
+            this.panelLoader.Size = new Size(60, 60);
+            this.panelLoader.Visible = false;
             // 
-            // NQ6CFmSqp1
+            // loadingCircle1
             // 
-            this.NQ6CFmSqp1.Active = false;
-            this.NQ6CFmSqp1.BackColor = Color.Transparent;
-            this.NQ6CFmSqp1.Color = Color.DarkGray;
-            this.NQ6CFmSqp1.Dock = DockStyle.Fill;
-            this.NQ6CFmSqp1.Name = "NQ6CFmSqp1";
-            this.NQ6CFmSqp1.StylePreset = MRG.Controls.UI.LoadingCircle.StylePresets.MacOSX;
-            this.NQ6CFmSqp1.RotationSpeed = 80;
+            this.loadingCircle1.Active = false;
+            this.loadingCircle1.BackColor = Color.Transparent;
+            this.loadingCircle1.Color = Color.DarkGray;
+            this.loadingCircle1.Dock = DockStyle.Fill;
+            this.loadingCircle1.Name = "loadingCircle1";
+            this.loadingCircle1.StylePreset = MRG.Controls.UI.LoadingCircle.StylePresets.MacOSX;
+            this.loadingCircle1.RotationSpeed = 80;
             // 
-            // esJCcM2sUu
+            // splitContainer2
             // 
-            this.esJCcM2sUu.Dock = DockStyle.Fill;
-            this.esJCcM2sUu.Name = "esJCcM2sUu";
-            this.esJCcM2sUu.Orientation = Orientation.Horizontal;
-            this.esJCcM2sUu.Panel1.Controls.Add(this.l5oCLWfrW9);
-            this.esJCcM2sUu.Panel1.Controls.Add(this.fYdCp9nHoT);
-            this.esJCcM2sUu.Panel2.Controls.Add(this.panel3);
-            this.esJCcM2sUu.Panel2.Controls.Add(this.panel2);
-            this.esJCcM2sUu.Panel2.Controls.Add(this.panel1);
-            this.esJCcM2sUu.Size = new Size(716, 629);
-            this.esJCcM2sUu.SplitterDistance = 250;
+            this.splitContainer2.Dock = DockStyle.Fill;
+            this.splitContainer2.Name = "splitContainer2";
+            this.splitContainer2.Orientation = Orientation.Horizontal;
+            this.splitContainer2.Panel1.Controls.Add(this.dataListView_messages);
+            this.splitContainer2.Panel1.Controls.Add(this.label12);
+            this.splitContainer2.Panel2.Controls.Add(this.panel3);
+            this.splitContainer2.Panel2.Controls.Add(this.panel2);
+            this.splitContainer2.Panel2.Controls.Add(this.panel1);
+            this.splitContainer2.Size = new Size(716, 629);
+            this.splitContainer2.SplitterDistance = 250;
             // 
-            // fYdCp9nHoT
+            // label12
             // 
-            this.fYdCp9nHoT.Dock = DockStyle.Top;
-            this.fYdCp9nHoT.Name = "fYdCp9nHoT";
-            this.fYdCp9nHoT.Size = new Size(716, 20);
-            this.fYdCp9nHoT.Text = "Total Messages: 0 Message(s)";
+            this.label12.Dock = DockStyle.Top;
+            this.label12.Name = "label12";
+            this.label12.Size = new Size(716, 20);
+            this.label12.Text = "Total Messages: 0 Message(s)";
             // 
-            // l5oCLWfrW9
+            // dataListView_messages
             // 
-            this.l5oCLWfrW9.Columns.AddRange(new ColumnHeader[] {
+            this.dataListView_messages.Columns.AddRange(new ColumnHeader[] {
             this.columnHeaderIsAttachment,
             this.olvColumn1,
             this.olvColumn4,
             this.olvColumn5,
             this.olvColumn6,
             this.columnHeader_Icon});
-            this.l5oCLWfrW9.Dock = DockStyle.Fill;
-            this.l5oCLWfrW9.FullRowSelect = true;
-            this.l5oCLWfrW9.HideSelection = false;
-            this.l5oCLWfrW9.MultiSelect = false;
-            this.l5oCLWfrW9.Name = "l5oCLWfrW9";
-            this.l5oCLWfrW9.SmallImageList = this.imageList2;
-            this.l5oCLWfrW9.View = View.Details;
-            this.l5oCLWfrW9.SelectedIndexChanged += new EventHandler(this.MessageSelect);
+            this.dataListView_messages.Dock = DockStyle.Fill;
+            this.dataListView_messages.FullRowSelect = true;
+            this.dataListView_messages.HideSelection = false;
+            this.dataListView_messages.MultiSelect = false;
+            this.dataListView_messages.Name = "dataListView_messages";
+            this.dataListView_messages.SmallImageList = this.imageList2;
+            this.dataListView_messages.View = View.Details;
+            this.dataListView_messages.SelectedIndexChanged += new EventHandler(this.MessageSelect);
             this.columnHeaderIsAttachment.AspectName = "Att";
             this.columnHeaderIsAttachment.Text = "Attachment";
             this.columnHeaderIsAttachment.Width = 70;
@@ -363,15 +362,15 @@ namespace ValleTro
             this.panel1.Controls.Add(this.pictureBox1);
             this.panel1.Controls.Add(this.button1);
             this.panel1.Controls.Add(this.label2);
-            this.panel1.Controls.Add(this.lqnCBWLGS2);
+            this.panel1.Controls.Add(this.label3);
             this.panel1.Controls.Add(this.label4);
-            this.panel1.Controls.Add(this.f23CP5Q7cN);
+            this.panel1.Controls.Add(this.label5);
             this.panel1.Controls.Add(this.label6);
-            this.panel1.Controls.Add(this.Or8CfLpnC6);
+            this.panel1.Controls.Add(this.label7);
             this.panel1.Controls.Add(this.label8);
-            this.panel1.Controls.Add(this.xPNCZCV9li);
+            this.panel1.Controls.Add(this.label9);
             this.panel1.Controls.Add(this.label10);
-            this.panel1.Controls.Add(this.SDZCtLfXWX);
+            this.panel1.Controls.Add(this.label11);
             this.panel1.Dock = DockStyle.Top;
             this.panel1.Name = "panel1";
             this.panel1.Size = new Size(716, 100);
@@ -388,59 +387,59 @@ namespace ValleTro
             this.label2.Location = new Point(6, 4);
             this.label2.Size = new Size(60, 18);
             this.label2.Text = "From:";
-            this.lqnCBWLGS2.Location = new Point(70, 4);
-            this.lqnCBWLGS2.Name = "lqnCBWLGS2";
-            this.lqnCBWLGS2.Size = new Size(560, 18);
+            this.label3.Location = new Point(70, 4);
+            this.label3.Name = "label3";
+            this.label3.Size = new Size(560, 18);
             this.label4.Location = new Point(6, 22);
             this.label4.Size = new Size(60, 18);
             this.label4.Text = "Subject:";
-            this.f23CP5Q7cN.Location = new Point(70, 22);
-            this.f23CP5Q7cN.Name = "f23CP5Q7cN";
-            this.f23CP5Q7cN.Size = new Size(560, 18);
+            this.label5.Location = new Point(70, 22);
+            this.label5.Name = "label5";
+            this.label5.Size = new Size(560, 18);
             this.label6.Location = new Point(6, 40);
             this.label6.Size = new Size(60, 18);
             this.label6.Text = "Date:";
-            this.Or8CfLpnC6.Location = new Point(70, 40);
-            this.Or8CfLpnC6.Name = "Or8CfLpnC6";
-            this.Or8CfLpnC6.Size = new Size(560, 18);
+            this.label7.Location = new Point(70, 40);
+            this.label7.Name = "label7";
+            this.label7.Size = new Size(560, 18);
             this.label8.Location = new Point(6, 58);
             this.label8.Size = new Size(60, 18);
             this.label8.Text = "To:";
-            this.xPNCZCV9li.Location = new Point(70, 58);
-            this.xPNCZCV9li.Name = "xPNCZCV9li";
-            this.xPNCZCV9li.Size = new Size(560, 18);
+            this.label9.Location = new Point(70, 58);
+            this.label9.Name = "label9";
+            this.label9.Size = new Size(560, 18);
             this.label10.Location = new Point(6, 76);
             this.label10.Size = new Size(60, 18);
             this.label10.Text = "Cc:";
-            this.SDZCtLfXWX.Location = new Point(70, 76);
-            this.SDZCtLfXWX.Name = "SDZCtLfXWX";
-            this.SDZCtLfXWX.Size = new Size(560, 18);
+            this.label11.Location = new Point(70, 76);
+            this.label11.Name = "label11";
+            this.label11.Size = new Size(560, 18);
             // 
             // panel2
             // 
-            this.panel2.Controls.Add(this.eEJCqGC0Dh);
+            this.panel2.Controls.Add(this.listView1);
             this.panel2.Dock = DockStyle.Bottom;
             this.panel2.Name = "panel2";
             this.panel2.Size = new Size(716, 60);
-            this.eEJCqGC0Dh.Dock = DockStyle.Fill;
-            this.eEJCqGC0Dh.Name = "eEJCqGC0Dh";
-            this.eEJCqGC0Dh.View = View.List;
+            this.listView1.Dock = DockStyle.Fill;
+            this.listView1.Name = "listView1";
+            this.listView1.View = View.List;
             // 
             // panel3
             // 
-            this.panel3.Controls.Add(this.pjcC4Z7YIi);
+            this.panel3.Controls.Add(this.webBrowser1);
             this.panel3.Dock = DockStyle.Fill;
             this.panel3.Name = "panel3";
-            this.pjcC4Z7YIi.Dock = DockStyle.Fill;
-            this.pjcC4Z7YIi.Name = "pjcC4Z7YIi";
+            this.webBrowser1.Dock = DockStyle.Fill;
+            this.webBrowser1.Name = "webBrowser1";
             // 
             // Form1
             // 
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(1000, 700);
-            this.Controls.Add(this.capCM2XuVn);
-            this.Controls.Add(this.t68CjgX4mU);
+            this.Controls.Add(this.splitContainer1);
+            this.Controls.Add(this.statusStrip1);
             this.Controls.Add(this.toolStrip1);
             this.Controls.Add(this.menuStrip1);
             this.MainMenuStrip = this.menuStrip1;
@@ -453,16 +452,16 @@ namespace ValleTro
             this.menuStrip1.PerformLayout();
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
-            this.t68CjgX4mU.ResumeLayout(false);
-            this.t68CjgX4mU.PerformLayout();
-            this.capCM2XuVn.Panel1.ResumeLayout(false);
-            this.capCM2XuVn.Panel2.ResumeLayout(false);
-            this.capCM2XuVn.ResumeLayout(false);
-            this.esJCcM2sUu.Panel1.ResumeLayout(false);
-            this.esJCcM2sUu.Panel2.ResumeLayout(false);
-            this.esJCcM2sUu.ResumeLayout(false);
+            this.statusStrip1.ResumeLayout(false);
+            this.statusStrip1.PerformLayout();
+            this.splitContainer1.Panel1.ResumeLayout(false);
+            this.splitContainer1.Panel2.ResumeLayout(false);
+            this.splitContainer1.ResumeLayout(false);
+            this.splitContainer2.Panel1.ResumeLayout(false);
+            this.splitContainer2.Panel2.ResumeLayout(false);
+            this.splitContainer2.ResumeLayout(false);
             this.contextMenuStrip1.ResumeLayout(false);
-            this.p64CnlTYWZ.ResumeLayout(false);
+            this.panelLoader.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.panel2.ResumeLayout(false);

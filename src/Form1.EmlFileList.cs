@@ -26,50 +26,50 @@ namespace ValleTro
                 {
                     if (EMLFileList.Count > 99)
                     {
-                        this.iDNCA2kUHc.Maximum = EMLFileList.Count;
-                        this.iDNCA2kUHc.Value = 0;
+                        this.progressBar1.Maximum = EMLFileList.Count;
+                        this.progressBar1.Value = 0;
                     }
                     else
                     {
-                        this.iDNCA2kUHc.Maximum = 100;
-                        this.iDNCA2kUHc.Value = 0;
+                        this.progressBar1.Maximum = 100;
+                        this.progressBar1.Value = 0;
                     }
                 };
                 MethodInvoker methodInvoker = delegate
                 {
-                    this.GOSCaV7200.Text = (iFiles).ToString() + ("/") + EMLFileList.Count;
-                    this.iDNCA2kUHc.Value = iFiles;
+                    this.lblNoOfMessages.Text = (iFiles).ToString() + ("/") + EMLFileList.Count;
+                    this.progressBar1.Value = iFiles;
                 };
                 MethodInvoker methodInvoker2 = delegate
                 {
                     if (subject != null)
-                        this.GOSCaV7200.Text = ("(") + iFiles + ("/") + EMLFileList.Count + ("): ") + subject.ToString() + ("...");
+                        this.lblNoOfMessages.Text = ("(") + iFiles + ("/") + EMLFileList.Count + ("): ") + subject.ToString() + ("...");
                 };
-                if (this.t8pCvBJNh3.InvokeRequired)
+                if (this.treeViewFolder.InvokeRequired)
                 {
-                    this.t8pCvBJNh3.Invoke(lbltriggerChecked);
+                    this.treeViewFolder.Invoke(lbltriggerChecked);
                 }
                 else if (EMLFileList.Count > 99)
                 {
-                    this.iDNCA2kUHc.Maximum = EMLFileList.Count;
-                    this.iDNCA2kUHc.Value = 0;
+                    this.progressBar1.Maximum = EMLFileList.Count;
+                    this.progressBar1.Value = 0;
                 }
                 else
                 {
-                    this.iDNCA2kUHc.Maximum = 100;
-                    this.iDNCA2kUHc.Value = 0;
+                    this.progressBar1.Maximum = 100;
+                    this.progressBar1.Value = 0;
                 }
                 foreach (string emlfile in EMLFileList)
                 {
                     iFiles++;
-                    if (this.t8pCvBJNh3.InvokeRequired)
+                    if (this.treeViewFolder.InvokeRequired)
                     {
-                        this.t8pCvBJNh3.Invoke(methodInvoker);
+                        this.treeViewFolder.Invoke(methodInvoker);
                     }
                     else
                     {
-                        this.GOSCaV7200.Text = (iFiles).ToString() + ("/") + EMLFileList.Count;
-                        this.iDNCA2kUHc.Value = iFiles;
+                        this.lblNoOfMessages.Text = (iFiles).ToString() + ("/") + EMLFileList.Count;
+                        this.progressBar1.Value = iFiles;
                     }
                     string ext = Path.GetExtension(emlfile);
                     if ((ext == ".eml") || (ext == ".msg"))
@@ -82,14 +82,14 @@ namespace ValleTro
                         recieveddate = "";
                         try
                         {
-                            this.GZ2W3eu0X8 = Mime.Parse(emlfile);
+                            this.containerMime = Mime.Parse(emlfile);
                         }
                         catch (Exception ex)
                         {
                             MessageBox.Show(emlfile + ": " + ex.Message, pd.pd_title);
                             continue;
                         }
-                        MimeEntity[] mimeEntities = GZ2W3eu0X8.MimeEntities;
+                        MimeEntity[] mimeEntities = containerMime.MimeEntities;
 
                         if (mimeEntities != null)
                         {
@@ -183,46 +183,46 @@ namespace ValleTro
                                 if (mimeEntities[index].Subject != null)
                                     subject = mimeEntities[index].Subject;
                             }
-                            recieveddate = GZ2W3eu0X8.MainEntity.Date.ToString();
+                            recieveddate = containerMime.MainEntity.Date.ToString();
                         }
                         try
                         {
                             clsMessageHeader obj = new clsMessageHeader();
-                            int iAttachments = GZ2W3eu0X8.Attachments.Length;
+                            int iAttachments = containerMime.Attachments.Length;
                             obj.Att = false;
                             for (int k = 0; k < iAttachments; k++)
-                                if (GZ2W3eu0X8.Attachments[k].ContentDisposition_FileName != null)
+                                if (containerMime.Attachments[k].ContentDisposition_FileName != null)
                                     obj.Att = true;
                             obj.no = iFiles;
                             obj.Date = recieveddate.ToString();
                             obj.From = sender;
                             obj.cPath = emlfile;
-                            obj.mimedata = GZ2W3eu0X8;
+                            obj.mimedata = containerMime;
                             obj.Subject = subject;
                             obj.szCc = ccs;
                             obj.szBcc = bccs;
                             obj.szTo = reciver;
-                            if (this.l5oCLWfrW9.InvokeRequired)
+                            if (this.dataListView_messages.InvokeRequired)
                             {
-                                this.l5oCLWfrW9.Invoke(new MethodInvoker(delegate
+                                this.dataListView_messages.Invoke(new MethodInvoker(delegate
                                 {
-                                    this.iDNCA2kUHc.Value = iFiles;
-                                    this.l5oCLWfrW9.AddObject(obj);
+                                    this.progressBar1.Value = iFiles;
+                                    this.dataListView_messages.AddObject(obj);
                                 }));
                             }
                             else
                             {
-                                this.iDNCA2kUHc.Value = iFiles;
-                                this.l5oCLWfrW9.AddObject(obj);
+                                this.progressBar1.Value = iFiles;
+                                this.dataListView_messages.AddObject(obj);
                             }
-                            UeDWDtYUFA.Add(obj);
-                            if (this.t8pCvBJNh3.InvokeRequired)
+                            MsgHeader.Add(obj);
+                            if (this.treeViewFolder.InvokeRequired)
                             {
-                                this.t8pCvBJNh3.Invoke(methodInvoker2);
+                                this.treeViewFolder.Invoke(methodInvoker2);
                             }
                             else if (subject != null)
                             {
-                                this.GOSCaV7200.Text = ("(") + iFiles + ("/") + EMLFileList.Count + ("): ") + subject.ToString() + ("...");
+                                this.lblNoOfMessages.Text = ("(") + iFiles + ("/") + EMLFileList.Count + ("): ") + subject.ToString() + ("...");
                             }
                         }
                         catch { }
@@ -230,21 +230,21 @@ namespace ValleTro
                 }
             }
             catch (Exception ) { }
-            if (this.t8pCvBJNh3.InvokeRequired)
+            if (this.treeViewFolder.InvokeRequired)
             {
                 MethodInvoker resetProgress = delegate
                 {
-                    this.iDNCA2kUHc.Value = 0;
+                    this.progressBar1.Value = 0;
                     if (subject != null)
-                        this.GOSCaV7200.Text = "";
+                        this.lblNoOfMessages.Text = "";
                 };
-                this.t8pCvBJNh3.Invoke(resetProgress);
+                this.treeViewFolder.Invoke(resetProgress);
             }
             else
             {
-                this.iDNCA2kUHc.Value = 0;
+                this.progressBar1.Value = 0;
                 if (subject != null)
-                    this.GOSCaV7200.Text = "";
+                    this.lblNoOfMessages.Text = "";
             }
         }
     }

@@ -30,51 +30,51 @@ namespace ValleTro
                     {
                         if (emlcount > 99)
                         {
-                            this.iDNCA2kUHc.Maximum = emlcount;
-                            this.iDNCA2kUHc.Value = 0;
+                            this.progressBar1.Maximum = emlcount;
+                            this.progressBar1.Value = 0;
                         }
                         else
                         {
-                            this.iDNCA2kUHc.Maximum = 100;
-                            this.iDNCA2kUHc.Value = 0;
+                            this.progressBar1.Maximum = 100;
+                            this.progressBar1.Value = 0;
                         }
                     };
                        MethodInvoker methodInvoker = delegate
                        {
-                           this.GOSCaV7200.Text = (iFiles).ToString() + ("/") + emlcount;
-                           this.iDNCA2kUHc.Value = iFiles;
+                           this.lblNoOfMessages.Text = (iFiles).ToString() + ("/") + emlcount;
+                           this.progressBar1.Value = iFiles;
                        };
                     MethodInvoker methodInvoker2 = delegate
                     {
                         if (subject != null)
-                            this.GOSCaV7200.Text = ("(") + iFiles + ("/") + emlcount + ("): ") + subject.ToString() + ("...");
+                            this.lblNoOfMessages.Text = ("(") + iFiles + ("/") + emlcount + ("): ") + subject.ToString() + ("...");
                     };
-                    if (this.t8pCvBJNh3.InvokeRequired)
+                    if (this.treeViewFolder.InvokeRequired)
                     {
-                        this.t8pCvBJNh3.Invoke(lbltriggerChecked);
+                        this.treeViewFolder.Invoke(lbltriggerChecked);
                     }
                     else if (emlcount > 99)
                     {
-                        this.iDNCA2kUHc.Maximum = emlcount;
-                        this.iDNCA2kUHc.Value = 0;
+                        this.progressBar1.Maximum = emlcount;
+                        this.progressBar1.Value = 0;
                     }
                     else
                     {
-                        this.iDNCA2kUHc.Maximum = 100;
-                        this.iDNCA2kUHc.Value = 0;
+                        this.progressBar1.Maximum = 100;
+                        this.progressBar1.Value = 0;
                     }
                     foreach (FileInfo filsInfo in dirinfo.GetFiles())
                     {
                         iFiles++;
-                        if (this.t8pCvBJNh3.InvokeRequired)
+                        if (this.treeViewFolder.InvokeRequired)
                         {
-                            this.t8pCvBJNh3.Invoke(methodInvoker);
+                            this.treeViewFolder.Invoke(methodInvoker);
                         }
                         else
                         {
 
-                            this.GOSCaV7200.Text = (iFiles).ToString() + ("/") + emlcount;
-                            this.iDNCA2kUHc.Value = iFiles;
+                            this.lblNoOfMessages.Text = (iFiles).ToString() + ("/") + emlcount;
+                            this.progressBar1.Value = iFiles;
                         }
                         string ext = filsInfo.Extension;
                         if ((ext == ".eml") || (ext == ".msg"))
@@ -88,14 +88,14 @@ namespace ValleTro
                             recieveddate = "";
                             try
                             {
-                                this.GZ2W3eu0X8 = Mime.Parse(filsInfo.FullName);
+                                this.containerMime = Mime.Parse(filsInfo.FullName);
                             }
                             catch (Exception ex)
                             {
                                 MessageBox.Show(filsInfo.FullName + ": " + ex.Message, pd.pd_title);
                                 continue;
                             }
-                            MimeEntity[] mimeEntities = GZ2W3eu0X8.MimeEntities;
+                            MimeEntity[] mimeEntities = containerMime.MimeEntities;
                             if (mimeEntities != null)
                             {
                                 int entitiesLength = mimeEntities.Length;
@@ -188,46 +188,46 @@ namespace ValleTro
                                     if (mimeEntities[index].Subject != null)
                                         subject = mimeEntities[index].Subject;
                                 }
-                                recieveddate = GZ2W3eu0X8.MainEntity.Date.ToString();
+                                recieveddate = containerMime.MainEntity.Date.ToString();
                             }
                             try
                             {
                                 clsMessageHeader obj = new clsMessageHeader();
-                                int iAttachments = GZ2W3eu0X8.Attachments.Length;
+                                int iAttachments = containerMime.Attachments.Length;
                                 obj.Att = false;
                                 for (int i = 0; i < iAttachments; i++)
-                                    if (GZ2W3eu0X8.Attachments[i].ContentDisposition_FileName != null)
+                                    if (containerMime.Attachments[i].ContentDisposition_FileName != null)
                                         obj.Att = true;
                                 obj.no = iFiles;
                                 obj.Date = recieveddate.ToString();
                                 obj.From = sender;
                                 obj.cPath = filsInfo.FullName;
-                                obj.mimedata = GZ2W3eu0X8;
+                                obj.mimedata = containerMime;
                                 obj.Subject = subject;
                                 obj.szCc = ccs;
                                 obj.szBcc = bccs;
                                 obj.szTo = reciver;
-                                if (this.l5oCLWfrW9.InvokeRequired)
+                                if (this.dataListView_messages.InvokeRequired)
                                 {
-                                    this.l5oCLWfrW9.Invoke(new MethodInvoker(delegate
+                                    this.dataListView_messages.Invoke(new MethodInvoker(delegate
                                     {
-                                        this.iDNCA2kUHc.Value = iFiles;
-                                        this.l5oCLWfrW9.AddObject(obj);
+                                        this.progressBar1.Value = iFiles;
+                                        this.dataListView_messages.AddObject(obj);
                                     }));
                                 }
                                 else
                                 {
-                                    this.iDNCA2kUHc.Value = iFiles;
-                                    this.l5oCLWfrW9.AddObject(obj);
+                                    this.progressBar1.Value = iFiles;
+                                    this.dataListView_messages.AddObject(obj);
                                 }
-                                UeDWDtYUFA.Add(obj);
-                                if (this.t8pCvBJNh3.InvokeRequired)
+                                MsgHeader.Add(obj);
+                                if (this.treeViewFolder.InvokeRequired)
                                 {
-                                    this.t8pCvBJNh3.Invoke(methodInvoker2);
+                                    this.treeViewFolder.Invoke(methodInvoker2);
                                 }
                                 else if (subject != null)
                                 {
-                                    this.GOSCaV7200.Text = ("(") + iFiles + ("/") + emlcount + ("): ") + subject.ToString() + ("...");
+                                    this.lblNoOfMessages.Text = ("(") + iFiles + ("/") + emlcount + ("): ") + subject.ToString() + ("...");
                                 }
                             }
                             catch { }
@@ -235,13 +235,13 @@ namespace ValleTro
                     }
                 }
                 catch (Exception ) { }
-                if (this.t8pCvBJNh3.InvokeRequired)
+                if (this.treeViewFolder.InvokeRequired)
                 {
-                    this.t8pCvBJNh3.Invoke(new MethodInvoker(ResetProgress));
+                    this.treeViewFolder.Invoke(new MethodInvoker(ResetProgress));
                 }
                 else
                 {
-                    this.iDNCA2kUHc.Value = 0;
+                    this.progressBar1.Value = 0;
                 }
             }
             catch (Exception ) { }

@@ -98,23 +98,23 @@ namespace ValleTro
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            t8pCvBJNh3.Invoke((MethodInvoker)delegate { LoadFolderTreeData(sender, null); });
+            treeViewFolder.Invoke((MethodInvoker)delegate { LoadFolderTreeData(sender, null); });
 
             try
             {
-                fNyWtYj5pg.ColorDepth = ColorDepth.Depth32Bit;
-                ObVWZttJ4a.ColorDepth = ColorDepth.Depth32Bit;
-                fNyWtYj5pg.ImageSize = new Size(16, 16);
-                ObVWZttJ4a.ImageSize = new Size(16, 16);
-                SqJWPVhph9 = new IconListManager(fNyWtYj5pg, ObVWZttJ4a);
-                eEJCqGC0Dh.SmallImageList = fNyWtYj5pg;
-                eEJCqGC0Dh.LargeImageList = ObVWZttJ4a;
+                imageGroup.ColorDepth = ColorDepth.Depth32Bit;
+                imageListIcons.ColorDepth = ColorDepth.Depth32Bit;
+                imageGroup.ImageSize = new Size(16, 16);
+                imageListIcons.ImageSize = new Size(16, 16);
+                _iconListManager = new IconListManager(imageGroup, imageListIcons);
+                listView1.SmallImageList = imageGroup;
+                listView1.LargeImageList = imageListIcons;
             }
             catch
             {
             }
 
-            nRjWBQPYVD = Path.GetTempPath();
+            tempPath = Path.GetTempPath();
 
             GetInit_TreefromDB();
 
@@ -127,7 +127,7 @@ namespace ValleTro
             __Evaluations.pd = pd;
 
             __Evaluations.StartPosition = FormStartPosition.CenterParent;
-            __Evaluations.FormClosed += MX9CTgLM25 ?? (MX9CTgLM25 = new FormClosedEventHandler(Form1_FormClosed_2));
+            __Evaluations.FormClosed += new FormClosedEventHandler(Form1_FormClosed_2);
             __Evaluations.ShowDialog();
         }
         #endregion
@@ -145,27 +145,27 @@ namespace ValleTro
         private void LoadPSTFolders(object sender, DoWorkEventArgs e)
         {
             TreeNode rootNode = null;
-            if (File.Exists(dWBW9C7bTQ))
+            if (File.Exists(sourcePstPath))
             {
                 int imageIndex = 10;
-                if (t8pCvBJNh3.InvokeRequired)
+                if (treeViewFolder.InvokeRequired)
                 {
-                    t8pCvBJNh3.Invoke((MethodInvoker)delegate
+                    treeViewFolder.Invoke((MethodInvoker)delegate
                     {
-                        rootNode = t8pCvBJNh3.Nodes.Add(dWBW9C7bTQ);
+                        rootNode = treeViewFolder.Nodes.Add(sourcePstPath);
                     });
                 }
                 else
                 {
-                    rootNode = t8pCvBJNh3.Nodes.Add(dWBW9C7bTQ);
+                    rootNode = treeViewFolder.Nodes.Add(sourcePstPath);
                 }
 
                 try
                 {
                     SetAsposeLicense();
-                    using (Cw4WKdlMn0 = PersonalStorage.FromFile(dWBW9C7bTQ))
+                    using (sourcePst = PersonalStorage.FromFile(sourcePstPath))
                     {
-                        FolderInfoCollection folders = Cw4WKdlMn0.RootFolder.GetSubFolders();
+                        FolderInfoCollection folders = sourcePst.RootFolder.GetSubFolders();
                         foreach (FolderInfo folderInfo in folders)
                         {
                             try
@@ -183,8 +183,8 @@ namespace ValleTro
                                     }
                                 };
 
-                                if (t8pCvBJNh3.InvokeRequired)
-                                    t8pCvBJNh3.Invoke(addNode);
+                                if (treeViewFolder.InvokeRequired)
+                                    treeViewFolder.Invoke(addNode);
                                 else
                                     addNode();
 
@@ -193,9 +193,9 @@ namespace ValleTro
                                 folder.TreeNode = tempNode;
                                 folder.FullPath = tempNode.FullPath;
                                 folder.messageCount = countmessage;
-                                a1wWm9GZmu.Add(folder);
+                                folderInfos.Add(folder);
 
-                                AddSubFolders(Cw4WKdlMn0, folderInfo, tempNode);
+                                AddSubFolders(sourcePst, folderInfo, tempNode);
                             }
                             catch
                             {
@@ -210,13 +210,13 @@ namespace ValleTro
 
             MethodInvoker finish = delegate
             {
-                iDNCA2kUHc.Value = 0;
-                t8pCvBJNh3.ExpandAll();
-                GOSCaV7200.Visible = false;
+                progressBar1.Value = 0;
+                treeViewFolder.ExpandAll();
+                lblNoOfMessages.Visible = false;
             };
 
-            if (t8pCvBJNh3.InvokeRequired)
-                t8pCvBJNh3.Invoke(finish);
+            if (treeViewFolder.InvokeRequired)
+                treeViewFolder.Invoke(finish);
             else
                 finish();
 
@@ -246,8 +246,8 @@ namespace ValleTro
                             }
                         };
 
-                        if (t8pCvBJNh3.InvokeRequired)
-                            t8pCvBJNh3.Invoke(addNode);
+                        if (treeViewFolder.InvokeRequired)
+                            treeViewFolder.Invoke(addNode);
                         else
                             addNode();
 
@@ -256,7 +256,7 @@ namespace ValleTro
                         folder.TreeNode = tempNode;
                         folder.FullPath = tempNode.FullPath;
                         folder.messageCount = countmessage;
-                        a1wWm9GZmu.Add(folder);
+                        folderInfos.Add(folder);
 
                         AddSubFolders(pst, folderInfo, tempNode);
                     }
@@ -368,26 +368,26 @@ namespace ValleTro
 
         public void LoadFolderTreeData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
-            if (capCM2XuVn.InvokeRequired)
+            if (splitContainer1.InvokeRequired)
             {
-                capCM2XuVn.Invoke((MethodInvoker)delegate
+                splitContainer1.Invoke((MethodInvoker)delegate
                 {
-                    p64CnlTYWZ.Visible = true;
-                    NQ6CFmSqp1.Active = true;
+                    panelLoader.Visible = true;
+                    loadingCircle1.Active = true;
                     SetupTree();
-                    t8pCvBJNh3.ExpandAll();
-                    p64CnlTYWZ.Visible = false;
-                    NQ6CFmSqp1.Active = false;
+                    treeViewFolder.ExpandAll();
+                    panelLoader.Visible = false;
+                    loadingCircle1.Active = false;
                 });
                 return;
             }
 
-            p64CnlTYWZ.Visible = true;
-            NQ6CFmSqp1.Active = true;
+            panelLoader.Visible = true;
+            loadingCircle1.Active = true;
             SetupTree();
-            t8pCvBJNh3.ExpandAll();
-            p64CnlTYWZ.Visible = false;
-            NQ6CFmSqp1.Active = false;
+            treeViewFolder.ExpandAll();
+            panelLoader.Visible = false;
+            loadingCircle1.Active = false;
         }
 
         private void btnBrowse_Click(object sender, EventArgs e)
@@ -411,7 +411,7 @@ namespace ValleTro
                     EMLFileList = frm.EMLFileList;
                     selection_mode = frm.selection_mode;
                     subFolder = frm.subFolder;
-                    nRjWBQPYVD = tempLocation.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                    tempPath = tempLocation.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                     if (selection_mode == "File System")
                     {
                         BackgroundWorker worker = new BackgroundWorker();
@@ -491,13 +491,13 @@ namespace ValleTro
 
                 MethodInvoker addRoot = delegate
                 {
-                    t8pCvBJNh3.Nodes.Clear();
-                    node1 = t8pCvBJNh3.Nodes.Add(folderpath);
+                    treeViewFolder.Nodes.Clear();
+                    node1 = treeViewFolder.Nodes.Add(folderpath);
                     node1.Checked = true;
                 };
 
-                if (capCM2XuVn.InvokeRequired)
-                    capCM2XuVn.Invoke(addRoot);
+                if (splitContainer1.InvokeRequired)
+                    splitContainer1.Invoke(addRoot);
                 else
                     addRoot();
 
@@ -528,12 +528,12 @@ namespace ValleTro
                             eno.type = "folder";
                             eno.currentNode = node2;
                             FolderTreeList.Add(eno);
-                            this.fYdCp9nHoT.Text = "Process...";
-                            this.fYdCp9nHoT.Refresh();
+                            this.label12.Text = "Process...";
+                            this.label12.Refresh();
                         };
 
-                        if (capCM2XuVn.InvokeRequired)
-                            capCM2XuVn.Invoke(addFile);
+                        if (splitContainer1.InvokeRequired)
+                            splitContainer1.Invoke(addFile);
                         else
                             addFile();
                     }
@@ -549,13 +549,13 @@ namespace ValleTro
                     if (node1 != null)
                     {
                         node1.ExpandAll();
-                        this.t8pCvBJNh3.SelectedNode = node1;
+                        this.treeViewFolder.SelectedNode = node1;
                     }
-                    GOSCaV7200.Text = "";
+                    lblNoOfMessages.Text = "";
                 };
 
-                if (capCM2XuVn.InvokeRequired)
-                    capCM2XuVn.Invoke(finish);
+                if (splitContainer1.InvokeRequired)
+                    splitContainer1.Invoke(finish);
                 else
                     finish();
             }
@@ -613,12 +613,12 @@ namespace ValleTro
                                         fn1.type = "folder";
                                         fn1.currentNode = node2;
                                         FolderTreeList.Add(fn1);
-                                        this.fYdCp9nHoT.Text = "Process...";
-                                        this.fYdCp9nHoT.Refresh();
+                                        this.label12.Text = "Process...";
+                                        this.label12.Refresh();
                                     };
 
-                                    if (capCM2XuVn.InvokeRequired)
-                                        capCM2XuVn.Invoke(addFile);
+                                    if (splitContainer1.InvokeRequired)
+                                        splitContainer1.Invoke(addFile);
                                     else
                                         addFile();
                                 }

@@ -11,7 +11,7 @@ namespace ValleTro
         //メッセージ選択
         private void MessageSelect(object sender, EventArgs e)
         {
-            object obj = this.l5oCLWfrW9.SelectedObject;
+            object obj = this.dataListView_messages.SelectedObject;
             
             if (obj == null)
             {
@@ -25,19 +25,19 @@ namespace ValleTro
                 Paravit.Mime.Mime m = mh.mimedata;
                 try
                 {
-                    lqnCBWLGS2.Text = mh.From;
-                    f23CP5Q7cN.Text = mh.Subject;
-                    Or8CfLpnC6.Text = mh.Date;
-                    xPNCZCV9li.Text = mh.szTo;
-                    SDZCtLfXWX.Text = mh.szCc;
-                    eEJCqGC0Dh.Items.Clear();
+                    label3.Text = mh.From;
+                    label5.Text = mh.Subject;
+                    label7.Text = mh.Date;
+                    label9.Text = mh.szTo;
+                    label11.Text = mh.szCc;
+                    listView1.Items.Clear();
                     for (int i = m.Attachments.Length, j = 0; j < i; j++)
                     {
                         if (m.Attachments[j].ContentDisposition_FileName != null)
                         {
                             string fileName = m.Attachments[j].ContentDisposition_FileName.ToString();
                             fileName = fileName.Replace("\t", "");
-                            string tempFilepath = nRjWBQPYVD + ToAttachmentFileName(fileName);
+                            string tempFilepath = tempPath + ToAttachmentFileName(fileName);
                             try
                             {
                                 if (m.Attachments[j].Data != null)
@@ -58,7 +58,7 @@ namespace ValleTro
                             }
                             try
                             {
-                                eEJCqGC0Dh.Items.Add(fileName, SqJWPVhph9.AddFileIcon(tempFilepath));
+                                listView1.Items.Add(fileName, _iconListManager.AddFileIcon(tempFilepath));
                             }
                             catch (Exception ex) { }
                         }
@@ -66,7 +66,7 @@ namespace ValleTro
                         {
                             string fileName = m.Attachments[j].ContentType_Name.ToString();
                             fileName = fileName.Replace("\t", "");
-                            string tempFilepath = nRjWBQPYVD + ToAttachmentFileName(fileName);
+                            string tempFilepath = tempPath + ToAttachmentFileName(fileName);
                             try
                             {
                                 if (m.Attachments[j].Data != null)
@@ -87,14 +87,14 @@ namespace ValleTro
                             }
                             try
                             {
-                                eEJCqGC0Dh.Items.Add(fileName, SqJWPVhph9.AddFileIcon(tempFilepath));
+                                listView1.Items.Add(fileName, _iconListManager.AddFileIcon(tempFilepath));
                             }
                             catch (Exception ex) { }
                         }
                     }
                     if (m.BodyHtml != null)
                     {
-                        mailHtml = nRjWBQPYVD + "mail.html";
+                        mailHtml = tempPath + "mail.html";
                         if (File.Exists(mailHtml))
                         {
                             File.Delete(mailHtml);
@@ -106,7 +106,7 @@ namespace ValleTro
                         }
                     }else if (m.BodyText != null)
                     {
-                        mailHtml = nRjWBQPYVD + "mail.txt";
+                        mailHtml = tempPath + "mail.txt";
                         if (File.Exists(mailHtml))
                         {
                             File.Delete(mailHtml);
@@ -119,7 +119,7 @@ namespace ValleTro
                     }
                     else
                     {
-                        mailHtml = nRjWBQPYVD + "mail.txt";
+                        mailHtml = tempPath + "mail.txt";
                         if (File.Exists(mailHtml))
                         {
                             File.Delete(mailHtml);
@@ -151,7 +151,7 @@ namespace ValleTro
                 {
                     if (File.Exists(mailHtml))
                     {
-                        this.pjcC4Z7YIi.Url = new Uri(mailHtml);
+                        this.webBrowser1.Url = new Uri(mailHtml);
                     }
                 }
             }
@@ -172,25 +172,25 @@ namespace ValleTro
         //PSTに指定したフォルダに保存
         private void SaveToPst_Click(object sender, EventArgs e)
         {
-            if (this.t8pCvBJNh3.Nodes.Count == 0)
+            if (this.treeViewFolder.Nodes.Count == 0)
             {
                 return;
             }
-            if(CountCheckedFolders(this.t8pCvBJNh3.Nodes[0].Nodes) == 0){
+            if(CountCheckedFolders(this.treeViewFolder.Nodes[0].Nodes) == 0){
                 MessageBox.Show("フォルダを１つ以上選択してください。");    
                 return;
             }
             SaveDataNew frm = new SaveDataNew();
             frm.Owner = this;
-            frm.tempPath = this.nRjWBQPYVD;
-            frm.treeView = this.t8pCvBJNh3;
+            frm.tempPath = this.tempPath;
+            frm.treeView = this.treeViewFolder;
             frm.SoftwareAs = this.activationState;
-            frm.SourceOSTPath = this.dWBW9C7bTQ;
+            frm.SourceOSTPath = this.sourcePstPath;
             frm.FolderList = this.FolderTreeList;
             frm.EMLFileList = this.EMLFileList;
             frm.pd = this.pd;
             frm.subFolder = this.subFolder;
-            frm.DestinationStoreName = this.ylgW0DrpEo;
+            frm.DestinationStoreName = this.destinationStoreName;
             frm.StartPosition = FormStartPosition.CenterParent;
             frm.FormClosed += new FormClosedEventHandler(Form1_FormClosed);
             frm.ShowDialog();
@@ -304,11 +304,11 @@ namespace ValleTro
         //新規 Offcie accountのデータベースファイル作成
         private void SaveToOffice365_Click(object sender, EventArgs e)
         {
-            if (this.t8pCvBJNh3.Nodes.Count == 0)
+            if (this.treeViewFolder.Nodes.Count == 0)
             {
                 return;
             }
-            if (CountCheckedFolders(this.t8pCvBJNh3.Nodes[0].Nodes) == 0)
+            if (CountCheckedFolders(this.treeViewFolder.Nodes[0].Nodes) == 0)
             {
                 MessageBox.Show("フォルダを１つ以上選択してください。");
                 return;
@@ -316,16 +316,16 @@ namespace ValleTro
 
             NewOffice365 frm = new NewOffice365();
             frm.Owner = this;
-            frm.tempPath = this.nRjWBQPYVD;
-            frm.treeView = this.t8pCvBJNh3;
+            frm.tempPath = this.tempPath;
+            frm.treeView = this.treeViewFolder;
             frm.SoftwareAs = this.activationState;
-            frm.SourceOSTPath = this.dWBW9C7bTQ;
+            frm.SourceOSTPath = this.sourcePstPath;
             frm.FolderList = this.FolderTreeList;
             frm.EMLFileList = this.EMLFileList;
             frm.pd = this.pd;
             frm.Plan = this.lc.Plan;
             frm.subFolder = this.subFolder;
-            frm.DestinationStoreName = this.ylgW0DrpEo;
+            frm.DestinationStoreName = this.destinationStoreName;
             frm.StartPosition = FormStartPosition.CenterParent;
             frm.FormClosed += new FormClosedEventHandler(Form1_FormClosed_1);
             frm.ShowDialog();
@@ -345,9 +345,9 @@ namespace ValleTro
         {
             if (disposing)
             {
-                if (uJrWXPrFsC != null)
+                if (components != null)
                 {
-                    uJrWXPrFsC.Dispose();
+                    components.Dispose();
                 }
             }
             base.Dispose(disposing);

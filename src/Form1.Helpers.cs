@@ -49,7 +49,7 @@ namespace ValleTro
 
         private void AssignTreeImageList()
         {
-            t8pCvBJNh3.ImageList = imageList1;
+            treeViewFolder.ImageList = imageList1;
         }
 
         private static void Form1_FormClosed(object e, FormClosedEventArgs i)
@@ -58,57 +58,57 @@ namespace ValleTro
 
         private void FinishFileTransfer()
         {
-            iDNCA2kUHc.Value = 0;
-            t8pCvBJNh3.ExpandAll();
-            GOSCaV7200.Visible = false;
+            progressBar1.Value = 0;
+            treeViewFolder.ExpandAll();
+            lblNoOfMessages.Visible = false;
         }
 
         private void LoadFolderTreeWithLoader()
         {
             Thread.Sleep(1500);
-            p64CnlTYWZ.Visible = true;
-            NQ6CFmSqp1.Active = true;
+            panelLoader.Visible = true;
+            loadingCircle1.Active = true;
             SetupTree();
-            t8pCvBJNh3.ExpandAll();
-            p64CnlTYWZ.Visible = false;
-            NQ6CFmSqp1.Active = false;
+            treeViewFolder.ExpandAll();
+            panelLoader.Visible = false;
+            loadingCircle1.Active = false;
         }
 
         private void ResetProgress()
         {
-            iDNCA2kUHc.Value = 0;
+            progressBar1.Value = 0;
         }
 
         private void BeginTreeUpdate()
         {
-            t8pCvBJNh3.BeginUpdate();
+            treeViewFolder.BeginUpdate();
         }
 
         private void EndTreeUpdate()
         {
-            t8pCvBJNh3.EndUpdate();
+            treeViewFolder.EndUpdate();
         }
 
         private void HideLoader()
         {
-            p64CnlTYWZ.Visible = false;
-            NQ6CFmSqp1.Active = false;
-            t8pCvBJNh3.Enabled = true;
-            GOSCaV7200.Visible = false;
-            iDNCA2kUHc.Value = 0;
+            panelLoader.Visible = false;
+            loadingCircle1.Active = false;
+            treeViewFolder.Enabled = true;
+            lblNoOfMessages.Visible = false;
+            progressBar1.Value = 0;
         }
 
         private void ShowLoader()
         {
-            t8pCvBJNh3.Enabled = false;
-            GOSCaV7200.Visible = true;
+            treeViewFolder.Enabled = false;
+            lblNoOfMessages.Visible = true;
         }
 
         private void FinishFolderLoad()
         {
-            iDNCA2kUHc.Value = 0;
-            t8pCvBJNh3.ExpandAll();
-            GOSCaV7200.Visible = false;
+            progressBar1.Value = 0;
+            treeViewFolder.ExpandAll();
+            lblNoOfMessages.Visible = false;
         }
 
         private static void Form1_FormClosed_1(object e, FormClosedEventArgs i)

@@ -31,13 +31,13 @@ namespace ValleTro
                             int countfile = di.GetFiles().Count();
                             if (countfile > 0)
                             {
-                                if (this.esJCcM2sUu.InvokeRequired)
+                                if (this.splitContainer2.InvokeRequired)
                                 {
-                                    this.esJCcM2sUu.Invoke((System.Windows.Forms.MethodInvoker)delegate {
+                                    this.splitContainer2.Invoke((System.Windows.Forms.MethodInvoker)delegate {
                                         try
                                         {
-                                            this.iDNCA2kUHc.Maximum = countfile + 1;
-                                            this.GOSCaV7200.Text = "Import file from " + cFolderInfo.TreePath + " ...";
+                                            this.progressBar1.Maximum = countfile + 1;
+                                            this.lblNoOfMessages.Text = "Import file from " + cFolderInfo.TreePath + " ...";
                                         }
                                         catch (Exception ex)
                                         {  }
@@ -45,8 +45,8 @@ namespace ValleTro
                                 }
                                 else
                                 {
-                                    this.iDNCA2kUHc.Maximum = countfile + 1;
-                                    this.GOSCaV7200.Text = "Import file from " + cFolderInfo.TreePath + " ...";
+                                    this.progressBar1.Maximum = countfile + 1;
+                                    this.lblNoOfMessages.Text = "Import file from " + cFolderInfo.TreePath + " ...";
                                 }
 
                                 if (countfile > 0)
@@ -67,7 +67,7 @@ namespace ValleTro
                                             {
                                                 Mime message = new Mime();
                                                 message = Mime.Parse(fi.FullName);
-                                                SeuWUs4DGK.Add(message);
+                                                allMsgs.Add(message);
                                                 clsMessageHeader tempheader = new clsMessageHeader();
 
                                                 string from = "";
@@ -216,34 +216,34 @@ namespace ValleTro
                                                 tempheader.szTo = to;
                                                 tempheader.szCc = cc;
                                                 tempheader.mimedata = message;
-                                                if (this.l5oCLWfrW9.InvokeRequired)
+                                                if (this.dataListView_messages.InvokeRequired)
                                                 {
-                                                    this.l5oCLWfrW9.Invoke((MethodInvoker)delegate {
-                                                        this.iDNCA2kUHc.Value = countj;
-                                                        this.l5oCLWfrW9.AddObject(tempheader);
+                                                    this.dataListView_messages.Invoke((MethodInvoker)delegate {
+                                                        this.progressBar1.Value = countj;
+                                                        this.dataListView_messages.AddObject(tempheader);
                                                     });
                                                 }
                                                 else
                                                 {
-                                                    this.iDNCA2kUHc.Value = countj;
-                                                    this.l5oCLWfrW9.AddObject(tempheader);
+                                                    this.progressBar1.Value = countj;
+                                                    this.dataListView_messages.AddObject(tempheader);
                                                 }
-                                                UeDWDtYUFA.Add(tempheader);
+                                                MsgHeader.Add(tempheader);
                                                 countj = countj + 1;
 
-                                                if (this.esJCcM2sUu.InvokeRequired)
+                                                if (this.splitContainer2.InvokeRequired)
                                                 {
-                                                    this.t68CjgX4mU.Invoke((System.Windows.Forms.MethodInvoker)delegate {
-                                                        this.fYdCp9nHoT.Text = "Total Messages: " + countj + " Message(s)";
-                                                        this.fYdCp9nHoT.Refresh();
-                                                        this.GOSCaV7200.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject.ToString() + " ...";
+                                                    this.statusStrip1.Invoke((System.Windows.Forms.MethodInvoker)delegate {
+                                                        this.label12.Text = "Total Messages: " + countj + " Message(s)";
+                                                        this.label12.Refresh();
+                                                        this.lblNoOfMessages.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject.ToString() + " ...";
                                                     });
                                                 }
                                                 else
                                                 {
-                                                    this.fYdCp9nHoT.Text = "Total Messages: " + countj + " Message(s)";
-                                                    this.fYdCp9nHoT.Refresh();
-                                                    this.GOSCaV7200.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject.ToString() + " ...";
+                                                    this.label12.Text = "Total Messages: " + countj + " Message(s)";
+                                                    this.label12.Refresh();
+                                                    this.lblNoOfMessages.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject.ToString() + " ...";
                                                 }
                                             }
                                             catch
@@ -255,8 +255,8 @@ namespace ValleTro
                                 }
                             }
 
-                            cFolderInfo.MessageList = SeuWUs4DGK;
-                            cFolderInfo.MessageHeaderList = UeDWDtYUFA;
+                            cFolderInfo.MessageList = allMsgs;
+                            cFolderInfo.MessageHeaderList = MsgHeader;
                         }
                     }
                     else if (File.Exists(cFolderInfo.TreePath))
@@ -311,7 +311,7 @@ namespace ValleTro
 
                                     Mime message = new Mime();
                                     message = Mime.Parse(szfilename);
-                                    SeuWUs4DGK.Add(message);
+                                    allMsgs.Add(message);
                                     tempheader = new clsMessageHeader();
 
                                     if (message.MimeEntities != null)
@@ -466,21 +466,21 @@ namespace ValleTro
                                     tempheader.szTo = to;
                                     tempheader.szCc = cc;
                                     tempheader.mimedata = message;
-                                    if (this.l5oCLWfrW9.InvokeRequired)
+                                    if (this.dataListView_messages.InvokeRequired)
                                     {
-                                        this.l5oCLWfrW9.Invoke((MethodInvoker)delegate {
-                                            this.l5oCLWfrW9.AddObject(tempheader);
-                                            this.fYdCp9nHoT.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
-                                            this.fYdCp9nHoT.Refresh();
+                                        this.dataListView_messages.Invoke((MethodInvoker)delegate {
+                                            this.dataListView_messages.AddObject(tempheader);
+                                            this.label12.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
+                                            this.label12.Refresh();
                                         });
                                     }
                                     else
                                     {
-                                        this.l5oCLWfrW9.AddObject(tempheader);
-                                        this.fYdCp9nHoT.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
-                                        this.fYdCp9nHoT.Refresh();
+                                        this.dataListView_messages.AddObject(tempheader);
+                                        this.label12.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
+                                        this.label12.Refresh();
                                     }
-                                    UeDWDtYUFA.Add(tempheader);
+                                    MsgHeader.Add(tempheader);
                                     size_total += classbuilder.Length;
                                     double xvalue = (double)((double)(100) * (double)(size_total) / (double)(classlenght));
                                     classbuilder.Remove(0, classbuilder.Length);
@@ -493,8 +493,8 @@ namespace ValleTro
                             classbuilder.AppendLine(line);
                             issubject = false;
                         }
-                        cFolderInfo.MessageList = SeuWUs4DGK;
-                        cFolderInfo.MessageHeaderList = UeDWDtYUFA;
+                        cFolderInfo.MessageList = allMsgs;
+                        cFolderInfo.MessageHeaderList = MsgHeader;
                     }
                 }
                 else if (File.Exists(cFolderInfo.rootPath))
@@ -549,7 +549,7 @@ namespace ValleTro
 
                                     Mime message = new Mime();
                                     message = Mime.Parse(szfilename);
-                                    SeuWUs4DGK.Add(message);
+                                    allMsgs.Add(message);
                                     tempheader = new clsMessageHeader();
 
                                     if (message.MimeEntities != null)
@@ -706,21 +706,21 @@ namespace ValleTro
                                         tempheader.szTo = to;
                                         tempheader.szCc = cc;
                                         tempheader.mimedata = message;
-                                        if (this.l5oCLWfrW9.InvokeRequired)
+                                        if (this.dataListView_messages.InvokeRequired)
                                         {
-                                            this.l5oCLWfrW9.Invoke((MethodInvoker)delegate {
-                                                this.l5oCLWfrW9.AddObject(tempheader);
-                                                this.fYdCp9nHoT.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
-                                                this.fYdCp9nHoT.Refresh();
+                                            this.dataListView_messages.Invoke((MethodInvoker)delegate {
+                                                this.dataListView_messages.AddObject(tempheader);
+                                                this.label12.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
+                                                this.label12.Refresh();
                                             });
                                         }
                                         else
                                         {
-                                            this.l5oCLWfrW9.AddObject(tempheader);
-                                            this.fYdCp9nHoT.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
-                                            this.fYdCp9nHoT.Refresh();
+                                            this.dataListView_messages.AddObject(tempheader);
+                                            this.label12.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
+                                            this.label12.Refresh();
                                         }
-                                        UeDWDtYUFA.Add(tempheader);
+                                        MsgHeader.Add(tempheader);
                                         size_total += classbuilder.Length;
                                         double xvalue = (double)((double)(100) * (double)(size_total) / (double)(classlenght));
                                         classbuilder.Remove(0, classbuilder.Length);
@@ -733,8 +733,8 @@ namespace ValleTro
                             classbuilder.AppendLine(line);
                             issubject = false;
                         }
-                        cFolderInfo.MessageList = SeuWUs4DGK;
-                        cFolderInfo.MessageHeaderList = UeDWDtYUFA;
+                        cFolderInfo.MessageList = allMsgs;
+                        cFolderInfo.MessageHeaderList = MsgHeader;
                     }
                 }
             catch (Exception ex)
@@ -784,31 +784,31 @@ namespace ValleTro
         }
         void TreeData_LoadCompleted(object sender, DoWorkEventArgs e)
         {
-            if(t8pCvBJNh3.InvokeRequired)
+            if(treeViewFolder.InvokeRequired)
             {
-                t8pCvBJNh3.Invoke((MethodInvoker)delegate {
-                    t8pCvBJNh3.Enabled = false;
+                treeViewFolder.Invoke((MethodInvoker)delegate {
+                    treeViewFolder.Enabled = false;
                 });
             }
             else
             {
-                t8pCvBJNh3.Enabled = false;
+                treeViewFolder.Enabled = false;
             }
             LoadEmlFileList();
 
-            if(t8pCvBJNh3.InvokeRequired)
+            if(treeViewFolder.InvokeRequired)
             {
-                t8pCvBJNh3.Invoke((MethodInvoker)delegate {
-                    this.iDNCA2kUHc.Value = 0;
-                    t8pCvBJNh3.ExpandAll();
-                    this.GOSCaV7200.Visible = false;     
+                treeViewFolder.Invoke((MethodInvoker)delegate {
+                    this.progressBar1.Value = 0;
+                    treeViewFolder.ExpandAll();
+                    this.lblNoOfMessages.Visible = false;     
                 });
             }
             else
             {
-                this.iDNCA2kUHc.Value = 0;
-                t8pCvBJNh3.ExpandAll();
-                this.GOSCaV7200.Visible = false;
+                this.progressBar1.Value = 0;
+                treeViewFolder.ExpandAll();
+                this.lblNoOfMessages.Visible = false;
             }
             MessageBox.Show("READY!",pd.pd_title);
         }
@@ -816,11 +816,11 @@ namespace ValleTro
         {
             try
             {
-                TreeNode node = t8pCvBJNh3.SelectedNode;
+                TreeNode node = treeViewFolder.SelectedNode;
                 string szfilepath = "";
-                REFW2W7Lm0 = "";
+                textValue4 = "";
                 szfilepath = node.FullPath;
-                M20WcpKOng = szfilepath;
+                selectedNodePath = szfilepath;
                 BackgroundWorker worker = new BackgroundWorker();
                 worker.DoWork += new DoWorkEventHandler(FolderWorker_DoWork);
                 worker.RunWorkerAsync();

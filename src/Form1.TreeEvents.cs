@@ -8,12 +8,12 @@ namespace ValleTro
     {
         private void FolderTree_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            t8pCvBJNh3.Invoke(new MethodInvoker(BeginTreeUpdate));
+            treeViewFolder.Invoke(new MethodInvoker(BeginTreeUpdate));
             if (e.Node.Checked)
                 SetTreeChildState(e.Node, true);
             else
                 SetTreeChildState(e.Node, false);
-            t8pCvBJNh3.Invoke(new MethodInvoker(EndTreeUpdate));
+            treeViewFolder.Invoke(new MethodInvoker(EndTreeUpdate));
         }
 
         private void FolderWorker_DoWork(object sender, DoWorkEventArgs e)
@@ -21,51 +21,51 @@ namespace ValleTro
             TreeNode node = null;
             MethodInvoker lbltriggerChecked = delegate
             {
-                this.fYdCp9nHoT.Text = ("Loading..");
-                this.fYdCp9nHoT.Refresh();
-                this.p64CnlTYWZ.Visible = true;
-                this.NQ6CFmSqp1.Active = true;
-                this.t8pCvBJNh3.Enabled = false;
-                node = this.t8pCvBJNh3.SelectedNode;
-                this.l5oCLWfrW9.ClearObjects();
+                this.label12.Text = ("Loading..");
+                this.label12.Refresh();
+                this.panelLoader.Visible = true;
+                this.loadingCircle1.Active = true;
+                this.treeViewFolder.Enabled = false;
+                node = this.treeViewFolder.SelectedNode;
+                this.dataListView_messages.ClearObjects();
             };
 
-            if (this.t8pCvBJNh3.InvokeRequired)
+            if (this.treeViewFolder.InvokeRequired)
             {
-                this.t8pCvBJNh3.Invoke(lbltriggerChecked);
+                this.treeViewFolder.Invoke(lbltriggerChecked);
             }
             else
             {
-                this.fYdCp9nHoT.Text = ("Loading..");
-                this.fYdCp9nHoT.Refresh();
-                this.p64CnlTYWZ.Visible = true;
-                this.NQ6CFmSqp1.Active = true;
-                this.t8pCvBJNh3.Enabled = false;
-                node = this.t8pCvBJNh3.SelectedNode;
-                this.l5oCLWfrW9.ClearObjects();
+                this.label12.Text = ("Loading..");
+                this.label12.Refresh();
+                this.panelLoader.Visible = true;
+                this.loadingCircle1.Active = true;
+                this.treeViewFolder.Enabled = false;
+                node = this.treeViewFolder.SelectedNode;
+                this.dataListView_messages.ClearObjects();
             }
-            uZJWE9fae2 = null;
-            REFW2W7Lm0 = "";
+            selectedFolderNode = null;
+            textValue4 = "";
             string nodePath = node.FullPath;
             foreach (folder_tree_node item in FolderTreeList)
             {
                 if (item.currentNode == node)
                 {
-                    uZJWE9fae2 = item;
+                    selectedFolderNode = item;
                     break;
                 }
             }
-            getDir(uZJWE9fae2);
+            getDir(selectedFolderNode);
 
-            if (this.t8pCvBJNh3.InvokeRequired)
+            if (this.treeViewFolder.InvokeRequired)
             {
-                this.t8pCvBJNh3.Invoke(new MethodInvoker(HideLoader));
+                this.treeViewFolder.Invoke(new MethodInvoker(HideLoader));
             }
             else
             {
-                this.p64CnlTYWZ.Visible = false;
-                this.NQ6CFmSqp1.Active = false;
-                this.t8pCvBJNh3.Enabled = true;
+                this.panelLoader.Visible = false;
+                this.loadingCircle1.Active = false;
+                this.treeViewFolder.Enabled = true;
             }
         }
     }

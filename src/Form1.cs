@@ -23,32 +23,32 @@ namespace ValleTro
 {
     public partial class Form1 : Form
     {
-        string nRjWBQPYVD = "";
-        string dWBW9C7bTQ = "";
+        string tempPath = "";
+        string sourcePstPath = "";
         string activationState = LoadString(950);
         string statusValue = LoadString(962);
-        string ylgW0DrpEo = "";
-        string REFW2W7Lm0 = "";
+        string destinationStoreName = "";
+        string textValue4 = "";
         string registeredKey = "";
-        PersonalStorage Cw4WKdlMn0;
+        PersonalStorage sourcePst;
         public string fsFolderLocation { get; set; }
         public bool subFolder { get; set; }
         public string tempLocation { get; set; }
         public List<string> EMLFileList { get; set; }
         public List<folder_tree_node> FolderTreeList { get; set; }
-        Mime GZ2W3eu0X8;
+        Mime containerMime;
         ActivationForm actFrm;
-        string M20WcpKOng = "";
+        string selectedNodePath = "";
         string textValue6 = "";
         string textValue7 = "";
-        ImageList fNyWtYj5pg = new ImageList();
-        ImageList ObVWZttJ4a = new ImageList();
-        IconListManager SqJWPVhph9;
+        ImageList imageGroup = new ImageList();
+        ImageList imageListIcons = new ImageList();
+        IconListManager _iconListManager;
         string textValue8 = "";
-        List<clsFolderList> a1wWm9GZmu = new List<clsFolderList>();
-        List<Mime> SeuWUs4DGK = new List<Mime>();
-        List<clsMessageHeader> UeDWDtYUFA = new List<clsMessageHeader>();
-        folder_tree_node uZJWE9fae2;
+        List<clsFolderList> folderInfos = new List<clsFolderList>();
+        List<Mime> allMsgs = new List<Mime>();
+        List<clsMessageHeader> MsgHeader = new List<clsMessageHeader>();
+        folder_tree_node selectedFolderNode;
         public static string PdName;
         public Lisense lc = new Lisense();
         public Product pd = new Product();
@@ -60,12 +60,12 @@ namespace ValleTro
         string productId = LoadString(976);
         string registryPath = LoadString(1028);
 
-        private IContainer uJrWXPrFsC;
+        private IContainer components;
         private MenuStrip menuStrip1;
-        private StatusStrip t68CjgX4mU;
+        private StatusStrip statusStrip1;
         private ToolStrip toolStrip1;
-        private SplitContainer capCM2XuVn;
-        private SplitContainer esJCcM2sUu;
+        private SplitContainer splitContainer1;
+        private SplitContainer splitContainer2;
         private ToolStripMenuItem toolStripMenuItem1;
         private ToolStripMenuItem toolStripMenuItem2;
         private ToolStripMenuItem toolStripMenuItem3;
@@ -85,41 +85,41 @@ namespace ValleTro
         private ToolStripButton toolStripButton5;
         private Label label1;
         private ImageList imageList1;
-        private FastObjectListView l5oCLWfrW9;
+        private FastObjectListView dataListView_messages;
         private OLVColumn olvColumn1;
         private OLVColumn columnHeaderIsAttachment;
         private OLVColumn columnHeader_Icon;
         private OLVColumn olvColumn4;
         private OLVColumn olvColumn5;
         private OLVColumn olvColumn6;
-        private WebBrowser pjcC4Z7YIi;
+        private WebBrowser webBrowser1;
         private Panel panel1;
-        private ListView eEJCqGC0Dh;
+        private ListView listView1;
         private Panel panel2;
         private Panel panel3;
         private ImageList imageList2;
-        private TreeView t8pCvBJNh3;
-        private ToolStripProgressBar iDNCA2kUHc;
-        private ToolStripStatusLabel GOSCaV7200;
+        private TreeView treeViewFolder;
+        private ToolStripProgressBar progressBar1;
+        private ToolStripStatusLabel lblNoOfMessages;
         private Label label2;
-        private Label lqnCBWLGS2;
+        private Label label3;
         private Label label4;
-        private Label f23CP5Q7cN;
+        private Label label5;
         private Label label6;
-        private Label Or8CfLpnC6;
+        private Label label7;
         private Label label8;
-        private Label xPNCZCV9li;
+        private Label label9;
         private Label label10;
-        private Label SDZCtLfXWX;
+        private Label label11;
         private PictureBox pictureBox1;
         private ContextMenuStrip contextMenuStrip1;
         private ToolStripMenuItem toolStripMenuItem9;
         private ToolStripButton toolStripButton6;
         private ToolStripSeparator toolStripSeparator5;
-        private Panel p64CnlTYWZ;
+        private Panel panelLoader;
         private Button button1;
-        private MRG.Controls.UI.LoadingCircle NQ6CFmSqp1;
-        private Label fYdCp9nHoT;
+        private MRG.Controls.UI.LoadingCircle loadingCircle1;
+        private Label label12;
 
         public Form1()
         {
@@ -137,7 +137,7 @@ namespace ValleTro
 
         private void SelectedRow()
         {
-            foreach (OLVListItem lvi in this.l5oCLWfrW9.SelectedItems)
+            foreach (OLVListItem lvi in this.dataListView_messages.SelectedItems)
             {
                 lvi.Checked = !lvi.Checked;
             }

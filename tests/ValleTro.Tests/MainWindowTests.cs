@@ -51,9 +51,9 @@ namespace ValleTro.Tests
             }
         }
 
-        static FastObjectListView List(Form1 form) { return Ui.Get<FastObjectListView>(form, "l5oCLWfrW9"); }
+        static FastObjectListView List(Form1 form) { return Ui.Get<FastObjectListView>(form, "dataListView_messages"); }
 
-        static TreeView Tree(Form1 form) { return Ui.Get<TreeView>(form, "t8pCvBJNh3"); }
+        static TreeView Tree(Form1 form) { return Ui.Get<TreeView>(form, "treeViewFolder"); }
 
         static string[] Subjects(Form1 form)
         {
@@ -80,7 +80,7 @@ namespace ValleTro.Tests
                 Assert.Equal("inner.mbox", sub.Nodes[0].Text);
                 Assert.Equal(Path.Combine(dir, "sub", "inner.mbox"), sub.Nodes[0].FullPath);
                 Assert.True(root.Checked && sub.Checked && sub.Nodes[0].Checked);
-                Assert.Equal(temp + Path.DirectorySeparatorChar, Ui.Get<string>(form, "nRjWBQPYVD"));
+                Assert.Equal(temp + Path.DirectorySeparatorChar, Ui.Get<string>(form, "tempPath"));
 
                 // The root is selected after loading: its .eml files are listed.
                 Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
@@ -98,16 +98,16 @@ namespace ValleTro.Tests
                 Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
                 SelectNode(form, Tree(form).Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "box.mbox"), 3);
                 Assert.Equal(new[] { "Mbox one", "Mbox two", "Mbox three" }, Subjects(form));
-                Assert.Equal("Total Messages: 3 Message(s)", Ui.Get<Label>(form, "fYdCp9nHoT").Text);
+                Assert.Equal("Total Messages: 3 Message(s)", Ui.Get<Label>(form, "label12").Text);
                 var headers = List(form).Items.Cast<OLVListItem>().Select(i => (clsMessageHeader)i.RowObject).ToArray();
                 Assert.Equal(new[] { false, true, false }, headers.Select(h => h.Att));
                 Assert.Equal("bob@example.com", headers[1].From);
 
                 List(form).Items[1].Selected = true;
-                Assert.Equal("Mbox two", Ui.Get<Label>(form, "f23CP5Q7cN").Text);
-                Assert.Equal("carol@example.com;", Ui.Get<Label>(form, "SDZCtLfXWX").Text);
+                Assert.Equal("Mbox two", Ui.Get<Label>(form, "label5").Text);
+                Assert.Equal("carol@example.com;", Ui.Get<Label>(form, "label11").Text);
                 Assert.Equal("hello attachment", File.ReadAllText(Path.Combine(temp, "note.txt")));
-                Assert.Equal("note.txt", Ui.Get<ListView>(form, "eEJCqGC0Dh").Items[0].Text);
+                Assert.Equal("note.txt", Ui.Get<ListView>(form, "listView1").Items[0].Text);
 
                 List(form).Items[1].Selected = false;
                 List(form).Items[2].Selected = true;

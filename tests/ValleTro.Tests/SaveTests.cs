@@ -79,7 +79,7 @@ namespace ValleTro.Tests
                     form.fsFolderLocation = mail;
                     form.subFolder = true;
                     form.LoadFolderTreeData(form, null);
-                    prepare?.Invoke(Ui.Get<TreeView>(form, "t8pCvBJNh3").Nodes[0]);
+                    prepare?.Invoke(Ui.Get<TreeView>(form, "treeViewFolder").Nodes[0]);
                     Ui.Call(form, "SaveToPst_Click", null, null);
                 }
                 finally
