@@ -17,7 +17,7 @@ namespace ValleTro
 
         public static string LoadString(int id)
         {
-            return vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(id);
+            return StringTable.LoadString(id);
         }
 
         private void GetInit_TreefromDB()

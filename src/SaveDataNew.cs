@@ -145,7 +145,7 @@ namespace ValleTro
 			this.txtPSTPath.Enabled = false;
 			this.txtPSTPath.Location = new Point(11, 14);
 			this.txtPSTPath.Multiline = true;
-			this.txtPSTPath.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13620);
+			this.txtPSTPath.Name = StringTable.LoadString(13620);
 			this.txtPSTPath.Size = new System.Drawing.Size(481, 24);
 			this.txtPSTPath.TabIndex = 5;
 			this.gbDestinationStoreName.Controls.Add(this.rb_PDF);
@@ -155,188 +155,188 @@ namespace ValleTro
 			this.gbDestinationStoreName.Controls.Add(this.rb_EML);
 			this.gbDestinationStoreName.Controls.Add(this.rb_msg);
 			this.gbDestinationStoreName.Location = new Point(12, 96);
-			this.gbDestinationStoreName.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13640);
+			this.gbDestinationStoreName.Name = StringTable.LoadString(13640);
 			this.gbDestinationStoreName.Size = new System.Drawing.Size(606, 117);
 			this.gbDestinationStoreName.TabIndex = 7;
 			this.gbDestinationStoreName.TabStop = false;
 			this.rb_PDF.AutoSize = true;
 			this.rb_PDF.Location = new Point(323, 84);
-			this.rb_PDF.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13662);
+			this.rb_PDF.Name = StringTable.LoadString(13662);
 			this.rb_PDF.Size = new System.Drawing.Size(86, 17);
 			this.rb_PDF.TabIndex = 10;
 			this.rb_PDF.TabStop = true;
-			this.rb_PDF.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13690);
+			this.rb_PDF.Text = StringTable.LoadString(13690);
 			this.rb_PDF.UseVisualStyleBackColor = true;
 			this.rb_PDF.CheckedChanged += new EventHandler(this.rb_PDF_CheckedChanged);
 			this.rb_MBOX.AutoSize = true;
 			this.rb_MBOX.Location = new Point(29, 84);
-			this.rb_MBOX.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13716);
+			this.rb_MBOX.Name = StringTable.LoadString(13716);
 			this.rb_MBOX.Size = new System.Drawing.Size(94, 17);
 			this.rb_MBOX.TabIndex = 5;
 			this.rb_MBOX.TabStop = true;
-			this.rb_MBOX.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13744);
+			this.rb_MBOX.Text = StringTable.LoadString(13744);
 			this.rb_MBOX.UseVisualStyleBackColor = true;
 			this.rb_MBOX.CheckedChanged += new EventHandler(this.rb_MBOX_CheckedChanged);
 			this.rb_IMAP.AutoSize = true;
 			this.rb_IMAP.Location = new Point(320, 20);
-			this.rb_IMAP.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13772);
+			this.rb_IMAP.Name = StringTable.LoadString(13772);
 			this.rb_IMAP.Size = new System.Drawing.Size(95, 17);
 			this.rb_IMAP.TabIndex = 4;
 			this.rb_IMAP.TabStop = true;
-			this.rb_IMAP.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13800);
+			this.rb_IMAP.Text = StringTable.LoadString(13800);
 			this.rb_IMAP.UseVisualStyleBackColor = true;
 			this.rb_IMAP.CheckedChanged += new EventHandler(this.rb_IMAP_CheckedChanged);
 			this.rb_EMLX.AutoSize = true;
 			this.rb_EMLX.Location = new Point(29, 50);
-			this.rb_EMLX.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13828);
+			this.rb_EMLX.Name = StringTable.LoadString(13828);
 			this.rb_EMLX.Size = new System.Drawing.Size(89, 17);
 			this.rb_EMLX.TabIndex = 3;
 			this.rb_EMLX.TabStop = true;
-			this.rb_EMLX.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13856);
+			this.rb_EMLX.Text = StringTable.LoadString(13856);
 			this.rb_EMLX.UseVisualStyleBackColor = true;
 			this.rb_EMLX.CheckedChanged += new EventHandler(this.rb_EMLX_CheckedChanged);
 			this.rb_EML.AutoSize = true;
 			this.rb_EML.Checked = true;
 			this.rb_EML.Location = new Point(29, 19);
-			this.rb_EML.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13882);
+			this.rb_EML.Name = StringTable.LoadString(13882);
 			this.rb_EML.Size = new System.Drawing.Size(86, 17);
 			this.rb_EML.TabIndex = 1;
 			this.rb_EML.TabStop = true;
-			this.rb_EML.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13910);
+			this.rb_EML.Text = StringTable.LoadString(13910);
 			this.rb_EML.UseVisualStyleBackColor = true;
 			this.rb_EML.CheckedChanged += new EventHandler(this.rb_EML_CheckedChanged);
 			this.rb_msg.AutoSize = true;
 			this.rb_msg.Location = new Point(321, 50);
-			this.rb_msg.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13936);
+			this.rb_msg.Name = StringTable.LoadString(13936);
 			this.rb_msg.Size = new System.Drawing.Size(87, 17);
 			this.rb_msg.TabIndex = 2;
 			this.rb_msg.TabStop = true;
-			this.rb_msg.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13964);
+			this.rb_msg.Text = StringTable.LoadString(13964);
 			this.rb_msg.UseVisualStyleBackColor = true;
 			this.rb_msg.CheckedChanged += new EventHandler(this.rb_msg_CheckedChanged);
 			this.chkHTMLTOTEXT.AutoSize = true;
 			this.chkHTMLTOTEXT.Location = new Point(6, 0);
-			this.chkHTMLTOTEXT.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(13990);
+			this.chkHTMLTOTEXT.Name = StringTable.LoadString(13990);
 			this.chkHTMLTOTEXT.Size = new System.Drawing.Size(70, 17);
 			this.chkHTMLTOTEXT.TabIndex = 11;
-			this.chkHTMLTOTEXT.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14020);
+			this.chkHTMLTOTEXT.Text = StringTable.LoadString(14020);
 			this.chkHTMLTOTEXT.UseVisualStyleBackColor = true;
 			this.chkHTMLTOTEXT.CheckedChanged += new EventHandler(this.chkHTMLTOTEXT_CheckedChanged);
 			this.lblfiletype.AutoSize = true;
 			this.lblfiletype.Enabled = false;
 			this.lblfiletype.Location = new Point(170, 22);
-			this.lblfiletype.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(106);
+			this.lblfiletype.Name = StringTable.LoadString(106);
 			this.lblfiletype.Size = new System.Drawing.Size(45, 13);
 			this.lblfiletype.TabIndex = 9;
-			this.lblfiletype.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14042);
+			this.lblfiletype.Text = StringTable.LoadString(14042);
 			this.cmbfiletype.Enabled = false;
 			this.cmbfiletype.FormattingEnabled = true;
 			this.cmbfiletype.Items.AddRange(new object[]
 			{
-				vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14064),
-				vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14074),
-				vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14084),
-				vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14094),
-				vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14104),
-				vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14114)
+				StringTable.LoadString(14064),
+				StringTable.LoadString(14074),
+				StringTable.LoadString(14084),
+				StringTable.LoadString(14094),
+				StringTable.LoadString(14104),
+				StringTable.LoadString(14114)
 			});
 			this.cmbfiletype.Location = new Point(288, 19);
-			this.cmbfiletype.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14126);
+			this.cmbfiletype.Name = StringTable.LoadString(14126);
 			this.cmbfiletype.Size = new System.Drawing.Size(121, 21);
 			this.cmbfiletype.TabIndex = 8;
-			this.cmbfiletype.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14064);
+			this.cmbfiletype.Text = StringTable.LoadString(14064);
 			this.gbArchiveFolderToSave.Controls.Add(this.btnBrowseSaveData);
 			this.gbArchiveFolderToSave.Controls.Add(this.txtPSTPath);
 			this.gbArchiveFolderToSave.Location = new Point(15, 28);
-			this.gbArchiveFolderToSave.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14148);
+			this.gbArchiveFolderToSave.Name = StringTable.LoadString(14148);
 			this.gbArchiveFolderToSave.Size = new System.Drawing.Size(602, 47);
 			this.gbArchiveFolderToSave.TabIndex = 12;
 			this.gbArchiveFolderToSave.TabStop = false;
 			this.btnBrowseSaveData.Location = new Point(498, 14);
-			this.btnBrowseSaveData.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(784);
+			this.btnBrowseSaveData.Name = StringTable.LoadString(784);
 			this.btnBrowseSaveData.Size = new System.Drawing.Size(75, 27);
 			this.btnBrowseSaveData.TabIndex = 6;
-			this.btnBrowseSaveData.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14170);
+			this.btnBrowseSaveData.Text = StringTable.LoadString(14170);
 			this.btnBrowseSaveData.UseVisualStyleBackColor = true;
 			this.btnBrowseSaveData.Click += new EventHandler(this.btnBrowseSaveData_Click);
 			this.llBrowseSaveData.AutoSize = true;
 			this.llBrowseSaveData.LinkBehavior = LinkBehavior.NeverUnderline;
 			this.llBrowseSaveData.Location = new Point(12, 9);
-			this.llBrowseSaveData.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14186);
+			this.llBrowseSaveData.Name = StringTable.LoadString(14186);
 			this.llBrowseSaveData.Size = new System.Drawing.Size(119, 13);
 			this.llBrowseSaveData.TabIndex = 13;
 			this.llBrowseSaveData.TabStop = true;
-			this.llBrowseSaveData.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14210);
+			this.llBrowseSaveData.Text = StringTable.LoadString(14210);
 			this.btnConvert.Location = new Point(139, 488);
-			this.btnConvert.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(748);
+			this.btnConvert.Name = StringTable.LoadString(748);
 			this.btnConvert.Size = new System.Drawing.Size(120, 32);
 			this.btnConvert.TabIndex = 14;
-			this.btnConvert.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14260);
+			this.btnConvert.Text = StringTable.LoadString(14260);
 			this.btnConvert.UseVisualStyleBackColor = true;
 			this.btnConvert.Click += new EventHandler(this.btnConvert_Click);
 			this.btnCancel.Location = new Point(265, 488);
-			this.btnCancel.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(718);
+			this.btnCancel.Name = StringTable.LoadString(718);
 			this.btnCancel.Size = new System.Drawing.Size(85, 32);
 			this.btnCancel.TabIndex = 15;
-			this.btnCancel.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14286);
+			this.btnCancel.Text = StringTable.LoadString(14286);
 			this.btnCancel.UseVisualStyleBackColor = true;
 			this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
 			this.llWebsite.AutoSize = true;
 			this.llWebsite.LinkBehavior = LinkBehavior.NeverUnderline;
 			this.llWebsite.Location = new Point(9, 350);
-			this.llWebsite.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14302);
+			this.llWebsite.Name = StringTable.LoadString(14302);
 			this.llWebsite.Size = new System.Drawing.Size(40, 13);
 			this.llWebsite.TabIndex = 16;
 			this.llWebsite.TabStop = true;
-			this.llWebsite.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14326);
+			this.llWebsite.Text = StringTable.LoadString(14326);
 			this.progBPST.Location = new Point(9, 461);
-			this.progBPST.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11172);
+			this.progBPST.Name = StringTable.LoadString(11172);
 			this.progBPST.Size = new System.Drawing.Size(611, 18);
 			this.progBPST.TabIndex = 17;
-			this.lblNoOfItemsLeft.Font = new Font(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14344), 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			this.lblNoOfItemsLeft.Font = new Font(StringTable.LoadString(14344), 9.75f, FontStyle.Regular, GraphicsUnit.Point, 0);
 			this.lblNoOfItemsLeft.Location = new Point(9, 403);
-			this.lblNoOfItemsLeft.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(44);
+			this.lblNoOfItemsLeft.Name = StringTable.LoadString(44);
 			this.lblNoOfItemsLeft.Size = new System.Drawing.Size(608, 49);
 			this.lblNoOfItemsLeft.TabIndex = 18;
 			this.lnkHelp.LinkBehavior = LinkBehavior.NeverUnderline;
 			this.lnkHelp.Location = new Point(9, 371);
-			this.lnkHelp.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14356);
+			this.lnkHelp.Name = StringTable.LoadString(14356);
 			this.lnkHelp.Size = new System.Drawing.Size(611, 23);
 			this.lnkHelp.TabIndex = 19;
 			this.lnkHelp.TabStop = true;
-			this.lnkHelp.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14380);
-			this.imageList1.ImageStream = (ImageListStreamer)resources.GetObject(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11354));
+			this.lnkHelp.Text = StringTable.LoadString(14380);
+			this.imageList1.ImageStream = (ImageListStreamer)resources.GetObject(StringTable.LoadString(11354));
 			this.imageList1.TransparentColor = Color.Transparent;
-			this.imageList1.Images.SetKeyName(0, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14390));
-			this.imageList1.Images.SetKeyName(1, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11464));
-			this.imageList1.Images.SetKeyName(2, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11492));
-			this.imageList1.Images.SetKeyName(3, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11520));
-			this.imageList1.Images.SetKeyName(4, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11546));
-			this.imageList1.Images.SetKeyName(5, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11568));
-			this.imageList1.Images.SetKeyName(6, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11590));
-			this.imageList1.Images.SetKeyName(7, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11616));
-			this.imageList1.Images.SetKeyName(8, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11644));
-			this.imageList1.Images.SetKeyName(9, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11666));
-			this.imageList1.Images.SetKeyName(10, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11402));
-			this.imageList1.Images.SetKeyName(11, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11686));
+			this.imageList1.Images.SetKeyName(0, StringTable.LoadString(14390));
+			this.imageList1.Images.SetKeyName(1, StringTable.LoadString(11464));
+			this.imageList1.Images.SetKeyName(2, StringTable.LoadString(11492));
+			this.imageList1.Images.SetKeyName(3, StringTable.LoadString(11520));
+			this.imageList1.Images.SetKeyName(4, StringTable.LoadString(11546));
+			this.imageList1.Images.SetKeyName(5, StringTable.LoadString(11568));
+			this.imageList1.Images.SetKeyName(6, StringTable.LoadString(11590));
+			this.imageList1.Images.SetKeyName(7, StringTable.LoadString(11616));
+			this.imageList1.Images.SetKeyName(8, StringTable.LoadString(11644));
+			this.imageList1.Images.SetKeyName(9, StringTable.LoadString(11666));
+			this.imageList1.Images.SetKeyName(10, StringTable.LoadString(11402));
+			this.imageList1.Images.SetKeyName(11, StringTable.LoadString(11686));
 			this.statusStrip1.Location = new Point(0, 532);
-			this.statusStrip1.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11144);
+			this.statusStrip1.Name = StringTable.LoadString(11144);
 			this.statusStrip1.Size = new System.Drawing.Size(624, 22);
 			this.statusStrip1.TabIndex = 21;
-			this.statusStrip1.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11144);
+			this.statusStrip1.Text = StringTable.LoadString(11144);
 			this.llArchiveAllMessages.AutoSize = true;
 			this.llArchiveAllMessages.LinkBehavior = LinkBehavior.NeverUnderline;
 			this.llArchiveAllMessages.Location = new Point(12, 78);
-			this.llArchiveAllMessages.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14410);
+			this.llArchiveAllMessages.Name = StringTable.LoadString(14410);
 			this.llArchiveAllMessages.Size = new System.Drawing.Size(82, 13);
 			this.llArchiveAllMessages.TabIndex = 23;
 			this.llArchiveAllMessages.TabStop = true;
-			this.llArchiveAllMessages.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14434);
+			this.llArchiveAllMessages.Text = StringTable.LoadString(14434);
 			this.gbPSTname.Controls.Add(this.cmbfiletype);
 			this.gbPSTname.Controls.Add(this.chkHTMLTOTEXT);
 			this.gbPSTname.Controls.Add(this.lblfiletype);
 			this.gbPSTname.Location = new Point(12, 225);
-			this.gbPSTname.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14470);
+			this.gbPSTname.Name = StringTable.LoadString(14470);
 			this.gbPSTname.Size = new System.Drawing.Size(605, 51);
 			this.gbPSTname.TabIndex = 24;
 			this.gbPSTname.TabStop = false;
@@ -347,35 +347,35 @@ namespace ValleTro
 			this.groupBox1.Controls.Add(this.dtp_EndDate);
 			this.groupBox1.FlatStyle = FlatStyle.Flat;
 			this.groupBox1.Location = new Point(12, 282);
-			this.groupBox1.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14492);
+			this.groupBox1.Name = StringTable.LoadString(14492);
 			this.groupBox1.Size = new System.Drawing.Size(605, 64);
 			this.groupBox1.TabIndex = 30;
 			this.groupBox1.TabStop = false;
 			this.chkIncrement.AutoSize = true;
 			this.chkIncrement.Location = new Point(7, 0);
-			this.chkIncrement.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14514);
+			this.chkIncrement.Name = StringTable.LoadString(14514);
 			this.chkIncrement.Size = new System.Drawing.Size(108, 17);
 			this.chkIncrement.TabIndex = 4;
-			this.chkIncrement.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14536);
+			this.chkIncrement.Text = StringTable.LoadString(14536);
 			this.chkIncrement.UseVisualStyleBackColor = true;
 			this.lbl_End.AutoSize = true;
 			this.lbl_End.Location = new Point(317, 32);
-			this.lbl_End.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(12212);
+			this.lbl_End.Name = StringTable.LoadString(12212);
 			this.lbl_End.Size = new System.Drawing.Size(52, 13);
 			this.lbl_End.TabIndex = 3;
-			this.lbl_End.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14574);
+			this.lbl_End.Text = StringTable.LoadString(14574);
 			this.lbl_Start.AutoSize = true;
 			this.lbl_Start.Location = new Point(42, 29);
-			this.lbl_Start.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(522);
+			this.lbl_Start.Name = StringTable.LoadString(522);
 			this.lbl_Start.Size = new System.Drawing.Size(55, 13);
 			this.lbl_Start.TabIndex = 2;
-			this.lbl_Start.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14594);
+			this.lbl_Start.Text = StringTable.LoadString(14594);
 			this.dtp_StartDate.Location = new Point(405, 29);
-			this.dtp_StartDate.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14618);
+			this.dtp_StartDate.Name = StringTable.LoadString(14618);
 			this.dtp_StartDate.Size = new System.Drawing.Size(185, 20);
 			this.dtp_StartDate.TabIndex = 1;
 			this.dtp_EndDate.Location = new Point(110, 29);
-			this.dtp_EndDate.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14652);
+			this.dtp_EndDate.Name = StringTable.LoadString(14652);
 			this.dtp_EndDate.Size = new System.Drawing.Size(183, 20);
 			this.dtp_EndDate.TabIndex = 0;
 			this.pnlLoading.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
@@ -383,7 +383,7 @@ namespace ValleTro
 			this.pnlLoading.Controls.Add(this.loadingCircle2);
 			this.pnlLoading.Controls.Add(this.lblMessage);
 			this.pnlLoading.Location = new Point(365, 485);
-			this.pnlLoading.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11868);
+			this.pnlLoading.Name = StringTable.LoadString(11868);
 			this.pnlLoading.Size = new System.Drawing.Size(255, 39);
 			this.pnlLoading.TabIndex = 31;
 			this.pnlLoading.Visible = false;
@@ -393,7 +393,7 @@ namespace ValleTro
 			this.loadingCircle2.ForeColor = SystemColors.HotTrack;
 			this.loadingCircle2.InnerCircleRadius = 5;
 			this.loadingCircle2.Location = new Point(9, 3);
-			this.loadingCircle2.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11954);
+			this.loadingCircle2.Name = StringTable.LoadString(11954);
 			this.loadingCircle2.NumberSpoke = 12;
 			this.loadingCircle2.OuterCircleRadius = 11;
 			this.loadingCircle2.RotationSpeed = 80;
@@ -401,13 +401,13 @@ namespace ValleTro
 			this.loadingCircle2.SpokeThickness = 2;
 			this.loadingCircle2.StylePreset = LoadingCircle.StylePresets.MacOSX;
 			this.loadingCircle2.TabIndex = 15;
-			this.loadingCircle2.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11954);
+			this.loadingCircle2.Text = StringTable.LoadString(11954);
 			this.lblMessage.AutoSize = true;
 			this.lblMessage.Location = new Point(57, 12);
-			this.lblMessage.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(11984);
+			this.lblMessage.Name = StringTable.LoadString(11984);
 			this.lblMessage.Size = new System.Drawing.Size(158, 13);
 			this.lblMessage.TabIndex = 0;
-			this.lblMessage.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14686);
+			this.lblMessage.Text = StringTable.LoadString(14686);
 			base.AutoScaleDimensions = new SizeF(6f, 13f);
 			base.AutoScaleMode = AutoScaleMode.Font;
 			this.BackColor = Color.FromArgb(243, 243, 243);
@@ -427,13 +427,13 @@ namespace ValleTro
 			base.Controls.Add(this.gbArchiveFolderToSave);
 			base.Controls.Add(this.gbDestinationStoreName);
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			base.Icon =(Icon)resources.GetObject(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(852));
+			base.Icon =(Icon)resources.GetObject(StringTable.LoadString(852));
 			base.MaximizeBox = false;
 			base.MinimizeBox = false;
-			base.Name = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14754);
+			base.Name = StringTable.LoadString(14754);
 			base.SizeGripStyle = SizeGripStyle.Show;
 			base.StartPosition = FormStartPosition.CenterParent;
-			this.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14780);
+			this.Text = StringTable.LoadString(14780);
 			base.Load += new EventHandler(this.SaveDataNew_Load);
 			base.FormClosing += new FormClosingEventHandler(this.SaveDataNew_FormClosing);
 			this.gbDestinationStoreName.ResumeLayout(false);
@@ -561,8 +561,7 @@ namespace ValleTro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SaveDataNew()
 		{
-			MfDjWyUHGMBvIDseiY.OgsRfR4peiWZjbXUVn.Uch0Wd5zqVkLa();
-			this.currentFileType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14810);
+			this.currentFileType = StringTable.LoadString(14810);
 			this.rootProductFolder = "";
 			this.Coordinates = new Point(0, 0);
 			this.rd_nodes = new List<TreeNode>();
@@ -598,13 +597,13 @@ namespace ValleTro
 			Type officeType = null;
 			try
 			{
-				officeType = Type.GetTypeFromProgID(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14820), false);
+				officeType = Type.GetTypeFromProgID(StringTable.LoadString(14820), false);
 				if (officeType == null)
 				{
 					RegistryKey rKey = null;
 					try
 					{
-						rKey = Registry.CurrentUser.OpenSubKey(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14862), false);
+						rKey = Registry.CurrentUser.OpenSubKey(StringTable.LoadString(14862), false);
 						if (rKey != null)
 						{
 							double HighestVersion = 0.0;
@@ -620,7 +619,7 @@ namespace ValleTro
 							rKey.Close();
 							if (HighestVersion != 0.0)
 							{
-								officeType = Type.GetTypeFromProgID(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14916) + HighestVersion.ToString().Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9788), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14960)), false);
+								officeType = Type.GetTypeFromProgID(StringTable.LoadString(14916) + HighestVersion.ToString().Replace(StringTable.LoadString(9788), StringTable.LoadString(14960)), false);
 							}
 						}
 					}
@@ -645,19 +644,19 @@ namespace ValleTro
 			try
 			{
 				this.CancelSave = 0;
-				if (this.btnConvert.Text == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14260))
+				if (this.btnConvert.Text == StringTable.LoadString(14260))
 				{
 					try
 					{
 						if (string.IsNullOrEmpty(this.archiveAllMessagesPath))
 						{
-							MessageBox.Show(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14966), this.pd.pd_title);
+							MessageBox.Show(StringTable.LoadString(14966), this.pd.pd_title);
 						}
 						else
 						{
-							if (this.SoftwareAs != vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(1150))
+							if (this.SoftwareAs != StringTable.LoadString(1150))
 							{
-								DialogResult mr = MessageBox.Show(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15034), this.pd.pd_title, MessageBoxButtons.YesNo);
+								DialogResult mr = MessageBox.Show(StringTable.LoadString(15034), this.pd.pd_title, MessageBoxButtons.YesNo);
 								if (mr == DialogResult.No)
 								{
 									return;
@@ -745,7 +744,7 @@ namespace ValleTro
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
-            this.DestinationStoreName = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15140);
+            this.DestinationStoreName = StringTable.LoadString(15140);
             try
             {
                 if (this.btnConvert.InvokeRequired)
@@ -766,7 +765,7 @@ namespace ValleTro
 
                 if (this.FolderList.Count > 0)
                 {
-                    if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14810))
+                    if (this.currentFileType == StringTable.LoadString(14810))
                     {
                         this.CreatePST(this.getPSTPath(this.rootProductFolder), this.DestinationStoreName);
                         foreach (folder_tree_node node in this.FolderList)
@@ -775,7 +774,7 @@ namespace ValleTro
                             {
                                 break;
                             }
-                            if (node.type == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9626))
+                            if (node.type == StringTable.LoadString(9626))
                             {
                                 if (this.IsChecked(node.currentNode))
                                 {
@@ -791,9 +790,9 @@ namespace ValleTro
                                     }
                                     if (destinationpath == "")
                                     {
-                                        destinationpath = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15170);
+                                        destinationpath = StringTable.LoadString(15170);
                                     }
-                                    this.AddFolder(destinationpath, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15200));
+                                    this.AddFolder(destinationpath, StringTable.LoadString(15200));
                                     this.initFolder(destinationpath);
                                     try
                                     {
@@ -805,12 +804,12 @@ namespace ValleTro
                                             {
                                                 this.lnkHelp.Invoke((MethodInvoker)delegate ()
                                                 {
-                                                    this.lnkHelp.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15220);
+                                                    this.lnkHelp.Text = StringTable.LoadString(15220);
                                                 });
                                             }
                                             else
                                             {
-                                                this.lnkHelp.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15220);
+                                                this.lnkHelp.Text = StringTable.LoadString(15220);
                                             }
 
                                             if (this.lnkHelp.InvokeRequired == true)
@@ -818,13 +817,13 @@ namespace ValleTro
                                                 this.lnkHelp.Invoke((MethodInvoker)delegate ()
                                                 {
                                                     this.progBPST.Maximum = filecount + 1;
-                                                    this.lnkHelp.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9920) + destinationpath + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9848);
+                                                    this.lnkHelp.Text = StringTable.LoadString(9920) + destinationpath + StringTable.LoadString(9848);
                                                 });
                                             }
                                             else
                                             {
                                                 this.progBPST.Maximum = filecount + 1;
-                                                this.lnkHelp.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9920) + destinationpath + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9848);
+                                                this.lnkHelp.Text = StringTable.LoadString(9920) + destinationpath + StringTable.LoadString(9848);
                                             }
                                             if (filecount > 0)
                                             {
@@ -841,9 +840,9 @@ namespace ValleTro
                                                     try
                                                     {
 
-                                                        if (extension == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642) || extension == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774))
+                                                        if (extension == StringTable.LoadString(9642) || extension == StringTable.LoadString(9774))
                                                         {
-                                                            if (this.SoftwareAs != vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(1150))
+                                                            if (this.SoftwareAs != StringTable.LoadString(1150))
                                                             {
                                                                 if (i > 30)
                                                                 {
@@ -851,7 +850,7 @@ namespace ValleTro
                                                                 }
                                                             }
                                                             MailMessage mailMessage;
-                                                            if (extension == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642))
+                                                            if (extension == StringTable.LoadString(9642))
                                                             {
                                                                 mailMessage = MailMessage.Load(theFile.FullName);
                                                             }
@@ -867,13 +866,13 @@ namespace ValleTro
                                                                 this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
                                                                 {
                                                                     this.progBPST.Value = i;
-                                                                    this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15270) + i + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768) + counter + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9836) + theFile.FullName.ToString() + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9848);
+                                                                    this.lblNoOfItemsLeft.Text = StringTable.LoadString(15270) + i + StringTable.LoadString(9768) + counter + StringTable.LoadString(9836) + theFile.FullName.ToString() + StringTable.LoadString(9848);
                                                                 });
                                                             }
                                                             else
                                                             {
                                                                 this.progBPST.Value = i;
-                                                                this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15270) + i + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768) + counter + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9836) + theFile.FullName.ToString() + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9848);
+                                                                this.lblNoOfItemsLeft.Text = StringTable.LoadString(15270) + i + StringTable.LoadString(9768) + counter + StringTable.LoadString(9836) + theFile.FullName.ToString() + StringTable.LoadString(9848);
                                                             }
                                                         }
                                                     }
@@ -900,7 +899,7 @@ namespace ValleTro
 
                                             string read = null;
                                             bool isFirst = true;
-                                            string tpath = Path.GetTempPath() + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10160);
+                                            string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
                                             if (Directory.Exists(tpath))
                                             {
                                                 this.DeleteAllFiles(tpath);
@@ -911,24 +910,24 @@ namespace ValleTro
                                             while (!sr.EndOfStream && this.CancelSave == 0)
                                             {
                                                 read = sr.ReadLine();
-                                                if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
+                                                if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
                                                 {
                                                     sb.AppendLine(read);
                                                 }
-                                                if (read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)) || sr.EndOfStream)
+                                                if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
                                                 {
                                                     if (!isFirst)
                                                     {
                                                         string s = sb.ToString();
-                                                        if (this.SoftwareAs != vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(1150))
+                                                        if (this.SoftwareAs != StringTable.LoadString(1150))
                                                         {
                                                             if (j > 30)
                                                             {
                                                                 break;
                                                             }
                                                         }
-                                                        string iStr = j.ToString(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10190));
-                                                        string path = tpath + iStr + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642);
+                                                        string iStr = j.ToString(StringTable.LoadString(10190));
+                                                        string path = tpath + iStr + StringTable.LoadString(9642);
                                                         File.WriteAllText(path, s);
                                                         MailMessage mailMessage = MailMessage.Load(path);
                                                         MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
@@ -938,12 +937,12 @@ namespace ValleTro
                                                         {
                                                             this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
                                                             {
-                                                                this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15366) + mapiMessage.Subject;
+                                                                this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
                                                             });
                                                         }
                                                         else
                                                         {
-                                                            this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15304) + mapiMessage.Subject;
+                                                            this.lblNoOfItemsLeft.Text = StringTable.LoadString(15304) + mapiMessage.Subject;
                                                         }
                                                         sb.Remove(0, sb.Length);
                                                         j++;
@@ -1001,20 +1000,20 @@ namespace ValleTro
                                         }
                                         if (destinationpath == "")
                                         {
-                                            destinationpath = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15342);
+                                            destinationpath = StringTable.LoadString(15342);
                                         }
-                                        if(destinationpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642)) || destinationpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774)))
+                                        if(destinationpath.Contains(StringTable.LoadString(9642)) || destinationpath.Contains(StringTable.LoadString(9774)))
                                         {
-                                            destinationpath = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15342);
+                                            destinationpath = StringTable.LoadString(15342);
                                         }
-                                        this.AddFolder(destinationpath, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15200));
+                                        this.AddFolder(destinationpath, StringTable.LoadString(15200));
                                         this.initFolder(destinationpath);
 
                                         StreamReader sr = File.OpenText(node.rootPath);
 
                                         string read = null;
                                         bool isFirst = true;
-                                        string tpath = Path.GetTempPath() + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10160);
+                                        string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
                                         if (Directory.Exists(tpath))
                                         {
                                             this.DeleteAllFiles(tpath);
@@ -1025,24 +1024,24 @@ namespace ValleTro
                                         while (!sr.EndOfStream && this.CancelSave == 0)
                                         {
                                             read = sr.ReadLine();
-                                            if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
+                                            if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
                                             {
                                                 sb.AppendLine(read);
                                             }
-                                            if (read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)) || sr.EndOfStream)
+                                            if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
                                             {
                                                 if (!isFirst)
                                                 {
                                                     string s = sb.ToString();
-                                                    if (this.SoftwareAs != vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(1150))
+                                                    if (this.SoftwareAs != StringTable.LoadString(1150))
                                                     {
                                                         if (j > 30)
                                                         {
                                                             break;
                                                         }
                                                     }
-                                                    string iStr = j.ToString(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10190));
-                                                    string path = tpath + iStr + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642);
+                                                    string iStr = j.ToString(StringTable.LoadString(10190));
+                                                    string path = tpath + iStr + StringTable.LoadString(9642);
                                                     File.WriteAllText(path, s);
                                                     MailMessage mailMessage = MailMessage.Load(path);
                                                     MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
@@ -1052,12 +1051,12 @@ namespace ValleTro
                                                     {
                                                         this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
                                                         {
-                                                            this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15366) + mapiMessage.Subject;
+                                                            this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
                                                         });
                                                     }
                                                     else
                                                     {
-                                                        this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15366) + mapiMessage.Subject;
+                                                        this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
                                                     }
                                                     sb.Remove(0, sb.Length);
                                                     j++;
@@ -1083,7 +1082,7 @@ namespace ValleTro
                             }
                         }
                     }
-                    else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15402) || this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15412) || this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15422) || this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9654) || this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15434))
+                    else if (this.currentFileType == StringTable.LoadString(15402) || this.currentFileType == StringTable.LoadString(15412) || this.currentFileType == StringTable.LoadString(15422) || this.currentFileType == StringTable.LoadString(9654) || this.currentFileType == StringTable.LoadString(15434))
                     {
                         foreach (folder_tree_node node in this.FolderList)
                         {
@@ -1091,7 +1090,7 @@ namespace ValleTro
                             {
                                 break;
                             }
-                            if (node.type == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9626))
+                            if (node.type == StringTable.LoadString(9626))
                             {
                                 if (this.IsChecked(node.currentNode))
                                 {
@@ -1107,10 +1106,10 @@ namespace ValleTro
                                     }
                                     if (destinationpath == "")
                                     {
-                                        destinationpath = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15170);
+                                        destinationpath = StringTable.LoadString(15170);
                                     }
-                                    string destinationDirectory = this.archiveAllMessagesPath + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + this.RemoveSeparators(destinationpath);
-                                    destinationDirectory = destinationDirectory.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15450), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444));
+                                    string destinationDirectory = this.archiveAllMessagesPath + StringTable.LoadString(15444) + this.RemoveSeparators(destinationpath);
+                                    destinationDirectory = destinationDirectory.Replace(StringTable.LoadString(15450), StringTable.LoadString(15444));
                                     Directory.CreateDirectory(destinationDirectory);
                                     try
                                     {
@@ -1122,13 +1121,13 @@ namespace ValleTro
                                             {
                                                 this.lnkHelp.Invoke((MethodInvoker)delegate ()
                                                 {
-                                                    this.lnkHelp.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15220);
+                                                    this.lnkHelp.Text = StringTable.LoadString(15220);
                                                 });
 
                                             }
                                             else
                                             {
-                                                this.lnkHelp.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15220);
+                                                this.lnkHelp.Text = StringTable.LoadString(15220);
                                             }
 
                                             if (this.lnkHelp.InvokeRequired == true)
@@ -1136,13 +1135,13 @@ namespace ValleTro
                                                 this.lnkHelp.Invoke((MethodInvoker)delegate ()
                                                 {
                                                     this.progBPST.Maximum = filecount + 1;
-                                                    this.lnkHelp.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9920) + destinationpath + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9848);
+                                                    this.lnkHelp.Text = StringTable.LoadString(9920) + destinationpath + StringTable.LoadString(9848);
                                                 });
                                             }
                                             else
                                             {
                                                 this.progBPST.Maximum = filecount + 1;
-                                                this.lnkHelp.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9920) + destinationpath + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9848);
+                                                this.lnkHelp.Text = StringTable.LoadString(9920) + destinationpath + StringTable.LoadString(9848);
                                             }
 
                                             if (filecount > 0)
@@ -1159,9 +1158,9 @@ namespace ValleTro
                                                     string extension = theFile.Extension.ToLower();
                                                     try
                                                     {
-                                                        if (extension == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642) || extension == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774))
+                                                        if (extension == StringTable.LoadString(9642) || extension == StringTable.LoadString(9774))
                                                         {
-                                                            if (this.SoftwareAs != vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(1150))
+                                                            if (this.SoftwareAs != StringTable.LoadString(1150))
                                                             {
                                                                 if (i > 30)
                                                                 {
@@ -1169,7 +1168,7 @@ namespace ValleTro
                                                                 }
                                                             }
                                                             MailMessage mailMessage;
-                                                            if (extension == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642))
+                                                            if (extension == StringTable.LoadString(9642))
                                                             {
                                                                 mailMessage = MailMessage.Load(theFile.FullName);
                                                             }
@@ -1179,34 +1178,34 @@ namespace ValleTro
                                                             }
                                                             MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
                                                             string filename = mapiMessage.Subject;
-                                                            filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9602), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                            filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                            filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15458), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                            filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                            filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15464), "");
-                                                            filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15470), "");
+                                                            filename = filename.Replace(StringTable.LoadString(9602), StringTable.LoadString(3408));
+                                                            filename = filename.Replace(StringTable.LoadString(15444), StringTable.LoadString(3408));
+                                                            filename = filename.Replace(StringTable.LoadString(15458), StringTable.LoadString(3408));
+                                                            filename = filename.Replace(StringTable.LoadString(9768), StringTable.LoadString(3408));
+                                                            filename = filename.Replace(StringTable.LoadString(15464), "");
+                                                            filename = filename.Replace(StringTable.LoadString(15470), "");
                                                             filename = RemoveInvalidCharacters(filename);
-                                                            while (new[] { vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15476), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15488) }.Any(ext => File.Exists(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + ext)))
+                                                            while (new[] { StringTable.LoadString(15476), StringTable.LoadString(9774), StringTable.LoadString(9642), StringTable.LoadString(15488) }.Any(ext => File.Exists(destinationDirectory + StringTable.LoadString(15444) + filename + ext)))
                                                             {
                                                                 filename = filename + " (" + i + ")";
                                                             }
                                                             try
                                                             {
-                                                                if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15402))
+                                                                if (this.currentFileType == StringTable.LoadString(15402))
                                                                 {
-                                                                    mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15476));
+                                                                    mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15476));
                                                                 }
-                                                                else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9654))
+                                                                else if (this.currentFileType == StringTable.LoadString(9654))
                                                                 {
-                                                                    mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                                                    mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9774), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
                                                                 }
-                                                                else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15434))
+                                                                else if (this.currentFileType == StringTable.LoadString(15434))
                                                                 {
-                                                                    mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
+                                                                    mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9642), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
                                                                 }
-                                                                else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15422))
+                                                                else if (this.currentFileType == StringTable.LoadString(15422))
                                                                 {
-                                                                    mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
+                                                                    mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
                                                                 }
                                                             }
                                                             catch (Exception ex)
@@ -1218,13 +1217,13 @@ namespace ValleTro
                                                                 this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
                                                                 {
                                                                     this.progBPST.Value = i;
-                                                                    this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15270) + i + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768) + counter + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9836) + theFile.FullName.ToString() + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9848);
+                                                                    this.lblNoOfItemsLeft.Text = StringTable.LoadString(15270) + i + StringTable.LoadString(9768) + counter + StringTable.LoadString(9836) + theFile.FullName.ToString() + StringTable.LoadString(9848);
                                                                 });
                                                             }
                                                             else
                                                             {
                                                                 this.progBPST.Value = i;
-                                                                this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15270) + i + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768) + counter + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9836) + theFile.FullName.ToString() + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9848);
+                                                                this.lblNoOfItemsLeft.Text = StringTable.LoadString(15270) + i + StringTable.LoadString(9768) + counter + StringTable.LoadString(9836) + theFile.FullName.ToString() + StringTable.LoadString(9848);
                                                             }
                                                         }
                                                     }
@@ -1252,7 +1251,7 @@ namespace ValleTro
 
                                             string read = null;
                                             bool isFirst = true;
-                                            string tpath = Path.GetTempPath() + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10160);
+                                            string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
                                             if (Directory.Exists(tpath))
                                             {
                                                 this.DeleteAllFiles(tpath);
@@ -1263,56 +1262,56 @@ namespace ValleTro
                                             while (!sr.EndOfStream && this.CancelSave == 0)
                                             {
                                                 read = sr.ReadLine();
-                                                if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
+                                                if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
                                                 {
                                                     sb.AppendLine(read);
                                                 }
-                                                if (read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)) || sr.EndOfStream)
+                                                if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
                                                 {
                                                     if (!isFirst)
                                                     {
                                                         string s = sb.ToString();
-                                                        if (this.SoftwareAs != vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(1150))
+                                                        if (this.SoftwareAs != StringTable.LoadString(1150))
                                                         {
                                                             if (j > 30)
                                                             {
                                                                 break;
                                                             }
                                                         }
-                                                        string iStr = j.ToString(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10190));
-                                                        string path = tpath + iStr + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642);
+                                                        string iStr = j.ToString(StringTable.LoadString(10190));
+                                                        string path = tpath + iStr + StringTable.LoadString(9642);
                                                         File.WriteAllText(path, s);
                                                         MailMessage mailMessage = MailMessage.Load(path);
                                                         MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
                                                         string filename = mapiMessage.Subject;
-                                                        filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9602), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                        filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                        filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15458), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                        filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                        filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15464), "");
-                                                        filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15470), "");
+                                                        filename = filename.Replace(StringTable.LoadString(9602), StringTable.LoadString(3408));
+                                                        filename = filename.Replace(StringTable.LoadString(15444), StringTable.LoadString(3408));
+                                                        filename = filename.Replace(StringTable.LoadString(15458), StringTable.LoadString(3408));
+                                                        filename = filename.Replace(StringTable.LoadString(9768), StringTable.LoadString(3408));
+                                                        filename = filename.Replace(StringTable.LoadString(15464), "");
+                                                        filename = filename.Replace(StringTable.LoadString(15470), "");
                                                         filename = RemoveInvalidCharacters(filename);
-                                                        while (new[] { vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15476), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15488) }.Any(ext => File.Exists(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + ext)))
+                                                        while (new[] { StringTable.LoadString(15476), StringTable.LoadString(9774), StringTable.LoadString(9642), StringTable.LoadString(15488) }.Any(ext => File.Exists(destinationDirectory + StringTable.LoadString(15444) + filename + ext)))
                                                         {
                                                             filename = filename + " (" + j + ")";
                                                         }
                                                         try
                                                         {
-                                                            if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15402))
+                                                            if (this.currentFileType == StringTable.LoadString(15402))
                                                             {
-                                                                mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15476));
+                                                                mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15476));
                                                             }
-                                                            else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9654))
+                                                            else if (this.currentFileType == StringTable.LoadString(9654))
                                                             {
-                                                                mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                                                mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9774), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
                                                             }
-                                                            else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15434))
+                                                            else if (this.currentFileType == StringTable.LoadString(15434))
                                                             {
-                                                                mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
+                                                                mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9642), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
                                                             }
-                                                            else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15422))
+                                                            else if (this.currentFileType == StringTable.LoadString(15422))
                                                             {
-                                                                mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
+                                                                mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
                                                             }
                                                         }
                                                         catch
@@ -1322,12 +1321,12 @@ namespace ValleTro
                                                         {
                                                             this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
                                                             {
-                                                                this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15366) + mapiMessage.Subject;
+                                                                this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
                                                             });
                                                         }
                                                         else
                                                         {
-                                                            this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15304) + mapiMessage.Subject;
+                                                            this.lblNoOfItemsLeft.Text = StringTable.LoadString(15304) + mapiMessage.Subject;
                                                         }
                                                         sb.Remove(0, sb.Length);
                                                         j++;
@@ -1384,20 +1383,20 @@ namespace ValleTro
                                         }
                                         if (destinationpath == "")
                                         {
-                                            destinationpath = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15342);
+                                            destinationpath = StringTable.LoadString(15342);
                                         }
-                                        if (destinationpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642)) || destinationpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774)))
+                                        if (destinationpath.Contains(StringTable.LoadString(9642)) || destinationpath.Contains(StringTable.LoadString(9774)))
                                         {
-                                            destinationpath = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15342);
+                                            destinationpath = StringTable.LoadString(15342);
                                         }
-                                        string destinationDirectory = this.archiveAllMessagesPath + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + this.RemoveSeparators(destinationpath);
+                                        string destinationDirectory = this.archiveAllMessagesPath + StringTable.LoadString(15444) + this.RemoveSeparators(destinationpath);
                                         Directory.CreateDirectory(destinationDirectory);
 
                                         StreamReader sr = File.OpenText(node.rootPath);
 
                                         string read = null;
                                         bool isFirst = true;
-                                        string tpath = Path.GetTempPath() + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10160);
+                                        string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
                                         if (Directory.Exists(tpath))
                                         {
                                             this.DeleteAllFiles(tpath);
@@ -1408,56 +1407,56 @@ namespace ValleTro
                                         while (!sr.EndOfStream && this.CancelSave == 0)
                                         {
                                             read = sr.ReadLine();
-                                            if (sr.EndOfStream && !read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)))
+                                            if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
                                             {
                                                 sb.AppendLine(read);
                                             }
-                                            if (read.StartsWith(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10176)) || sr.EndOfStream)
+                                            if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
                                             {
                                                 if (!isFirst)
                                                 {
                                                     string s = sb.ToString();
-                                                    if (this.SoftwareAs != vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(1150))
+                                                    if (this.SoftwareAs != StringTable.LoadString(1150))
                                                     {
                                                         if (j > 30)
                                                         {
                                                             break;
                                                         }
                                                     }
-                                                    string iStr = j.ToString(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10190));
-                                                    string path = tpath + iStr + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642);
+                                                    string iStr = j.ToString(StringTable.LoadString(10190));
+                                                    string path = tpath + iStr + StringTable.LoadString(9642);
                                                     File.WriteAllText(path, s);
                                                     MailMessage mailMessage = MailMessage.Load(path);
                                                     MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
                                                     string filename = mapiMessage.Subject;
-                                                    filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9602), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                    filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                    filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15458), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                    filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-                                                    filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15464), "");
-                                                    filename = filename.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15470), "");
+                                                    filename = filename.Replace(StringTable.LoadString(9602), StringTable.LoadString(3408));
+                                                    filename = filename.Replace(StringTable.LoadString(15444), StringTable.LoadString(3408));
+                                                    filename = filename.Replace(StringTable.LoadString(15458), StringTable.LoadString(3408));
+                                                    filename = filename.Replace(StringTable.LoadString(9768), StringTable.LoadString(3408));
+                                                    filename = filename.Replace(StringTable.LoadString(15464), "");
+                                                    filename = filename.Replace(StringTable.LoadString(15470), "");
                                                     filename = RemoveInvalidCharacters(filename);
-                                                    while (new[] { vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15476), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15488) }.Any(ext => File.Exists(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + ext)))
+                                                    while (new[] { StringTable.LoadString(15476), StringTable.LoadString(9774), StringTable.LoadString(9642), StringTable.LoadString(15488) }.Any(ext => File.Exists(destinationDirectory + StringTable.LoadString(15444) + filename + ext)))
                                                     {
                                                         filename = filename + " (" + j + ")";
                                                     }
                                                     try
                                                     {
-                                                        if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15402))
+                                                        if (this.currentFileType == StringTable.LoadString(15402))
                                                         {
-                                                            mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15476));
+                                                            mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15476));
                                                         }
-                                                        else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9654))
+                                                        else if (this.currentFileType == StringTable.LoadString(9654))
                                                         {
-                                                            mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9774), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                                            mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9774), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
                                                         }
-                                                        else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15434))
+                                                        else if (this.currentFileType == StringTable.LoadString(15434))
                                                         {
-                                                            mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9642), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
+                                                            mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9642), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
                                                         }
-                                                        else if (this.currentFileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15422))
+                                                        else if (this.currentFileType == StringTable.LoadString(15422))
                                                         {
-                                                            mapiMessage.Save(destinationDirectory + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + filename + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
+                                                            mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
                                                         }
                                                     }
                                                     catch (Exception ex)
@@ -1468,12 +1467,12 @@ namespace ValleTro
                                                     {
                                                         this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
                                                         {
-                                                            this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15366) + mapiMessage.Subject;
+                                                            this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
                                                         });
                                                     }
                                                     else
                                                     {
-                                                        this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15366) + mapiMessage.Subject;
+                                                        this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
                                                     }
                                                     sb.Remove(0, sb.Length);
                                                     j++;
@@ -1515,8 +1514,8 @@ namespace ValleTro
                         this.btnConvert.Enabled = true;
                         this.progBPST.Value = 0;
                         this.lnkHelp.Text = "";
-                        this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15502);
-                        MessageBox.Show(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15502), this.pd.pd_title);
+                        this.lblNoOfItemsLeft.Text = StringTable.LoadString(15502);
+                        MessageBox.Show(StringTable.LoadString(15502), this.pd.pd_title);
                     });
                 }
                 else
@@ -1526,8 +1525,8 @@ namespace ValleTro
                     this.btnConvert.Enabled = true;
                     this.progBPST.Value = 0;
                     this.lnkHelp.Text = "";
-                    this.lblNoOfItemsLeft.Text = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15502);
-                    MessageBox.Show(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15502), this.pd.pd_title);
+                    this.lblNoOfItemsLeft.Text = StringTable.LoadString(15502);
+                    MessageBox.Show(StringTable.LoadString(15502), this.pd.pd_title);
                 }
                 this.ReleaseStore();
             }
@@ -1554,8 +1553,8 @@ namespace ValleTro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string RemoveSeparators(string e)
 		{
-			e = e.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9602), "");
-			return e.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408), string.Empty);
+			e = e.Replace(StringTable.LoadString(9602), "");
+			return e.Replace(StringTable.LoadString(3408), string.Empty);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -1570,7 +1569,7 @@ namespace ValleTro
 			}
 			catch (Exception _Exception)
 			{
-				Console.WriteLine(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10300), _Exception.ToString());
+				Console.WriteLine(StringTable.LoadString(10300), _Exception.ToString());
 			}
 			return false;
 		}
@@ -1636,13 +1635,13 @@ namespace ValleTro
 				this.f_storage.Store.ChangeDisplayName(PSTStoreName);
 				try
 				{
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3786), StandardIpmFolder.Appointments);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3714), StandardIpmFolder.Contacts);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3952), StandardIpmFolder.Journal);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3662), StandardIpmFolder.Inbox);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15598), StandardIpmFolder.Outbox);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3574), StandardIpmFolder.SentItems);
-					this.f_storage.CreatePredefinedFolder(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3698), StandardIpmFolder.Tasks);
+					this.f_storage.CreatePredefinedFolder(StringTable.LoadString(3786), StandardIpmFolder.Appointments);
+					this.f_storage.CreatePredefinedFolder(StringTable.LoadString(3714), StandardIpmFolder.Contacts);
+					this.f_storage.CreatePredefinedFolder(StringTable.LoadString(3952), StandardIpmFolder.Journal);
+					this.f_storage.CreatePredefinedFolder(StringTable.LoadString(3662), StandardIpmFolder.Inbox);
+					this.f_storage.CreatePredefinedFolder(StringTable.LoadString(15598), StandardIpmFolder.Outbox);
+					this.f_storage.CreatePredefinedFolder(StringTable.LoadString(3574), StandardIpmFolder.SentItems);
+					this.f_storage.CreatePredefinedFolder(StringTable.LoadString(3698), StandardIpmFolder.Tasks);
 				}
 				catch
 				{
@@ -1669,25 +1668,25 @@ namespace ValleTro
 			{
 				Path.DirectorySeparatorChar
 			});
-			if (FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15614) || FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15640))
+			if (FolderType == StringTable.LoadString(15614) || FolderType == StringTable.LoadString(15640))
 			{
-				FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3806);
+				FolderType = StringTable.LoadString(3806);
 			}
-			else if (FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15660) || FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15680))
+			else if (FolderType == StringTable.LoadString(15660) || FolderType == StringTable.LoadString(15680))
 			{
-				FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15698);
+				FolderType = StringTable.LoadString(15698);
 			}
-			else if (FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4066) || FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15726))
+			else if (FolderType == StringTable.LoadString(4066) || FolderType == StringTable.LoadString(15726))
 			{
-				FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4078);
+				FolderType = StringTable.LoadString(4078);
 			}
-			else if (FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3874) || FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15738))
+			else if (FolderType == StringTable.LoadString(3874) || FolderType == StringTable.LoadString(15738))
 			{
-				FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3888);
+				FolderType = StringTable.LoadString(3888);
 			}
-			else if (FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15750) || FolderType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15768))
+			else if (FolderType == StringTable.LoadString(15750) || FolderType == StringTable.LoadString(15768))
 			{
-				FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3734);
+				FolderType = StringTable.LoadString(3734);
 			}
 			FolderInfo oWork = this.f_storage.RootFolder;
 			foreach (string FolderName in FolderParts)
@@ -1710,33 +1709,33 @@ namespace ValleTro
 						{
 							if (FolderType == "")
 							{
-								if (FolderName == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3662))
+								if (FolderName == StringTable.LoadString(3662))
 								{
-									FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15200);
+									FolderType = StringTable.LoadString(15200);
 								}
-								else if (FolderName == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3714))
+								else if (FolderName == StringTable.LoadString(3714))
 								{
-									FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3734);
+									FolderType = StringTable.LoadString(3734);
 								}
-								else if (FolderName == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3786))
+								else if (FolderName == StringTable.LoadString(3786))
 								{
-									FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3806);
+									FolderType = StringTable.LoadString(3806);
 								}
-								else if (FolderName == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3952))
+								else if (FolderName == StringTable.LoadString(3952))
 								{
-									FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15698);
+									FolderType = StringTable.LoadString(15698);
 								}
-								else if (FolderName == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3874))
+								else if (FolderName == StringTable.LoadString(3874))
 								{
-									FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3888);
+									FolderType = StringTable.LoadString(3888);
 								}
-								else if (FolderName == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15786))
+								else if (FolderName == StringTable.LoadString(15786))
 								{
-									FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4078);
+									FolderType = StringTable.LoadString(4078);
 								}
 								else
 								{
-									FolderType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15200);
+									FolderType = StringTable.LoadString(15200);
 								}
 							}
 							oWork = oWork.AddSubFolder(FolderName, FolderType);
@@ -1766,12 +1765,12 @@ namespace ValleTro
 				{
 					try
 					{
-						segment = Regex.Split(to, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9788));
+						segment = Regex.Split(to, StringTable.LoadString(9788));
 						foreach (string i in segment)
 						{
 							if (i != "")
 							{
-								string[] parts = Regex.Split(i, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15800));
+								string[] parts = Regex.Split(i, StringTable.LoadString(15800));
 								int iLen = 0;
 								string smail = "";
 								string sname = "";
@@ -1786,7 +1785,7 @@ namespace ValleTro
 									{
 										smail = parts[0];
 										sname = parts[1];
-										string res = sname.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15806), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
+										string res = sname.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
 										sname = res;
 									}
 									if (smail == sname)
@@ -1811,12 +1810,12 @@ namespace ValleTro
 					{
 						mime.From = new AddressList();
 						from.Trim();
-						string[] segment2 = Regex.Split(from, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9788));
+						string[] segment2 = Regex.Split(from, StringTable.LoadString(9788));
 						foreach (string v in segment2)
 						{
 							if (v != "")
 							{
-								string[] parts2 = Regex.Split(v, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15800));
+								string[] parts2 = Regex.Split(v, StringTable.LoadString(15800));
 								int iLen2 = 0;
 								iLen2 = parts2.Length;
 								if (iLen2 == 1)
@@ -1831,7 +1830,7 @@ namespace ValleTro
 									{
 										smail2 = parts2[0];
 										sname2 = parts2[1];
-										string res2 = sname2.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15806), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
+										string res2 = sname2.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
 										sname2 = res2;
 									}
 									if (smail2 == sname2)
@@ -1856,12 +1855,12 @@ namespace ValleTro
 					{
 						mime.Cc = new AddressList();
 						cc.Trim();
-						string[] segment3 = Regex.Split(cc, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9788));
+						string[] segment3 = Regex.Split(cc, StringTable.LoadString(9788));
 						foreach (string u in segment3)
 						{
 							if (u != "")
 							{
-								string[] parts3 = Regex.Split(u, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15800));
+								string[] parts3 = Regex.Split(u, StringTable.LoadString(15800));
 								int iLen3 = 0;
 								iLen3 = parts3.Length;
 								if (iLen3 == 1)
@@ -1876,7 +1875,7 @@ namespace ValleTro
 									{
 										smail3 = parts3[0];
 										sname3 = parts3[1];
-										string res3 = sname3.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15806), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
+										string res3 = sname3.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
 										sname3 = res3;
 									}
 									if (smail3 == sname3)
@@ -1901,12 +1900,12 @@ namespace ValleTro
 					{
 						mime.Bcc = new AddressList();
                         Bcc.Trim();
-						string[] segment4 = Regex.Split(Bcc, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9788));
+						string[] segment4 = Regex.Split(Bcc, StringTable.LoadString(9788));
 						foreach (string w in segment4)
 						{
 							if (w != "")
 							{
-								string[] parts4 = Regex.Split(w, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15800));
+								string[] parts4 = Regex.Split(w, StringTable.LoadString(15800));
 								int iLen4 = 0;
 								iLen4 = parts4.Length;
 								if (iLen4 == 1)
@@ -1921,7 +1920,7 @@ namespace ValleTro
 									{
 										smail4 = parts4[0];
 										sname4 = parts4[1];
-										string res4 = sname4.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15806), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
+										string res4 = sname4.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
 										sname4 = res4;
 									}
 									if (smail4 == sname4)
@@ -1957,7 +1956,7 @@ namespace ValleTro
 					mime.ContentType = MediaType_enum.Multipart_mixed;
 					if (attach != "")
 					{
-						string[] files = Regex.Split(attach, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15812));
+						string[] files = Regex.Split(attach, StringTable.LoadString(15812));
 						foreach (string j in files)
 						{
 							if (j != "")
@@ -1979,14 +1978,14 @@ namespace ValleTro
 				try
 				{
 					MimeEntity eBody = mime.ChildEntities.Add();
-					if (fileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15818))
+					if (fileType == StringTable.LoadString(15818))
 					{
 						eBody.ContentType = MediaType_enum.Text_plain;
 						eBody.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
 						eBody.ContentDisposition = ContentDisposition_enum.Inline;
 						eBody.DataText = body;
 					}
-					else if (fileType == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15422))
+					else if (fileType == StringTable.LoadString(15422))
 					{
 						eBody.ContentType = MediaType_enum.Text_html;
 						eBody.ContentTransferEncoding = ContentTransferEncoding_enum.QuotedPrintable;
@@ -2032,51 +2031,51 @@ namespace ValleTro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string ConvertHtmlToText(string source)
 		{
-			string result = source.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15828), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-			result = result.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15834), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-			result = result.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10368), string.Empty);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15840), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408));
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15852), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15890), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15906), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15956), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15974), string.Empty, RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16016), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16058), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16078), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16132), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16154), string.Empty, RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16204), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16244), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16262), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16314), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16334), string.Empty, RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16380), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10368), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16414), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16442), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16450), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16442), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16478), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16514), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16526), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16514), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16560), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16592), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16600), string.Empty, RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16618), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16634), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16650), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16660), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15800), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16680), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15806), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16700), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16718), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16730), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15800), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15800), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15806), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15806), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16748), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16764), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16774), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16788), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16798), string.Empty, RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16822), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16592), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16846), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16870), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16878), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16902), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16910), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16934), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16942), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16592), RegexOptions.IgnoreCase);
-			result = Regex.Replace(result, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16966), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16934), RegexOptions.IgnoreCase);
-			string pattern = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16984);
-			string value = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16994);
+			string result = source.Replace(StringTable.LoadString(15828), StringTable.LoadString(3408));
+			result = result.Replace(StringTable.LoadString(15834), StringTable.LoadString(3408));
+			result = result.Replace(StringTable.LoadString(10368), string.Empty);
+			result = Regex.Replace(result, StringTable.LoadString(15840), StringTable.LoadString(3408));
+			result = Regex.Replace(result, StringTable.LoadString(15852), StringTable.LoadString(15890), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(15906), StringTable.LoadString(15956), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(15974), string.Empty, RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16016), StringTable.LoadString(16058), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16078), StringTable.LoadString(16132), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16154), string.Empty, RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16204), StringTable.LoadString(16244), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16262), StringTable.LoadString(16314), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16334), string.Empty, RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16380), StringTable.LoadString(10368), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16414), StringTable.LoadString(16442), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16450), StringTable.LoadString(16442), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16478), StringTable.LoadString(16514), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16526), StringTable.LoadString(16514), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16560), StringTable.LoadString(16592), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16600), string.Empty, RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16618), StringTable.LoadString(3408), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16634), StringTable.LoadString(16650), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16660), StringTable.LoadString(15800), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16680), StringTable.LoadString(15806), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16700), StringTable.LoadString(16718), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16730), StringTable.LoadString(9768), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(15800), StringTable.LoadString(15800), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(15806), StringTable.LoadString(15806), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16748), StringTable.LoadString(16764), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16774), StringTable.LoadString(16788), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16798), string.Empty, RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16822), StringTable.LoadString(16592), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16846), StringTable.LoadString(16870), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16878), StringTable.LoadString(16902), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16910), StringTable.LoadString(16934), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16942), StringTable.LoadString(16592), RegexOptions.IgnoreCase);
+			result = Regex.Replace(result, StringTable.LoadString(16966), StringTable.LoadString(16934), RegexOptions.IgnoreCase);
+			string pattern = StringTable.LoadString(16984);
+			string value = StringTable.LoadString(16994);
 			for (int numEtt = 0; numEtt < result.Length; numEtt++)
 			{
-				result = result.Replace(pattern, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(16592));
-				result = result.Replace(value, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(17008));
-				pattern += vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15828);
-				value += vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(10368);
+				result = result.Replace(pattern, StringTable.LoadString(16592));
+				result = result.Replace(value, StringTable.LoadString(17008));
+				pattern += StringTable.LoadString(15828);
+				value += StringTable.LoadString(10368);
 			}
 			return result;
 		}
@@ -2084,7 +2083,7 @@ namespace ValleTro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string RemoveSpecialCharacters(string str)
 		{
-			return Regex.Replace(str, vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(17020), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3408), RegexOptions.Compiled);
+			return Regex.Replace(str, StringTable.LoadString(17020), StringTable.LoadString(3408), RegexOptions.Compiled);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -2099,7 +2098,7 @@ namespace ValleTro
 		{
 			if (val == null)
 			{
-				return vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(17054);
+				return StringTable.LoadString(17054);
 			}
 			val.GetType();
 			return ((object[])val)[0].ToString();
@@ -2140,12 +2139,12 @@ namespace ValleTro
 			{
 				this.archiveAllMessagesPath = path.SelectedPath;
 				string NowString = DateTime.Now.ToString();
-				NowString = NowString.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9602), "");
-				NowString = NowString.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9788), "");
-				NowString = NowString.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444), "");
-				NowString = NowString.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9608));
-				NowString = NowString.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14960), vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9608));
-				this.archiveAllMessagesPath = this.archiveAllMessagesPath + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(17066) + NowString + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444);
+				NowString = NowString.Replace(StringTable.LoadString(9602), "");
+				NowString = NowString.Replace(StringTable.LoadString(9788), "");
+				NowString = NowString.Replace(StringTable.LoadString(15444), "");
+				NowString = NowString.Replace(StringTable.LoadString(9768), StringTable.LoadString(9608));
+				NowString = NowString.Replace(StringTable.LoadString(14960), StringTable.LoadString(9608));
+				this.archiveAllMessagesPath = this.archiveAllMessagesPath + StringTable.LoadString(17066) + NowString + StringTable.LoadString(15444);
 				Directory.CreateDirectory(this.archiveAllMessagesPath);
 				this.txtPSTPath.Text = this.archiveAllMessagesPath;
 			}
@@ -2154,16 +2153,16 @@ namespace ValleTro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string getPSTPath(string SelectedFolder)
 		{
-			string PSTPath = this.archiveAllMessagesPath + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + this.DestinationStoreName + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(17088);
+			string PSTPath = this.archiveAllMessagesPath + StringTable.LoadString(15444) + this.DestinationStoreName + StringTable.LoadString(17088);
 			if (File.Exists(PSTPath))
 			{
 				DateTime dt = DateTime.Now;
 				string nowstr = dt.ToString();
-				nowstr = nowstr.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9602), "");
-				nowstr = nowstr.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444), "");
-				nowstr = nowstr.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9768), "");
-				nowstr = nowstr.Replace(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15458), "");
-				PSTPath = this.archiveAllMessagesPath + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15444) + this.DestinationStoreName + nowstr + vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(17088);
+				nowstr = nowstr.Replace(StringTable.LoadString(9602), "");
+				nowstr = nowstr.Replace(StringTable.LoadString(15444), "");
+				nowstr = nowstr.Replace(StringTable.LoadString(9768), "");
+				nowstr = nowstr.Replace(StringTable.LoadString(15458), "");
+				PSTPath = this.archiveAllMessagesPath + StringTable.LoadString(15444) + this.DestinationStoreName + nowstr + StringTable.LoadString(17088);
 			}
 			return PSTPath;
 		}
@@ -2171,7 +2170,7 @@ namespace ValleTro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
-			DialogResult ret = MessageBox.Show(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(17100), this.pd.pd_title, MessageBoxButtons.YesNo);
+			DialogResult ret = MessageBox.Show(StringTable.LoadString(17100), this.pd.pd_title, MessageBoxButtons.YesNo);
 			if (ret == DialogResult.Yes)
 			{
 				this.CancelSave = 1;
@@ -2211,67 +2210,67 @@ namespace ValleTro
 			{
 				selidx = 0;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3518) || str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3532))
+			else if (str == StringTable.LoadString(3518) || str == StringTable.LoadString(3532))
 			{
 				selidx = 3;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3562) || str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3574))
+			else if (str == StringTable.LoadString(3562) || str == StringTable.LoadString(3574))
 			{
 				selidx = 10;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3598))
+			else if (str == StringTable.LoadString(3598))
 			{
 				selidx = 9;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3642))
+			else if (str == StringTable.LoadString(3642))
 			{
 				selidx = 7;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3662))
+			else if (str == StringTable.LoadString(3662))
 			{
 				selidx = 5;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3676))
+			else if (str == StringTable.LoadString(3676))
 			{
 				selidx = 10;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3698))
+			else if (str == StringTable.LoadString(3698))
 			{
 				selidx = 4;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3714) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3734)) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3760)))
+			else if (str == StringTable.LoadString(3714) || pstpath.Contains(StringTable.LoadString(3734)) || pstpath.Contains(StringTable.LoadString(3760)))
 			{
 				selidx = 2;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3786) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3806)) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3840)))
+			else if (str == StringTable.LoadString(3786) || pstpath.Contains(StringTable.LoadString(3806)) || pstpath.Contains(StringTable.LoadString(3840)))
 			{
 				selidx = 1;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3874) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3888)) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3920)))
+			else if (str == StringTable.LoadString(3874) || pstpath.Contains(StringTable.LoadString(3888)) || pstpath.Contains(StringTable.LoadString(3920)))
 			{
 				selidx = 8;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3952) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3970)) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(3996)))
+			else if (str == StringTable.LoadString(3952) || pstpath.Contains(StringTable.LoadString(3970)) || pstpath.Contains(StringTable.LoadString(3996)))
 			{
 				selidx = 6;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4022))
+			else if (str == StringTable.LoadString(4022))
 			{
 				selidx = 10;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4032) || str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4050) || str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4066) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4078)) || pstpath.Contains(vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4098)))
+			else if (str == StringTable.LoadString(4032) || str == StringTable.LoadString(4050) || str == StringTable.LoadString(4066) || pstpath.Contains(StringTable.LoadString(4078)) || pstpath.Contains(StringTable.LoadString(4098)))
 			{
 				selidx = 9;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4118))
+			else if (str == StringTable.LoadString(4118))
 			{
 				selidx = 10;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4138))
+			else if (str == StringTable.LoadString(4138))
 			{
 				selidx = 10;
 			}
-			else if (str == vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(4162))
+			else if (str == StringTable.LoadString(4162))
 			{
 				selidx = 10;
 			}
@@ -2291,49 +2290,49 @@ namespace ValleTro
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SaveDataNew_Load(object sender, EventArgs e)
 		{
-			this.currentFileType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14810);
+			this.currentFileType = StringTable.LoadString(14810);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_EML_CheckedChanged(object sender, EventArgs e)
 		{
-			this.currentFileType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(14810);
+			this.currentFileType = StringTable.LoadString(14810);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_msg_CheckedChanged(object sender, EventArgs e)
 		{
-			this.currentFileType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15434);
+			this.currentFileType = StringTable.LoadString(15434);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_MBOX_CheckedChanged(object sender, EventArgs e)
 		{
-			this.currentFileType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(9654);
+			this.currentFileType = StringTable.LoadString(9654);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_EMLX_CheckedChanged(object sender, EventArgs e)
 		{
-			this.currentFileType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15402);
+			this.currentFileType = StringTable.LoadString(15402);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_IMAP_CheckedChanged(object sender, EventArgs e)
 		{
-			this.currentFileType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15422);
+			this.currentFileType = StringTable.LoadString(15422);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rbText_CheckedChanged(object sender, EventArgs e)
 		{
-			this.currentFileType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15818);
+			this.currentFileType = StringTable.LoadString(15818);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_PDF_CheckedChanged(object sender, EventArgs e)
 		{
-			this.currentFileType = vMy507uYHC9teP8TWN.GPVALcSSGFau40AJDi.twOLnQTa3g(15402);
+			this.currentFileType = StringTable.LoadString(15402);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

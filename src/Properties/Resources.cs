@@ -42,21 +42,30 @@ namespace ValleTro.Properties
 		}
 
 		// Exit button image
-		internal static global::System.Drawing.Bitmap LAwLRFNSYQ()
+		internal static global::System.Drawing.Bitmap Exit
 		{
-			return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Exit", resourceCulture);
+			get
+			{
+				return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Exit", resourceCulture);
+			}
 		}
 
 		// Buy button image
-		internal static global::System.Drawing.Bitmap YrKLCFH8u0()
+		internal static global::System.Drawing.Bitmap Buy
 		{
-			return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Buy", resourceCulture);
+			get
+			{
+				return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Buy", resourceCulture);
+			}
 		}
 
 		// Continue button image
-		internal static global::System.Drawing.Bitmap AALLqhYIin()
+		internal static global::System.Drawing.Bitmap Continue
 		{
-			return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Continue", resourceCulture);
+			get
+			{
+				return (global::System.Drawing.Bitmap)ResourceManager.GetObject("Continue", resourceCulture);
+			}
 		}
 	}
 }

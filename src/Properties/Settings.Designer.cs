@@ -13,14 +13,8 @@ namespace ValleTro.Properties
 			}
 		}
 
-		public Settings()
-		{
-			MfDjWyUHGMBvIDseiY.OgsRfR4peiWZjbXUVn.Uch0Wd5zqVkLa();
-		}
-
 		static Settings()
 		{
-			MfDjWyUHGMBvIDseiY.OgsRfR4peiWZjbXUVn.Uch0Wd5zqVkLa();
 			defaultInstance = (Settings)global::System.Configuration.SettingsBase.Synchronized(new Settings());
 		}
 	}

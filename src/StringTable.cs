@@ -1,8 +1,8 @@
-namespace vMy507uYHC9teP8TWN
+namespace ValleTro
 {
-    // String table of the obfuscated build: ids are byte offsets into the original string pool
+    // String table: ids are byte offsets into the original string pool
     // (entries of a 4-byte length + UTF-16 text; equal strings share one id).
-    public static class GPVALcSSGFau40AJDi
+    public static class StringTable
     {
         // The directory separator of the platform the program runs on ("\" on Windows, "/" on Linux).
         private static readonly string Sep = System.IO.Path.DirectorySeparatorChar.ToString();
@@ -297,7 +297,7 @@ namespace vMy507uYHC9teP8TWN
             { 17100, "Do you really want to cancel saving the emails?\r\nThe email being saved now will not be finished." },
         };
 
-        public static string twOLnQTa3g(int id)
+        public static string LoadString(int id)
         {
             return table[id];
         }
