@@ -255,7 +255,7 @@ namespace ValleTro
             this.treeViewFolder.PathSeparator = Path.DirectorySeparatorChar.ToString();
             this.treeViewFolder.TabIndex = 0;
             this.treeViewFolder.AfterCheck += new TreeViewEventHandler(this.FolderTree_AfterCheck);
-            this.treeViewFolder.AfterSelect += new TreeViewEventHandler(this.TreeVIEW_AfterDoubleClick);
+            this.treeViewFolder.AfterSelect += new TreeViewEventHandler(this.TreeView_AfterSelect);
             // 
             // contextMenuStrip1
             // 

@@ -22,7 +22,7 @@ namespace ValleTro
             int iFiles = 0;
             try
             {
-                MethodInvoker lbltriggerChecked = delegate
+                MethodInvoker resetProgressBar = delegate
                 {
                     if (EMLFileList.Count > 99)
                     {
@@ -35,19 +35,19 @@ namespace ValleTro
                         this.progressBar1.Value = 0;
                     }
                 };
-                MethodInvoker methodInvoker = delegate
+                MethodInvoker showCount = delegate
                 {
-                    this.lblNoOfMessages.Text = (iFiles).ToString() + ("/") + EMLFileList.Count;
+                    this.lblNoOfMessages.Text = iFiles + "/" + EMLFileList.Count;
                     this.progressBar1.Value = iFiles;
                 };
-                MethodInvoker methodInvoker2 = delegate
+                MethodInvoker showSubject = delegate
                 {
                     if (subject != null)
-                        this.lblNoOfMessages.Text = ("(") + iFiles + ("/") + EMLFileList.Count + ("): ") + subject.ToString() + ("...");
+                        this.lblNoOfMessages.Text = "(" + iFiles + "/" + EMLFileList.Count + "): " + subject + "...";
                 };
                 if (this.treeViewFolder.InvokeRequired)
                 {
-                    this.treeViewFolder.Invoke(lbltriggerChecked);
+                    this.treeViewFolder.Invoke(resetProgressBar);
                 }
                 else if (EMLFileList.Count > 99)
                 {
@@ -64,11 +64,11 @@ namespace ValleTro
                     iFiles++;
                     if (this.treeViewFolder.InvokeRequired)
                     {
-                        this.treeViewFolder.Invoke(methodInvoker);
+                        this.treeViewFolder.Invoke(showCount);
                     }
                     else
                     {
-                        this.lblNoOfMessages.Text = (iFiles).ToString() + ("/") + EMLFileList.Count;
+                        this.lblNoOfMessages.Text = iFiles + "/" + EMLFileList.Count;
                         this.progressBar1.Value = iFiles;
                     }
                     string ext = Path.GetExtension(emlfile);
@@ -218,11 +218,11 @@ namespace ValleTro
                             MsgHeader.Add(obj);
                             if (this.treeViewFolder.InvokeRequired)
                             {
-                                this.treeViewFolder.Invoke(methodInvoker2);
+                                this.treeViewFolder.Invoke(showSubject);
                             }
                             else if (subject != null)
                             {
-                                this.lblNoOfMessages.Text = ("(") + iFiles + ("/") + EMLFileList.Count + ("): ") + subject.ToString() + ("...");
+                                this.lblNoOfMessages.Text = "(" + iFiles + "/" + EMLFileList.Count + "): " + subject + "...";
                             }
                         }
                         catch { }

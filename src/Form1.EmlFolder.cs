@@ -26,7 +26,7 @@ namespace ValleTro
                 try
                 {
                     int emlcount = dirinfo.GetFiles().Length;
-                    MethodInvoker lbltriggerChecked = delegate
+                    MethodInvoker resetProgressBar = delegate
                     {
                         if (emlcount > 99)
                         {
@@ -39,19 +39,19 @@ namespace ValleTro
                             this.progressBar1.Value = 0;
                         }
                     };
-                       MethodInvoker methodInvoker = delegate
+                       MethodInvoker showCount = delegate
                        {
-                           this.lblNoOfMessages.Text = (iFiles).ToString() + ("/") + emlcount;
+                           this.lblNoOfMessages.Text = iFiles + "/" + emlcount;
                            this.progressBar1.Value = iFiles;
                        };
-                    MethodInvoker methodInvoker2 = delegate
+                    MethodInvoker showSubject = delegate
                     {
                         if (subject != null)
-                            this.lblNoOfMessages.Text = ("(") + iFiles + ("/") + emlcount + ("): ") + subject.ToString() + ("...");
+                            this.lblNoOfMessages.Text = "(" + iFiles + "/" + emlcount + "): " + subject + "...";
                     };
                     if (this.treeViewFolder.InvokeRequired)
                     {
-                        this.treeViewFolder.Invoke(lbltriggerChecked);
+                        this.treeViewFolder.Invoke(resetProgressBar);
                     }
                     else if (emlcount > 99)
                     {
@@ -68,12 +68,12 @@ namespace ValleTro
                         iFiles++;
                         if (this.treeViewFolder.InvokeRequired)
                         {
-                            this.treeViewFolder.Invoke(methodInvoker);
+                            this.treeViewFolder.Invoke(showCount);
                         }
                         else
                         {
 
-                            this.lblNoOfMessages.Text = (iFiles).ToString() + ("/") + emlcount;
+                            this.lblNoOfMessages.Text = iFiles + "/" + emlcount;
                             this.progressBar1.Value = iFiles;
                         }
                         string ext = filsInfo.Extension;
@@ -223,11 +223,11 @@ namespace ValleTro
                                 MsgHeader.Add(obj);
                                 if (this.treeViewFolder.InvokeRequired)
                                 {
-                                    this.treeViewFolder.Invoke(methodInvoker2);
+                                    this.treeViewFolder.Invoke(showSubject);
                                 }
                                 else if (subject != null)
                                 {
-                                    this.lblNoOfMessages.Text = ("(") + iFiles + ("/") + emlcount + ("): ") + subject.ToString() + ("...");
+                                    this.lblNoOfMessages.Text = "(" + iFiles + "/" + emlcount + "): " + subject + "...";
                                 }
                             }
                             catch { }

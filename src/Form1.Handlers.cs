@@ -129,11 +129,10 @@ namespace ValleTro
                         {
                             for (int i = 0; i < innerCount; i++)
                             {
-                                MimeEntity en = (MimeEntity)m.MimeEntities[i];
+                                MimeEntity en = m.MimeEntities[i];
                                 if (en.Data != null)
                                 {
-                                    byte[] b = (byte[])en.Data;
-                                    WriteToFile(mailHtml, b);
+                                    WriteToFile(mailHtml, en.Data);
                                 }
                             }
                         }else

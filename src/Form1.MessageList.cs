@@ -65,8 +65,7 @@ namespace ValleTro
                                             }
                                             try
                                             {
-                                                Mime message = new Mime();
-                                                message = Mime.Parse(fi.FullName);
+                                                Mime message = Mime.Parse(fi.FullName);
                                                 allMsgs.Add(message);
                                                 clsMessageHeader tempheader = new clsMessageHeader();
 
@@ -192,7 +191,6 @@ namespace ValleTro
                                                             subject = mentity.Subject;
                                                         }
                                                     }
-                                                    DateTime dd = message.MainEntity.Date;
                                                     date1 = message.MainEntity.Date.ToString();
                                                 }
                                                 tempheader.Att = false;
@@ -267,8 +265,6 @@ namespace ValleTro
                         StreamReader file = File.OpenText(cFolderInfo.TreePath);
                         line = null;
                         bool issubject = true;
-                        long classlenght = 0;
-                        long size_total = 0;
                         string szpatt_o = System.IO.Path.GetTempPath() + "\\importmime\\";
                         if (Directory.Exists(szpatt_o))
                         {
@@ -309,8 +305,7 @@ namespace ValleTro
                                     string to = "";
                                     string date1 = "";
 
-                                    Mime message = new Mime();
-                                    message = Mime.Parse(szfilename);
+                                    Mime message = Mime.Parse(szfilename);
                                     allMsgs.Add(message);
                                     tempheader = new clsMessageHeader();
 
@@ -437,7 +432,6 @@ namespace ValleTro
                                                 subject = mentity.Subject;
                                             }
                                         }
-                                        DateTime dd = message.MainEntity.Date;
                                         date1 = message.MainEntity.Date.ToString();
                                         DateTime myDefaultDate = default(DateTime);
                                         if (date1.ToString() == myDefaultDate.ToString())
@@ -481,8 +475,6 @@ namespace ValleTro
                                         this.label12.Refresh();
                                     }
                                     MsgHeader.Add(tempheader);
-                                    size_total += classbuilder.Length;
-                                    double xvalue = (double)((double)(100) * (double)(size_total) / (double)(classlenght));
                                     classbuilder.Remove(0, classbuilder.Length);
                                     classindex++;
                                     continue;
@@ -505,8 +497,6 @@ namespace ValleTro
                         StreamReader file = File.OpenText(cFolderInfo.rootPath);
                         line = null;
                         bool issubject = true;
-                        long classlenght = 0;
-                        long size_total = 0;
                         string szpatt_o = System.IO.Path.GetTempPath() + "\\importmime\\";
                         if (Directory.Exists(szpatt_o))
                         {
@@ -547,8 +537,7 @@ namespace ValleTro
                                     string to = "";
                                     string date1 = "";
 
-                                    Mime message = new Mime();
-                                    message = Mime.Parse(szfilename);
+                                    Mime message = Mime.Parse(szfilename);
                                     allMsgs.Add(message);
                                     tempheader = new clsMessageHeader();
 
@@ -676,7 +665,6 @@ namespace ValleTro
                                             }
 
                                         }
-                                        DateTime dd = message.MainEntity.Date;
                                         date1 = message.MainEntity.Date.ToString();
                                         DateTime myDefaultDate = default(DateTime);
                                         if (date1.ToString() == myDefaultDate.ToString())
@@ -721,8 +709,6 @@ namespace ValleTro
                                             this.label12.Refresh();
                                         }
                                         MsgHeader.Add(tempheader);
-                                        size_total += classbuilder.Length;
-                                        double xvalue = (double)((double)(100) * (double)(size_total) / (double)(classlenght));
                                         classbuilder.Remove(0, classbuilder.Length);
                                         classindex++;
                                         continue;
@@ -812,15 +798,13 @@ namespace ValleTro
             }
             MessageBox.Show("READY!",pd.pd_title);
         }
-        void TreeVIEW_AfterDoubleClick(object sender, TreeViewEventArgs e)
+        void TreeView_AfterSelect(object sender, TreeViewEventArgs e)
         {
             try
             {
                 TreeNode node = treeViewFolder.SelectedNode;
-                string szfilepath = "";
                 textValue4 = "";
-                szfilepath = node.FullPath;
-                selectedNodePath = szfilepath;
+                selectedNodePath = node.FullPath;
                 BackgroundWorker worker = new BackgroundWorker();
                 worker.DoWork += new DoWorkEventHandler(FolderWorker_DoWork);
                 worker.RunWorkerAsync();

@@ -19,9 +19,9 @@ namespace ValleTro
         private void FolderWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             TreeNode node = null;
-            MethodInvoker lbltriggerChecked = delegate
+            MethodInvoker beginLoading = delegate
             {
-                this.label12.Text = ("Loading..");
+                this.label12.Text = "Loading..";
                 this.label12.Refresh();
                 this.panelLoader.Visible = true;
                 this.loadingCircle1.Active = true;
@@ -32,11 +32,11 @@ namespace ValleTro
 
             if (this.treeViewFolder.InvokeRequired)
             {
-                this.treeViewFolder.Invoke(lbltriggerChecked);
+                this.treeViewFolder.Invoke(beginLoading);
             }
             else
             {
-                this.label12.Text = ("Loading..");
+                this.label12.Text = "Loading..";
                 this.label12.Refresh();
                 this.panelLoader.Visible = true;
                 this.loadingCircle1.Active = true;

@@ -6,13 +6,13 @@ using Xunit;
 
 namespace ValleTro.Tests
 {
-    // Job 7: the folder tree is loaded as Browse loads it, then SaveToOffice365_Click opens NewOffice365,
+    // Upload: the folder tree is loaded as Browse loads it, then SaveToOffice365_Click opens NewOffice365,
     // which is filled in and logged in; the upload lands in the Exchange stand-in's mailbox on disk.
     public class Office365Tests
     {
         const string User = "alice@example.com";
 
-        // Runs the job on a folder; fill sets the dialog's fields. Returns the dialogs seen.
+        // Runs the upload on a folder; fill sets the dialog's fields. Returns the dialogs seen.
         static string[] Upload(string folder, Action<NewOffice365> fill)
         {
             bool clicked = false, done = false;
