@@ -12,7 +12,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -558,7 +557,6 @@ namespace ValleTro
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public SaveDataNew()
 		{
 			this.currentFileType = StringTable.LoadString(14810);
@@ -568,20 +566,17 @@ namespace ValleTro
 			this.InitializeComponent();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void pnlTop_MouseDown(object sender, MouseEventArgs e)
 		{
 			this.MouseCaptured = true;
 			this.Coordinates = new Point(e.X, e.Y);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void pnlTop_MouseUp(object sender, MouseEventArgs e)
 		{
 			this.MouseCaptured = false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void pnlTop_MouseMove(object sender, MouseEventArgs e)
 		{
 			if (this.MouseCaptured)
@@ -591,7 +586,6 @@ namespace ValleTro
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool check_interop()
 		{
 			Type officeType = null;
@@ -638,7 +632,6 @@ namespace ValleTro
 			return !(officeType == null);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnConvert_Click(object sender, EventArgs e)
 		{
 			try
@@ -682,7 +675,6 @@ namespace ValleTro
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool IsChecked(TreeNode rcheckedNode)
 		{
 			bool checkedornot = false;
@@ -701,7 +693,6 @@ namespace ValleTro
 			return checkedornot;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool CheckAllChildNodes(TreeNode treeNode, bool nodeChecked)
 		{
 			if (treeNode.Nodes.Count == 0)
@@ -720,7 +711,6 @@ namespace ValleTro
             return false;
 		}
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void DeleteAllFiles(string folder)
         {
             try
@@ -741,7 +731,6 @@ namespace ValleTro
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
             this.DestinationStoreName = StringTable.LoadString(15140);
@@ -1543,21 +1532,18 @@ namespace ValleTro
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
 		private static string RemoveInvalidCharacters(string filename)
 		{
 			char[] invalidChars = Path.GetInvalidFileNameChars();
 			return invalidChars.Aggregate(filename, (string current, char c) => current.Replace(c.ToString(), string.Empty));
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string RemoveSeparators(string e)
 		{
 			e = e.Replace(StringTable.LoadString(9602), "");
 			return e.Replace(StringTable.LoadString(3408), string.Empty);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public bool ByteArrayToFile(string _FileName, byte[] _ByteArray)
 		{
 			try
@@ -1574,7 +1560,6 @@ namespace ValleTro
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string initFolder(string FolderPath)
 		{
 			try
@@ -1618,7 +1603,6 @@ namespace ValleTro
 			return this.curr_folder.RetrieveFullPath();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void CreatePST(string Path, string PSTStoreName)
 		{
 			if (!File.Exists(Path))
@@ -1649,7 +1633,6 @@ namespace ValleTro
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void ReleaseStore()
 		{
 			try
@@ -1661,7 +1644,6 @@ namespace ValleTro
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string AddFolder(string folderPath, string FolderType)
 		{
 			string[] FolderParts = folderPath.Split(new char[]
@@ -1749,7 +1731,6 @@ namespace ValleTro
 			return this.f_storage.RootFolder.RetrieveFullPath();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string SaveMimeMessage(string fileName, string text, string body, string fileType, string attach, string from, string to, string cc, string Bcc, string Date, string Sub)
 		{
 			string retStr = "";
@@ -1785,8 +1766,7 @@ namespace ValleTro
 									{
 										smail = parts[0];
 										sname = parts[1];
-										string res = sname.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
-										sname = res;
+										sname = sname.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
 									}
 									if (smail == sname)
 									{
@@ -1830,8 +1810,7 @@ namespace ValleTro
 									{
 										smail2 = parts2[0];
 										sname2 = parts2[1];
-										string res2 = sname2.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
-										sname2 = res2;
+										sname2 = sname2.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
 									}
 									if (smail2 == sname2)
 									{
@@ -1875,8 +1854,7 @@ namespace ValleTro
 									{
 										smail3 = parts3[0];
 										sname3 = parts3[1];
-										string res3 = sname3.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
-										sname3 = res3;
+										sname3 = sname3.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
 									}
 									if (smail3 == sname3)
 									{
@@ -1920,8 +1898,7 @@ namespace ValleTro
 									{
 										smail4 = parts4[0];
 										sname4 = parts4[1];
-										string res4 = sname4.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
-										sname4 = res4;
+										sname4 = sname4.Replace(StringTable.LoadString(15806), StringTable.LoadString(3408));
 									}
 									if (smail4 == sname4)
 									{
@@ -2004,7 +1981,6 @@ namespace ValleTro
 			return fileName;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string ReadFileText(string path)
 		{
 			StreamReader reader;
@@ -2028,7 +2004,6 @@ namespace ValleTro
 			return buffer;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string ConvertHtmlToText(string source)
 		{
 			string result = source.Replace(StringTable.LoadString(15828), StringTable.LoadString(3408));
@@ -2070,7 +2045,7 @@ namespace ValleTro
 			result = Regex.Replace(result, StringTable.LoadString(16966), StringTable.LoadString(16934), RegexOptions.IgnoreCase);
 			string pattern = StringTable.LoadString(16984);
 			string value = StringTable.LoadString(16994);
-			for (int numEtt = 0; numEtt < result.Length; numEtt++)
+			for (int i = 0; i < result.Length; i++)
 			{
 				result = result.Replace(pattern, StringTable.LoadString(16592));
 				result = result.Replace(value, StringTable.LoadString(17008));
@@ -2080,20 +2055,17 @@ namespace ValleTro
 			return result;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string RemoveSpecialCharacters(string str)
 		{
 			return Regex.Replace(str, StringTable.LoadString(17020), StringTable.LoadString(3408), RegexOptions.Compiled);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string Base64Decode(string base64EncodedData)
 		{
 			byte[] base64EncodedBytes = Convert.FromBase64String(base64EncodedData);
 			return Encoding.UTF8.GetString(base64EncodedBytes);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetFirstValue(object val)
 		{
 			if (val == null)
@@ -2104,7 +2076,6 @@ namespace ValleTro
 			return ((object[])val)[0].ToString();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TreeNode GetNodeFromPath(TreeNodeCollection nodes, string path)
 		{
 			TreeNode FoundNode = null;
@@ -2130,14 +2101,13 @@ namespace ValleTro
 			return null;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnBrowseSaveData_Click(object sender, EventArgs e)
 		{
-			FolderBrowserDialog path = new FolderBrowserDialog();
-			DialogResult result = path.ShowDialog();
+			FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+			DialogResult result = folderDialog.ShowDialog();
 			if (result == DialogResult.OK)
 			{
-				this.archiveAllMessagesPath = path.SelectedPath;
+				this.archiveAllMessagesPath = folderDialog.SelectedPath;
 				string NowString = DateTime.Now.ToString();
 				NowString = NowString.Replace(StringTable.LoadString(9602), "");
 				NowString = NowString.Replace(StringTable.LoadString(9788), "");
@@ -2150,14 +2120,12 @@ namespace ValleTro
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string getPSTPath(string SelectedFolder)
 		{
 			string PSTPath = this.archiveAllMessagesPath + StringTable.LoadString(15444) + this.DestinationStoreName + StringTable.LoadString(17088);
 			if (File.Exists(PSTPath))
 			{
-				DateTime dt = DateTime.Now;
-				string nowstr = dt.ToString();
+				string nowstr = DateTime.Now.ToString();
 				nowstr = nowstr.Replace(StringTable.LoadString(9602), "");
 				nowstr = nowstr.Replace(StringTable.LoadString(15444), "");
 				nowstr = nowstr.Replace(StringTable.LoadString(9768), "");
@@ -2167,7 +2135,6 @@ namespace ValleTro
 			return PSTPath;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
 			DialogResult ret = MessageBox.Show(StringTable.LoadString(17100), this.pd.pd_title, MessageBoxButtons.YesNo);
@@ -2187,7 +2154,6 @@ namespace ValleTro
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SaveDataNew_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			this.CancelSave = 1;
@@ -2202,7 +2168,6 @@ namespace ValleTro
 			catch { }
         }
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private int GetImageIndex(string str, string pstpath)
 		{
 			int selidx = 0;
@@ -2281,61 +2246,51 @@ namespace ValleTro
 			return selidx;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void button3_Click(object sender, EventArgs e)
 		{
 			base.Close();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void SaveDataNew_Load(object sender, EventArgs e)
 		{
 			this.currentFileType = StringTable.LoadString(14810);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_EML_CheckedChanged(object sender, EventArgs e)
 		{
 			this.currentFileType = StringTable.LoadString(14810);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_msg_CheckedChanged(object sender, EventArgs e)
 		{
 			this.currentFileType = StringTable.LoadString(15434);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_MBOX_CheckedChanged(object sender, EventArgs e)
 		{
 			this.currentFileType = StringTable.LoadString(9654);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_EMLX_CheckedChanged(object sender, EventArgs e)
 		{
 			this.currentFileType = StringTable.LoadString(15402);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_IMAP_CheckedChanged(object sender, EventArgs e)
 		{
 			this.currentFileType = StringTable.LoadString(15422);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rbText_CheckedChanged(object sender, EventArgs e)
 		{
 			this.currentFileType = StringTable.LoadString(15818);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void rb_PDF_CheckedChanged(object sender, EventArgs e)
 		{
 			this.currentFileType = StringTable.LoadString(15402);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void chkHTMLTOTEXT_CheckedChanged(object sender, EventArgs e)
 		{
 			if (this.chkHTMLTOTEXT.Checked)
