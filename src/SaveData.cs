@@ -75,7 +75,7 @@ namespace ValleTro
             }
         }
 
-        private bool ChehcProcess()
+        private bool IsOutlookInstalled()
         {
             Type officeType = null;
             try
@@ -283,7 +283,7 @@ namespace ValleTro
                                 if (CheckNodePath(path))
                                 {
 
-                                    String PSTFolderPath = new string(' ', 0);
+                                    String PSTFolderPath = "";
                                     string tpath = Path.GetDirectoryName(node.rootPath);
                                     PSTFolderPath= node.TreePath.Replace(tpath, "");
                                     if (PSTFolderPath == "")
@@ -368,8 +368,8 @@ namespace ValleTro
                                                             else
                                                             { message = Aspose.Email.MailMessage.Load(theFile.FullName); }
 
-                                                            Aspose.Email.Mapi.MapiMessage prot = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
-                                                            rootFolder.AddMessage(prot);
+                                                            Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                            rootFolder.AddMessage(mapiMessage);
 
                                                             if (log_label.InvokeRequired)
                                                             {
@@ -436,19 +436,19 @@ namespace ValleTro
 
                                                         Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
 
-                                                        Aspose.Email.Mapi.MapiMessage prot = Aspose.Email.Mapi.MapiMessage.FromMailMessage (message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
-                                                        rootFolder.AddMessage(prot);
+                                                        Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage (message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                        rootFolder.AddMessage(mapiMessage);
 
                                                         if (log_label.InvokeRequired)
                                                         {
                                                             log_label.Invoke(new MethodInvoker(delegate
                                                             {
-                                                                log_label.Text = "Progress : " + prot.Subject;
+                                                                log_label.Text = "Progress : " + mapiMessage.Subject;
                                                             }));
                                                         }
                                                         else
                                                         {
-                                                            log_label.Text = "Progress : " + prot.Subject;
+                                                            log_label.Text = "Progress : " + mapiMessage.Subject;
                                                         }
 
                                                         data.Remove(0, data.Length);
@@ -563,18 +563,18 @@ namespace ValleTro
                                                     Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
                                                     
 
-                                                    Aspose.Email.Mapi.MapiMessage prot = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
-                                                    rootFolder.AddMessage(prot);
+                                                    Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                    rootFolder.AddMessage(mapiMessage);
                                                     if (log_label.InvokeRequired)
                                                     {
                                                         log_label.Invoke(new MethodInvoker(delegate
                                                         {
-                                                            log_label.Text = "Progress : " + prot.Subject;
+                                                            log_label.Text = "Progress : " + mapiMessage.Subject;
                                                         }));
                                                     }
                                                     else
                                                     {
-                                                        log_label.Text = "Progress : " + prot.Subject;
+                                                        log_label.Text = "Progress : " + mapiMessage.Subject;
                                                     }
 
                                                     data.Remove(0, data.Length);
@@ -623,7 +623,7 @@ namespace ValleTro
                                 if (CheckNodePath(node.TreePath))
                                 {
                                     // 폴더 경로 가져오기..
-                                    String folderPath = new string(' ', 0);
+                                    String folderPath = "";
                                     string tpath = Path.GetDirectoryName(node.rootPath);
                                     folderPath = node.TreePath.Replace(tpath, "");
                                     if (folderPath == "")
@@ -704,9 +704,9 @@ namespace ValleTro
                                                             else
                                                             { message = Aspose.Email.MailMessage.Load(theFile.FullName); }
 
-                                                            Aspose.Email.Mapi.MapiMessage prot = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                            Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
 
-                                                            String folFileName = prot.Subject;
+                                                            String folFileName = mapiMessage.Subject;
                                                             folFileName = folFileName.Replace("/", " ");
                                                             folFileName = folFileName.Replace("\\", " ");
                                                             folFileName = folFileName.Replace(":", " ");
@@ -722,19 +722,19 @@ namespace ValleTro
                                                             try
                                                             {
                                                                 if (OutPutType == "EML") {
-                                                                    prot.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
+                                                                    mapiMessage.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
                                                                 }
                                                                 else if (OutPutType == "EMLX1")
                                                                 {
-                                                                    prot.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                                                    mapiMessage.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
                                                                 }
                                                                 else if (OutPutType == "MSG")
                                                                 {
-                                                                    prot.Save(exportPath + "\\" + folFileName + ".msg");
+                                                                    mapiMessage.Save(exportPath + "\\" + folFileName + ".msg");
                                                                 }
                                                                 else if (OutPutType == "HTML") {
                                                                     
-                                                                    prot.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
+                                                                    mapiMessage.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
                                                                 }
                                                             }
                                                             catch (System.Exception e1)
@@ -806,9 +806,9 @@ namespace ValleTro
                                                         System.IO.File.WriteAllText(tmpName, data2);
                                                         
                                                         Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
-                                                        Aspose.Email.Mapi.MapiMessage prot = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                        Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
 
-                                                        String folFileName = prot.Subject;
+                                                        String folFileName = mapiMessage.Subject;
                                                         folFileName = folFileName.Replace("/", " ");
                                                         folFileName = folFileName.Replace("\\", " ");
                                                         folFileName = folFileName.Replace(":", " ");
@@ -824,19 +824,19 @@ namespace ValleTro
                                                         try
                                                         {
                                                             if (OutPutType == "EML") {
-                                                                prot.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
+                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
                                                             }
                                                             else if (OutPutType == "EMLX1")
                                                             {
-                                                                prot.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
                                                             }
                                                             else if (OutPutType == "MSG")
                                                             {
-                                                                prot.Save(exportPath + "\\" + folFileName + ".msg");
+                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".msg");
                                                             }
                                                             else if (OutPutType == "HTML")
                                                             {
-                                                                prot.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
+                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
 
                                                             }
                                                         }
@@ -849,12 +849,12 @@ namespace ValleTro
                                                         {
                                                             log_label.Invoke(new MethodInvoker(delegate
                                                             {
-                                                                log_label.Text = "Progress : " + prot.Subject;
+                                                                log_label.Text = "Progress : " + mapiMessage.Subject;
                                                             }));
                                                         }
                                                         else
                                                         {
-                                                            log_label.Text = "Progress : " + prot.Subject;
+                                                            log_label.Text = "Progress : " + mapiMessage.Subject;
                                                         }
 
                                                         data.Remove(0, data.Length);
@@ -962,9 +962,9 @@ namespace ValleTro
                                                     System.IO.File.WriteAllText(tmpName, data2);
 
                                                     Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
-                                                    Aspose.Email.Mapi.MapiMessage prot = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                    Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
 
-                                                    String folFileName = prot.Subject;
+                                                    String folFileName = mapiMessage.Subject;
                                                     folFileName = folFileName.Replace("/", " ");
                                                     folFileName = folFileName.Replace("\\", " ");
                                                     folFileName = folFileName.Replace(":", " ");
@@ -980,21 +980,21 @@ namespace ValleTro
                                                     try
                                                     {
                                                         if (OutPutType == "EML") {
-                                                            prot.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
+                                                            mapiMessage.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
 
                                                         }
                                                         else if (OutPutType == "EMLX1")
                                                         {
-                                                            prot.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                                            mapiMessage.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
 
                                                         }
                                                         else if (OutPutType == "MSG")
                                                         {
-                                                            prot.Save(exportPath + "\\" + folFileName + ".msg");
+                                                            mapiMessage.Save(exportPath + "\\" + folFileName + ".msg");
                                                         }
                                                         else if (OutPutType == "HTML")
                                                         {
-                                                            prot.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
+                                                            mapiMessage.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
 
                                                         }
                                                     }
@@ -1007,12 +1007,12 @@ namespace ValleTro
                                                     {
                                                         log_label.Invoke(new MethodInvoker(delegate
                                                         {
-                                                            log_label.Text = "Progress : " + prot.Subject;
+                                                            log_label.Text = "Progress : " + mapiMessage.Subject;
                                                         }));
                                                     }
                                                     else
                                                     {
-                                                        log_label.Text = "Progress : " + prot.Subject;
+                                                        log_label.Text = "Progress : " + mapiMessage.Subject;
                                                     }
 
                                                     data.Remove(0, data.Length);
@@ -1329,8 +1329,7 @@ namespace ValleTro
                                     {
                                         btmp = fromInfo[0];
                                         etmp = fromInfo[1];
-                                        string words2 = etmp.Replace("'", " ");
-                                        etmp = words2;
+                                        etmp = etmp.Replace("'", " ");
                                     }
 
                                     if (btmp == etmp)
@@ -1382,8 +1381,7 @@ namespace ValleTro
                                     {
                                         btmp = fromInfo[0];
                                         etmp = fromInfo[1];
-                                        string words2 = etmp.Replace("'", " ");
-                                        etmp = words2;
+                                        etmp = etmp.Replace("'", " ");
                                     }
 
                                     if (btmp == etmp)
@@ -1434,8 +1432,7 @@ namespace ValleTro
                                     {
                                         btmp = fromInfo[0];
                                         etmp = fromInfo[1];
-                                        string words2 = etmp.Replace("'", " ");
-                                        etmp = words2;
+                                        etmp = etmp.Replace("'", " ");
                                     }
 
                                     if (btmp == etmp)
@@ -1486,8 +1483,7 @@ namespace ValleTro
                                     {
                                         btmp = fromInfo[0];
                                         etmp = fromInfo[1];
-                                        string words2 = etmp.Replace("'", " ");
-                                        etmp = words2;
+                                        etmp = etmp.Replace("'", " ");
                                     }
 
                                     if (btmp == etmp)
@@ -1785,7 +1781,7 @@ namespace ValleTro
             }
         }
 
-        private int OxToASCII(String _Str, String difftxt)
+        private int GetImageIndex(String _Str, String containerClass)
         {
             int rtnValue = 0;
             if (_Str == this.ProductName)
@@ -1820,19 +1816,19 @@ namespace ValleTro
             {
                 rtnValue = 4;
             }
-            else if (_Str == "Inbox" || difftxt.Contains("IPF.Note") || difftxt.Contains("IPM.Note"))
+            else if (_Str == "Inbox" || containerClass.Contains("IPF.Note") || containerClass.Contains("IPM.Note"))
             {
                 rtnValue = 2;
             }
-            else if (_Str == "Tasks" || difftxt.Contains("IPF.Task") || difftxt.Contains("IPM.Task"))
+            else if (_Str == "Tasks" || containerClass.Contains("IPF.Task") || containerClass.Contains("IPM.Task"))
             {
                 rtnValue = 1;
             }
-            else if (_Str == "Contacts" || difftxt.Contains("IPF.Contact") || difftxt.Contains("IPM.Contact"))
+            else if (_Str == "Contacts" || containerClass.Contains("IPF.Contact") || containerClass.Contains("IPM.Contact"))
             {
                 rtnValue = 8;
             }
-            else if (_Str == "Journal" || difftxt.Contains("IPF.Journal") || difftxt.Contains("IPM.Activity"))
+            else if (_Str == "Journal" || containerClass.Contains("IPF.Journal") || containerClass.Contains("IPM.Activity"))
             {
                 rtnValue = 6;
             }
@@ -1840,7 +1836,7 @@ namespace ValleTro
             {
                 rtnValue = 10;
             }
-            else if (_Str == "Calendar" || _Str == "Appointments" || _Str == "Meetings" || difftxt.Contains("IPF.Appointment") || difftxt.Contains("IPM.Appointment"))
+            else if (_Str == "Calendar" || _Str == "Appointments" || _Str == "Meetings" || containerClass.Contains("IPF.Appointment") || containerClass.Contains("IPM.Appointment"))
             {
                 rtnValue = 9;
             }
