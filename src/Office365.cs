@@ -44,10 +44,10 @@ namespace ValleTro
         private Label lblWaitText;
 
         private List<TreeNode> TreenodeList = new List<TreeNode>();
-        private string lblBrand = "Live Mail";
-        private string lblResult = "";
+        private string connectionType = "Live Mail";
+        private string connectionError = "";
         private string Emailaddress = "";
-        private string Passwordx = "";
+        private string Password = "";
         private string exchVersion = "";
         private string ExchServerUrl = "";
         private bool isConnected;
@@ -483,7 +483,7 @@ namespace ValleTro
         }
         private void CreateTreeview(string rootFolder)
         {
-            int randomiser = 10;
+            int imageIndex = 10;
             char seperator = '\\';
             foreach (folder_tree_node folder in FolderList)
             {
@@ -494,22 +494,22 @@ namespace ValleTro
                 {
                     if (File.Exists(fullpath))
                     {
-                        randomiser = 11;
+                        imageIndex = 11;
                     }
                     else
                     {
-                        randomiser = 10;
+                        imageIndex = 10;
                     }
                 }
                 else
                 {
                     if (File.Exists(folder.rootPath))
                     {
-                        randomiser = 11;
+                        imageIndex = 11;
                     }
                     else
                     {
-                        randomiser = 10;
+                        imageIndex = 10;
                     }
                 }
                 if (!string.IsNullOrEmpty(fullpath))
@@ -527,11 +527,11 @@ namespace ValleTro
                         TreeNode foldernode = null;
                         if (folder.type == "PST")
                         {
-                            foldernode = folderTree.Nodes.Add(folder.rootPath, folder.rootPath, randomiser, randomiser);
+                            foldernode = folderTree.Nodes.Add(folder.rootPath, folder.rootPath, imageIndex, imageIndex);
                         }
                         else
                         {
-                            foldernode = folderTree.Nodes.Add("Messages", "Messages", randomiser, randomiser);
+                            foldernode = folderTree.Nodes.Add("Messages", "Messages", imageIndex, imageIndex);
                         }
                         foldernode.Checked = true;
                         TreenodeList.Add(foldernode);
@@ -541,25 +541,25 @@ namespace ValleTro
                         if (ss != "")
                         {
                             pathSeperate = pathSeperate + ss + seperator;
-                            TreeNode[] nodex = folderTree.Nodes.Find(pathSeperate, true);
-                            if (nodex.Length == 0)
+                            TreeNode[] foundNodes = folderTree.Nodes.Find(pathSeperate, true);
+                            if (foundNodes.Length == 0)
                             {
                                 if (currentnode == null)
                                 {
-                                    currentnode = folderTree.Nodes[0].Nodes.Add(pathSeperate, ss, randomiser, randomiser);
+                                    currentnode = folderTree.Nodes[0].Nodes.Add(pathSeperate, ss, imageIndex, imageIndex);
                                     currentnode.Checked = true;
                                     TreenodeList.Add(currentnode);
                                 }
                                 else
                                 {
-                                    currentnode = currentnode.Nodes.Add(pathSeperate, ss, randomiser, randomiser);
+                                    currentnode = currentnode.Nodes.Add(pathSeperate, ss, imageIndex, imageIndex);
                                     currentnode.Checked = true;
                                     TreenodeList.Add(currentnode);
                                 }
                             }
                             else
                             {
-                                currentnode = nodex[0];
+                                currentnode = foundNodes[0];
                             }
                             currentnode.Expand();
                         }
@@ -602,7 +602,7 @@ namespace ValleTro
                         }
                         CreateService(txtUserName.Text, txtPassword.Text, cmbVersion.Text, "");
                         this.Cursor = Cursors.Default;
-                        if (string.IsNullOrEmpty(lblResult))
+                        if (string.IsNullOrEmpty(connectionError))
                         {
                             lblConnection.Text = "Connected";
                             grpLogin.Enabled = false;
@@ -611,7 +611,7 @@ namespace ValleTro
                         else
                         {
                             lblConnection.Text = "Not connected";
-                            MessageBox.Show("Could not connect. Please verify username and password\r\n\r\n" + lblResult + "\r\n\r\nContact your Administrator", pd.pd_title);
+                            MessageBox.Show("Could not connect. Please verify username and password\r\n\r\n" + connectionError + "\r\n\r\nContact your Administrator", pd.pd_title);
                             return false;
                         }
                     }
@@ -646,10 +646,10 @@ namespace ValleTro
                 else
                 {
                     this.Cursor = Cursors.WaitCursor;
-                    lblBrand = "Exchange Server";
+                    connectionType = "Exchange Server";
                     CreateService(txtUserName.Text, txtPassword.Text, cmbVersion.Text, txtUrl.Text);
                     this.Cursor = Cursors.Default;
-                    if (string.IsNullOrEmpty(lblResult))
+                    if (string.IsNullOrEmpty(connectionError))
                     {
                         lblConnection.Text = "Connected";
                         grpLogin.Enabled = false;
@@ -657,7 +657,7 @@ namespace ValleTro
                     }
                     else
                     {
-                        MessageBox.Show("Could not connect. Please verify server, username and password\r\n\r\n" + lblResult + "\r\n\r\nContact your Administrator", pd.pd_title);
+                        MessageBox.Show("Could not connect. Please verify server, username and password\r\n\r\n" + connectionError + "\r\n\r\nContact your Administrator", pd.pd_title);
                         return false;
                     }
                 }
@@ -670,7 +670,7 @@ namespace ValleTro
 
             try
             {
-                switch (lblBrand)
+                switch (connectionType)
                 {
                     case "Live Mail":
                         exservices = new ExchangeService();
@@ -743,11 +743,11 @@ namespace ValleTro
         void CreateService(string userName, string password, string Version, string exchServerUrl)
         {
             Emailaddress = userName;
-            Passwordx = password;
+            Password = password;
             exchVersion = Version;
             ExchServerUrl = exchServerUrl;
             isConnected = false;
-            lblResult = "";
+            connectionError = "";
             Thread thread = new Thread(new ThreadStart(ConnectServer));
             thread.Start();
             while (thread.IsAlive)
@@ -757,7 +757,7 @@ namespace ValleTro
             }
             if (!isConnected)
             {
-                lblResult = "Connection failed.";
+                connectionError = "Connection failed.";
             }
         }
         void ConnectServer()
@@ -765,7 +765,7 @@ namespace ValleTro
             try
             {
                 exservices = null;
-                isConnected = TestConnection(Emailaddress, Passwordx, ExchServerUrl);
+                isConnected = TestConnection(Emailaddress, Password, ExchServerUrl);
             }
             catch
             {
@@ -817,7 +817,7 @@ namespace ValleTro
                 Label6.Enabled = true;
                 cmbVersion.Enabled = true;
             }
-            lblBrand = "Live Mail";
+            connectionType = "Live Mail";
         }
         private void btnExit_Click(object e, EventArgs i)
         {
@@ -827,12 +827,12 @@ namespace ValleTro
         private void HelpOSTtoOffice365_Click(object e, EventArgs i)
         {
         }
-        private bool AttributeContains(string attributename)
+        private bool IsNodeChecked(string nodePath)
         {
             bool functionReturnValue = false;
             foreach (TreeNode treenode in TreenodeList)
             {
-                if (treenode.FullPath == attributename)
+                if (treenode.FullPath == nodePath)
                 {
                     if (treenode.Checked)
                     {
@@ -1389,7 +1389,7 @@ namespace ValleTro
         {
             try
             {
-                string[] PathAharama = path.Split(new char[] { Path.DirectorySeparatorChar });
+                string[] pathParts = path.Split(new char[] { Path.DirectorySeparatorChar });
                 if (foldertypex == "IPF.Contact" || foldertypex == "Contacts")
                 {
                     foldertypex = "IPF.Contact";
@@ -1416,7 +1416,7 @@ namespace ValleTro
                 }
 
                 var objParentfolder = Microsoft.Exchange.WebServices.Data.Folder.Bind(exservices, WellKnownFolderName.MsgFolderRoot);
-                foreach (var s in PathAharama)
+                foreach (var s in pathParts)
                 {
                     if (!string.IsNullOrEmpty(s) && exservices != null)
                     {
@@ -1482,18 +1482,15 @@ namespace ValleTro
                 return null;
             }
         }
-        private Microsoft.Exchange.WebServices.Data.Folder GetFolder(string path, string foldername)
+        private Microsoft.Exchange.WebServices.Data.Folder GetFolder(string path, string folderClass)
         {
-            Microsoft.Exchange.WebServices.Data.Folder objparentfolder = null;
             try
             {
-                objparentfolder = CreateFolderPath(path, foldername);
-                return objparentfolder;
+                return CreateFolderPath(path, folderClass);
             }
             catch (Exception)
             {
-                objparentfolder = Microsoft.Exchange.WebServices.Data.Folder.Bind(exservices, WellKnownFolderName.Inbox);
-                return objparentfolder;
+                return Microsoft.Exchange.WebServices.Data.Folder.Bind(exservices, WellKnownFolderName.Inbox);
             }
 
         }
@@ -1547,7 +1544,7 @@ namespace ValleTro
                     {
                         if (fl.type == "PST")
                         {
-                            if (AttributeContains(fl.TreePath))
+                            if (IsNodeChecked(fl.TreePath))
                             {
                                 oldPath = Path.GetDirectoryName(fl.rootPath);
                                 string folderpath = fl.TreePath.Replace(oldPath, "");
@@ -1614,12 +1611,12 @@ namespace ValleTro
                                                         {
                                                             lblstatus.Invoke((MethodInvoker)delegate ()
                                                             {
-                                                                lblbrand.Text = "Importing msg file '" + theFile.FullName.ToString() + "'...";
+                                                                lblbrand.Text = "Importing msg file '" + theFile.FullName + "'...";
                                                             });
                                                         }
                                                         else
                                                         {
-                                                            lblbrand.Text = "Importing msg file '" + theFile.FullName.ToString() + "'...";
+                                                            lblbrand.Text = "Importing msg file '" + theFile.FullName + "'...";
                                                         }
                                                     }
                                                 }
@@ -1643,7 +1640,7 @@ namespace ValleTro
                                         {
                                             pbstatus.Style = ProgressBarStyle.Marquee;
                                         }
-                                        StreamReader objWriter = File.OpenText(fl.TreePath);
+                                        StreamReader reader = File.OpenText(fl.TreePath);
                                         string StrLine = null;
                                         bool Skip = true;
                                         long strlen = 0;
@@ -1656,10 +1653,10 @@ namespace ValleTro
                                         Directory.CreateDirectory(tempPath);
                                         StringBuilder mimedata = new StringBuilder();
                                         int fileCounter = 0;
-                                        while (!objWriter.EndOfStream)
+                                        while (!reader.EndOfStream)
                                         {
-                                            StrLine = objWriter.ReadLine();
-                                            if (StrLine.StartsWith("From ") || objWriter.EndOfStream)
+                                            StrLine = reader.ReadLine();
+                                            if (StrLine.StartsWith("From ") || reader.EndOfStream)
                                             {
                                                 if (!Skip)
                                                 {
@@ -1728,7 +1725,7 @@ namespace ValleTro
                             {
                                 pbstatus.Style = ProgressBarStyle.Marquee;
                             }
-                            if (File.Exists(fl.rootPath) && AttributeContains(fl.TreePath))
+                            if (File.Exists(fl.rootPath) && IsNodeChecked(fl.TreePath))
                             {
                                 string newPath = Path.GetDirectoryName(fl.rootPath);
                                 string folderPath = "";
@@ -1747,7 +1744,7 @@ namespace ValleTro
                                     folderPath = "Messages";
                                 }
                                 objImportFolder = GetFolder(folderPath, "IPF.Note");
-                                StreamReader objWriter = File.OpenText(fl.rootPath);
+                                StreamReader reader = File.OpenText(fl.rootPath);
                                 string StrLine = null;
                                 bool Skip = true;
                                 long strlen = 0;
@@ -1760,10 +1757,10 @@ namespace ValleTro
                                 Directory.CreateDirectory(tempPath);
                                 StringBuilder mimedata = new StringBuilder();
                                 int fileCounter = 0;
-                                while (!objWriter.EndOfStream)
+                                while (!reader.EndOfStream)
                                 {
-                                    StrLine = objWriter.ReadLine();
-                                    if (StrLine.StartsWith("From ") || objWriter.EndOfStream)
+                                    StrLine = reader.ReadLine();
+                                    if (StrLine.StartsWith("From ") || reader.EndOfStream)
                                     {
                                         if (!Skip)
                                         {
@@ -1905,7 +1902,7 @@ namespace ValleTro
                 Label6.Enabled = true;
                 cmbVersion.Enabled = true;
             }
-            lblBrand = "Exchange Server";
+            connectionType = "Exchange Server";
         }
         #endregion
     }
