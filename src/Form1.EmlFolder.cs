@@ -6,7 +6,7 @@ namespace ValleTro
     using System.Windows.Forms;
     using Aspose.Email;
     using Aspose.Email.Mapi;
-    using Paravit.Mime;
+    using LumiSoft.Net.Mime;
     using Microsoft.Exchange.WebServices.Data;
 
     public partial class Form1 : Form

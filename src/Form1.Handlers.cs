@@ -1,4 +1,4 @@
-using Paravit.Mime;
+using LumiSoft.Net.Mime;
 using System;
 using System.IO;
 using System.Text;
@@ -22,7 +22,7 @@ namespace ValleTro
             if (mh != null)
             {
                 string id = mh.no.ToString();
-                Paravit.Mime.Mime m = mh.mimedata;
+                Mime m = mh.mimedata;
                 try
                 {
                     label3.Text = mh.From;

@@ -9,8 +9,8 @@ using System.IO;
 using System.Management;
 using System.Net.Mime;
 using System.Reflection;
-using Paravit;
-using Paravit.Mime;
+using LumiSoft.Net;
+using LumiSoft.Net.Mime;
 using MailMessage = System.Net.Mail.MailMessage;
 
 namespace ValleTro

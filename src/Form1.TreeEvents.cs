@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
-using Paravit;
+using LumiSoft.Net;
 namespace ValleTro
 {
     public partial class Form1 : Form

@@ -16,7 +16,7 @@ using Microsoft.Win32;
 using System.Security.Cryptography;
 using System.Management;
 using Microsoft.Exchange.WebServices.Data;
-using Paravit.Mime;
+using LumiSoft.Net.Mime;
 using BrightIdeasSoftware;
 
 namespace ValleTro

@@ -7,7 +7,7 @@ using System.Threading;
 using System.IO;
 using Aspose.Email.Mapi;
 using Aspose.Email;
-using Paravit.Mime;
+using LumiSoft.Net.Mime;
 using System.Text;
 using Microsoft.Exchange.WebServices.Data;
 

@@ -14,7 +14,7 @@ using System.Net.Mail;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Aspose.Email.Mime.Enum;
-using Paravit.Mime;
+using LumiSoft.Net.Mime;
 
 namespace ValleTro
 {

@@ -2,7 +2,7 @@ using Aspose.Email;
 using Aspose.Email.Mapi;
 using Aspose.Email.Storage.Pst;
 using Aspose.Email.Mime.Enum;
-using Paravit.Mime;
+using LumiSoft.Net.Mime;
 using Microsoft.Win32;
 using MRG.Controls.UI;
 using System;

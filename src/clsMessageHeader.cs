@@ -1,4 +1,4 @@
-using Paravit.Mime;
+using LumiSoft.Net.Mime;
 
 namespace ValleTro
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Aspose.Email.Storage.Pst;
-using Paravit.Mime;
+using LumiSoft.Net.Mime;
 
 namespace ValleTro
 {

@@ -1,5 +1,5 @@
-// Stand-in for the content enums of the LumiSoft-style MIME library, under the namespace the program's
-// SaveData.cs names them by (Aspose.Email.Mime.Enum); Paravit.Mime.MimeEntity takes them when a
+// Stand-in for the content enums of the LumiSoft.Net MIME library, under the namespace the program's
+// SaveData.cs names them by (Aspose.Email.Mime.Enum); LumiSoft.Net.Mime.MimeEntity takes them when a
 // message is built. Only the members the program uses.
 namespace Aspose.Email.Mime.Enum
 {

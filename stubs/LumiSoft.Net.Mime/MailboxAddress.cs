@@ -1,6 +1,6 @@
-// Stand-in for the LumiSoft-style MIME parser (Paravit.Mime) that the program was built against: one
+// Stand-in for the LumiSoft.Net MIME parser (LumiSoft.Net.Mime) that the program was built against: one
 // mailbox of an address list; converted to and from MimeKit's MailboxAddress.
-namespace Paravit.Mime
+namespace LumiSoft.Net.Mime
 {
     public class MailboxAddress
     {

@@ -1,8 +1,8 @@
-// Stand-in for the LumiSoft-style MIME parser (Paravit.Mime) that the program was built against: the
+// Stand-in for the LumiSoft.Net MIME parser (LumiSoft.Net.Mime) that the program was built against: the
 // child entities of a multipart entity.
 using System.Collections.Generic;
 
-namespace Paravit.Mime
+namespace LumiSoft.Net.Mime
 {
     public class MimeEntityCollection
     {

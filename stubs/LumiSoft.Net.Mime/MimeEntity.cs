@@ -1,4 +1,4 @@
-// Stand-in for the LumiSoft-style MIME parser (Paravit.Mime) that the program was built against: one
+// Stand-in for the LumiSoft.Net MIME parser (LumiSoft.Net.Mime) that the program was built against: one
 // entity (part) of a message, read from a MimeKit entity or built by the program and turned into one.
 using System;
 using System.IO;
@@ -8,7 +8,7 @@ using MimeKit.IO;
 using MimeKit.IO.Filters;
 using K = MimeKit;
 
-namespace Paravit.Mime
+namespace LumiSoft.Net.Mime
 {
     public class MimeEntity
     {

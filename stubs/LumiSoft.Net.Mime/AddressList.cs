@@ -1,8 +1,8 @@
-// Stand-in for the LumiSoft-style MIME parser (Paravit.Mime) that the program was built against: the
+// Stand-in for the LumiSoft.Net MIME parser (LumiSoft.Net.Mime) that the program was built against: the
 // mailboxes of one address header (From, To, Cc, Bcc); groups are read as their member mailboxes.
 using System.Collections.Generic;
 
-namespace Paravit.Mime
+namespace LumiSoft.Net.Mime
 {
     public class AddressList
     {

@@ -1,4 +1,4 @@
-// Stand-in for the LumiSoft-style MIME parser (Paravit.Mime) that the program was built against; parses
+// Stand-in for the LumiSoft.Net MIME parser (LumiSoft.Net.Mime) that the program was built against; parses
 // and writes with MimeKit. A message is a tree of MimeEntity: the main entity holds the headers and the
 // top body, multipart entities hold their parts as ChildEntities.
 using System.Collections.Generic;
@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using K = MimeKit;
 
-namespace Paravit.Mime
+namespace LumiSoft.Net.Mime
 {
     public class Mime
     {
