@@ -719,8 +719,8 @@ namespace ValleTro
             auth_error = "";
             auth_done = false;
 
-            Thread notusethread = new Thread(new ThreadStart(AuthenticationModelWorking));
-            notusethread.Start();
+            Thread authThread = new Thread(new ThreadStart(AuthenticationModelWorking));
+            authThread.Start();
             while (!auth_done)
             {
                 Application.DoEvents();
@@ -837,17 +837,16 @@ namespace ValleTro
         }
 
         #region ::CreateFolders
-        private void exchangeCreateFolder(FolderId foldid, string email_eml_file)
+        private void exchangeCreateEmail(FolderId foldid, string email_eml_file)
         {
             try
             {
-                string mailToProcess = email_eml_file;
                 EmailMessage email = new EmailMessage(exservices);
-                byte[] emailBytes = System.IO.File.ReadAllBytes(mailToProcess);
+                byte[] emailBytes = System.IO.File.ReadAllBytes(email_eml_file);
                 email.MimeContent = new MimeContent("utf-8", emailBytes);
 
                 ExtendedPropertyDefinition PR_MESSAGE_FLAGS = new ExtendedPropertyDefinition(0xE07, Microsoft.Exchange.WebServices.Data.MapiPropertyType.Integer);
-                email.SetExtendedProperty(PR_MESSAGE_FLAGS, (int)0x00000001);  // MSGFLAG_READ
+                email.SetExtendedProperty(PR_MESSAGE_FLAGS, 0x00000001);  // MSGFLAG_READ
 
                 try
                 {
@@ -873,7 +872,7 @@ namespace ValleTro
             {
                 if (destfolder != null)
                 {
-                    exchangeCreateFolder(destfolder.Id, emlpath);
+                    exchangeCreateEmail(destfolder.Id, emlpath);
                 }
             }
             catch { }
@@ -1035,30 +1034,30 @@ namespace ValleTro
                     {
                         otheraddressInfo.Street = OtherAddress;
                     }
-                    string WorkAddressCity1 = mc.PhysicalAddresses.OtherAddress.City;
-                    if (!string.IsNullOrEmpty(WorkAddressCity1))
+                    string OtherAddressCity = mc.PhysicalAddresses.OtherAddress.City;
+                    if (!string.IsNullOrEmpty(OtherAddressCity))
                     {
-                       otheraddressInfo.City = WorkAddressCity1;
+                       otheraddressInfo.City = OtherAddressCity;
                     }
-                    string WorkAddressCountry1 = mc.PhysicalAddresses.OtherAddress.Country;
-                    if (!string.IsNullOrEmpty(WorkAddressCountry1))
+                    string OtherAddressCountry = mc.PhysicalAddresses.OtherAddress.Country;
+                    if (!string.IsNullOrEmpty(OtherAddressCountry))
                     {
-                        otheraddressInfo.CountryOrRegion = WorkAddressCountry1;
+                        otheraddressInfo.CountryOrRegion = OtherAddressCountry;
                     }
-                    string WorkAddressPCode1 = mc.PhysicalAddresses.OtherAddress.PostalCode;
-                    if (!string.IsNullOrEmpty(WorkAddressPCode1))
+                    string OtherAddressPCode = mc.PhysicalAddresses.OtherAddress.PostalCode;
+                    if (!string.IsNullOrEmpty(OtherAddressPCode))
                     {
-                        otheraddressInfo.PostalCode = WorkAddressPCode1;
+                        otheraddressInfo.PostalCode = OtherAddressPCode;
                     }
-                    string WorkAddressProvince1 = mc.PhysicalAddresses.OtherAddress.StateOrProvince;
-                    if (!string.IsNullOrEmpty(WorkAddressProvince1))
+                    string OtherAddressProvince = mc.PhysicalAddresses.OtherAddress.StateOrProvince;
+                    if (!string.IsNullOrEmpty(OtherAddressProvince))
                     {
-                        otheraddressInfo.State = WorkAddressProvince1;
+                        otheraddressInfo.State = OtherAddressProvince;
                     }
-                    string WorkAddressStreet1 = mc.PhysicalAddresses.OtherAddress.Street;
-                    if (!string.IsNullOrEmpty(WorkAddressStreet1))
+                    string OtherAddressStreet = mc.PhysicalAddresses.OtherAddress.Street;
+                    if (!string.IsNullOrEmpty(OtherAddressStreet))
                     {
-                        otheraddressInfo.Street = WorkAddressStreet1;
+                        otheraddressInfo.Street = OtherAddressStreet;
                     }
 
                     cntxt.PhysicalAddresses[PhysicalAddressKey.Home] = homesaddressInfo;
@@ -1148,15 +1147,15 @@ namespace ValleTro
                     {
                         cntxt.PhoneNumbers[PhoneNumberKey.Callback] = cbNum;
                     }
-                    string hateNum = mc.ElectronicAddresses.HomeFax.FaxNumber;
-                    if (!string.IsNullOrEmpty(hateNum))
+                    string homeFaxNum = mc.ElectronicAddresses.HomeFax.FaxNumber;
+                    if (!string.IsNullOrEmpty(homeFaxNum))
                     {
-                        cntxt.PhoneNumbers[PhoneNumberKey.HomeFax] = hateNum;
+                        cntxt.PhoneNumbers[PhoneNumberKey.HomeFax] = homeFaxNum;
                     }
-                    string bateNum = mc.ElectronicAddresses.BusinessFax.FaxNumber;
-                    if (!string.IsNullOrEmpty(bateNum))
+                    string businessFaxNum = mc.ElectronicAddresses.BusinessFax.FaxNumber;
+                    if (!string.IsNullOrEmpty(businessFaxNum))
                     {
-                        cntxt.PhoneNumbers[PhoneNumberKey.BusinessFax] = bateNum;
+                        cntxt.PhoneNumbers[PhoneNumberKey.BusinessFax] = businessFaxNum;
                     }
                     string carNum = mc.Telephones.CarTelephoneNumber;
                     if (!string.IsNullOrEmpty(carNum))
@@ -1219,16 +1218,16 @@ namespace ValleTro
                     {
                         cntxt.PhoneNumbers[PhoneNumberKey.TtyTddPhone] = tenum1;
                     }
-                    string txtNum = mc.NameInfo.Initials;
-                    if (!string.IsNullOrEmpty(txtNum))
+                    string initials = mc.NameInfo.Initials;
+                    if (!string.IsNullOrEmpty(initials))
                     {
-                        cntxt.Initials = txtNum;
+                        cntxt.Initials = initials;
                     }
 
-                    string intgNum = mc.NameInfo.Nickname;
-                    if (!string.IsNullOrEmpty(intgNum))
+                    string nickName = mc.NameInfo.Nickname;
+                    if (!string.IsNullOrEmpty(nickName))
                     {
-                        cntxt.NickName = intgNum;
+                        cntxt.NickName = nickName;
                     }
                     string bdcn = mc.Body;
                     if (!string.IsNullOrEmpty(bdcn))
@@ -1479,16 +1478,13 @@ namespace ValleTro
 
         private Folder createAndGetFolderOffice365(string serverPath, string ftype)
         {
-            Folder resX = null;
             try
             {
-                resX = exchangecreateServerFolder(serverPath, ftype);
-                return resX;
+                return exchangecreateServerFolder(serverPath, ftype);
             }
             catch (Exception)
             {
-                resX = Folder.Bind(exservices, WellKnownFolderName.Inbox);
-                return resX;
+                return Folder.Bind(exservices, WellKnownFolderName.Inbox);
             }
         }
 
@@ -1542,9 +1538,9 @@ namespace ValleTro
                         {
                             if (CheckState(node.currentNode))
                             {
-                                string temIndexS = Path.GetDirectoryName(node.rootPath);
+                                string parentDirectory = Path.GetDirectoryName(node.rootPath);
 
-                                string folderpath = node.TreePath.Replace(temIndexS, "");
+                                string folderpath = node.TreePath.Replace(parentDirectory, "");
 
                                 if (folderpath == "")
                                 {
@@ -1615,12 +1611,12 @@ namespace ValleTro
                                                         {
                                                             lblUserName.Invoke(new MethodInvoker(delegate
                                                             {
-                                                                lblStatus.Text = "Exporting File: " + theFile.FullName.ToString() + "...";
+                                                                lblStatus.Text = "Exporting File: " + theFile.FullName + "...";
                                                             }));
                                                         }
                                                         else
                                                         {
-                                                            lblStatus.Text = "Exporting File: " + theFile.FullName.ToString() + "...";
+                                                            lblStatus.Text = "Exporting File: " + theFile.FullName + "...";
                                                         }
                                                     }
                                                 }
@@ -1680,10 +1676,8 @@ namespace ValleTro
                                                 string emlPath = _tempPath + fname + ".eml";
                                                 System.IO.File.WriteAllText(emlPath, emlData);
 
-                                                MapiMessage item = null;
-
                                                 Aspose.Email.MailMessage mailMessage = Aspose.Email.MailMessage.Load(emlPath);
-                                                item = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                MapiMessage item = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
 
                                                 ImportNewOffice365Server("eml", emlPath);
 
@@ -1798,10 +1792,8 @@ namespace ValleTro
                                             string emlPath = _tempPath + fname + ".eml";
                                             System.IO.File.WriteAllText(emlPath, emlData);
 
-                                            MapiMessage item = null;
-
                                             Aspose.Email.MailMessage mailMessage = Aspose.Email.MailMessage.Load(emlPath);
-                                            item = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                            MapiMessage item = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
 
                                             ImportNewOffice365Server("eml", emlPath);
 
