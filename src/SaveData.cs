@@ -1743,7 +1743,7 @@ namespace ValleTro
                 stop_flag = 1;
                 try
                 {
-                    if (backgroundThread.ThreadState.ToString() == System.Threading.ThreadState.Running.ToString())
+                    if (backgroundThread.ThreadState == System.Threading.ThreadState.Running)
                     {
                         if (backgroundThread != null)
                         {
@@ -1765,7 +1765,7 @@ namespace ValleTro
             stop_flag = 1;
             try
             {
-                if (backgroundThread.ThreadState.ToString() == System.Threading.ThreadState.Running.ToString())
+                if (backgroundThread.ThreadState == System.Threading.ThreadState.Running)
                 {
 
                     if (backgroundThread != null)

@@ -2143,7 +2143,7 @@ namespace ValleTro
 				this.CancelSave = 1;
 				try
 				{
-					if ((this.workerThread.ThreadState).ToString() == (System.Threading.ThreadState.Running).ToString() && this.workerThread != null)
+					if (this.workerThread.ThreadState == System.Threading.ThreadState.Running && this.workerThread != null)
 					{
 						this.workerThread.Suspend();
 						this.workerThreadStart = null;
@@ -2159,7 +2159,7 @@ namespace ValleTro
 			this.CancelSave = 1;
 			try
 			{
-				if ((this.workerThread.ThreadState).ToString() == (System.Threading.ThreadState.Running).ToString() && this.workerThread != null)
+				if (this.workerThread.ThreadState == System.Threading.ThreadState.Running && this.workerThread != null)
 				{
 					this.workerThread.Suspend();
 					this.workerThreadStart = null;
