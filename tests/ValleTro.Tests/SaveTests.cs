@@ -232,8 +232,9 @@ namespace ValleTro.Tests
                 {
                     if (output != null || !Ui.Get<Panel>(s, "pnlLoading").Visible) return;
                     output = Ui.Get<string>(s, "archiveAllMessagesPath"); // converting: Cancel, then Yes
+                    s.FormClosing += delegate { if (atCancel < 0) atCancel = count(); }; // Yes has set the cancel flag
                     s.BeginInvoke((MethodInvoker)Ui.Get<Button>(s, "btnCancel").PerformClick);
-                }, finished: t => t == Form1.LoadString(17100) && (atCancel = count()) >= 0);
+                }, finished: t => t == Form1.LoadString(17100));
 
                 using (var late = Ui.Answer(f => DialogResult.OK))
                 {
