@@ -440,7 +440,7 @@ namespace ValleTro
                 if (!string.IsNullOrEmpty(fsFolderLocation))
                 {
                     FolderTreeList = new List<folder_tree_node>();
-                    PopulateTreeview1(fsFolderLocation);
+                    PopulateTreeViewFolder(fsFolderLocation);
                     MessageBox.Show("Folder Tree has been loaded successfully.", pd.pd_title);
                 }
             }
@@ -483,7 +483,7 @@ namespace ValleTro
         }
 
 
-        private void PopulateTreeview1(string folderpath)
+        private void PopulateTreeViewFolder(string folderpath)
         {
             try
             {
