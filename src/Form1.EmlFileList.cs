@@ -71,7 +71,7 @@ namespace ValleTro
                         this.lblNoOfMessages.Text = iFiles + "/" + EMLFileList.Count;
                         this.progressBar1.Value = iFiles;
                     }
-                    string ext = Path.GetExtension(emlfile);
+                    string ext = Path.GetExtension(emlfile).ToLower();
                     if ((ext == ".eml") || (ext == ".msg"))
                     {
                         sender = "";
@@ -225,7 +225,10 @@ namespace ValleTro
                                 this.lblNoOfMessages.Text = "(" + iFiles + "/" + EMLFileList.Count + "): " + subject + "...";
                             }
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(emlfile + ": " + ex.Message, pd.pd_title);
+                        }
                     }
                 }
             }

@@ -76,7 +76,7 @@ namespace ValleTro
                             this.lblNoOfMessages.Text = iFiles + "/" + emlcount;
                             this.progressBar1.Value = iFiles;
                         }
-                        string ext = filsInfo.Extension;
+                        string ext = filsInfo.Extension.ToLower();
                         if ((ext == ".eml") || (ext == ".msg"))
                         {
 
@@ -230,7 +230,10 @@ namespace ValleTro
                                     this.lblNoOfMessages.Text = "(" + iFiles + "/" + emlcount + "): " + subject + "...";
                                 }
                             }
-                            catch { }
+                            catch (Exception ex)
+                            {
+                                MessageBox.Show(filsInfo.FullName + ": " + ex.Message, pd.pd_title);
+                            }
                         }
                     }
                 }

@@ -55,7 +55,7 @@ namespace ValleTro
                                     int counter = countfile;
                                     foreach (FileInfo fi in di.GetFiles())
                                     {
-                                        string ex = fi.Extension;
+                                        string ex = fi.Extension.ToLower();
                                         if (ex == ".eml")
                                         {
                                             if (countj > 1000)
@@ -234,19 +234,19 @@ namespace ValleTro
                                                     this.statusStrip1.Invoke((System.Windows.Forms.MethodInvoker)delegate {
                                                         this.label12.Text = "Total Messages: " + countj + " Message(s)";
                                                         this.label12.Refresh();
-                                                        this.lblNoOfMessages.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject.ToString() + " ...";
+                                                        this.lblNoOfMessages.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject + " ...";
                                                     });
                                                 }
                                                 else
                                                 {
                                                     this.label12.Text = "Total Messages: " + countj + " Message(s)";
                                                     this.label12.Refresh();
-                                                    this.lblNoOfMessages.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject.ToString() + " ...";
+                                                    this.lblNoOfMessages.Text = "[#] " + countj + " of " + counter + ": " + message.MainEntity.Subject + " ...";
                                                 }
                                             }
-                                            catch
+                                            catch (Exception ox)
                                             {
-
+                                                MessageBox.Show(fi.FullName + ": " + ox.Message, pd.pd_title);
                                             }
                                         }
                                     }
@@ -263,415 +263,184 @@ namespace ValleTro
                         string line;
 
                         StreamReader file = File.OpenText(cFolderInfo.TreePath);
-                        line = null;
-                        bool issubject = true;
-                        string szpatt_o = System.IO.Path.GetTempPath() + "\\importmime\\";
-                        if (Directory.Exists(szpatt_o))
+                        using (file)
                         {
-                            DeleteDirectory(szpatt_o);
-                        }
-                        Directory.CreateDirectory(szpatt_o);
-                        StringBuilder classbuilder = new StringBuilder();
-                        int classindex = 0;
-                        clsMessageHeader tempheader = null;
-                        while (!file.EndOfStream)
-                        {
-
-                            line = file.ReadLine();
-                            if (file.EndOfStream && !line.StartsWith("From "))
+                            line = null;
+                            bool issubject = true;
+                            string szpatt_o = System.IO.Path.GetTempPath() + "\\importmime\\";
+                            if (Directory.Exists(szpatt_o))
                             {
-                                classbuilder.AppendLine(line);
+                                DeleteDirectory(szpatt_o);
                             }
-
-                            if (line.StartsWith("From ") || file.EndOfStream)
+                            Directory.CreateDirectory(szpatt_o);
+                            StringBuilder classbuilder = new StringBuilder();
+                            int classindex = 0;
+                            clsMessageHeader tempheader = null;
+                            while (!file.EndOfStream)
                             {
-                                if (!issubject)
+
+                                line = file.ReadLine();
+                                if (file.EndOfStream && !line.StartsWith("From "))
                                 {
-                                    if (classindex > 1000)
-                                    {
-                                        MessageBox.Show("Product 1000 messages maximum, you must buy full version to complete this process.", pd.pd_title, MessageBoxButtons.OK);
-                                        break;
-                                    }
-                                    string szcontent = classbuilder.ToString();
-
-                                    String szindex = classindex.ToString("000000");
-                                    String szfilename = szpatt_o + szindex + ".eml";
-                                    System.IO.File.WriteAllText(szfilename, szcontent);
-
-                                    string from = "";
-                                    string cc = "";
-                                    string bcc = "";
-                                    string subject = "";
-                                    string to = "";
-                                    string date1 = "";
-
-                                    Mime message = Mime.Parse(szfilename);
-                                    allMsgs.Add(message);
-                                    tempheader = new clsMessageHeader();
-
-                                    if (message.MimeEntities != null)
-                                    {
-                                        foreach (MimeEntity mentity in message.MimeEntities)
-                                        {
-                                            if (mentity.From != null)
-                                            {
-                                                try
-                                                {
-                                                    AddressList p = mentity.From;
-                                                    for (int i = 0; i < p.Count; i++)
-                                                    {
-                                                        if (p[i] != null)
-                                                        {
-                                                            try
-                                                            {
-                                                                MailboxAddress pp = (MailboxAddress)p[i];
-                                                                if (pp != null)
-                                                                {
-
-                                                                    from = from + pp.MailboxString + ";";
-                                                                }
-                                                            }
-                                                            catch (Exception ox)
-                                                            { }
-                                                        }
-                                                    }
-
-                                                }
-                                                catch (Exception ox)
-                                                { }
-                                            }
-                                            if (mentity.Cc != null)
-                                            {
-                                                try
-                                                {
-                                                    AddressList p = mentity.Cc;
-                                                    for (int i = 0; i < p.Count; i++)
-                                                    {
-                                                        if (p[i] != null)
-                                                        {
-                                                            try
-                                                            {
-                                                                MailboxAddress pp = (MailboxAddress)p[i];
-                                                                if (pp != null)
-                                                                {
-                                                                    cc = cc + pp.MailboxString + ";";
-                                                                }
-                                                            }
-                                                            catch (Exception ox)
-                                                            { }
-                                                        }
-                                                    }
-
-                                                }
-                                                catch (Exception ox)
-                                                { }
-                                            }
-                                            if (mentity.Bcc != null)
-                                            {
-                                                try
-                                                {
-                                                    AddressList p = mentity.Bcc;
-                                                    for (int i = 0; i < p.Count; i++)
-                                                    {
-                                                        if (p[i] != null)
-                                                        {
-                                                            try
-                                                            {
-                                                                MailboxAddress pp = (MailboxAddress)p[i];
-                                                                if (pp != null)
-                                                                {
-                                                                    bcc = bcc + pp.MailboxString + ";";
-                                                                }
-                                                            }
-                                                            catch (Exception ox)
-                                                            { }
-                                                        }
-                                                    }
-
-                                                }
-                                                catch (Exception ox)
-                                                { }
-                                            }
-                                            if (mentity.To != null)
-                                            {
-                                                try
-                                                {
-                                                    AddressList p = mentity.To;
-                                                    for (int i = 0; i < p.Count; i++)
-                                                    {
-                                                        if (p[i] != null)
-                                                        {
-                                                            try
-                                                            {
-                                                                MailboxAddress pp = (MailboxAddress)p[i];
-                                                                if (pp != null)
-                                                                {
-                                                                    string temp = pp.MailboxString;
-                                                                    temp =  temp.Replace("imail-files-collector-", "");
-                                                                    if (p.Count == 1)
-                                                                    {
-                                                                        to = temp;
-                                                                    }
-                                                                    else
-                                                                    {
-                                                                        to = to + temp + ";";
-                                                                    }
-                                                                }
-                                                            }
-                                                            catch (Exception ox)
-                                                            { }
-                                                        }
-                                                    }
-                                                }
-                                                catch (Exception ox)
-                                                { }
-                                            }
-
-                                            if (mentity.Subject != null)
-                                            {
-                                                subject = mentity.Subject;
-                                            }
-                                        }
-                                        date1 = message.MainEntity.Date.ToString();
-                                        DateTime myDefaultDate = default(DateTime);
-                                        if (date1.ToString() == myDefaultDate.ToString())
-                                        {
-                                            date1 = extraxtDate(szcontent).ToString();
-                                        }
-                                    }
-                                    tempheader.Att = false;
-                                    for (int a = 0; a < message.Attachments.Length; a++)
-                                    {
-                                        if (message.Attachments[a].ContentDisposition_FileName != null || message.Attachments[a].ContentType_Name != null)
-                                        {
-                                            tempheader.Att = true;
-                                        }
-                                    }
-
-                                    from = from.Replace("<", "");
-                                    from = from.Replace("imail-files-collector-", "");
-                                    from = from.Replace(">", "");
-                                    from = from.Replace(";", "");
-
-                                    tempheader.no = classindex;
-                                    tempheader.Date = date1.ToString();
-                                    tempheader.From = from;
-                                    tempheader.Subject = subject;
-                                    tempheader.szTo = to;
-                                    tempheader.szCc = cc;
-                                    tempheader.mimedata = message;
-                                    if (this.dataListView_messages.InvokeRequired)
-                                    {
-                                        this.dataListView_messages.Invoke((MethodInvoker)delegate {
-                                            this.dataListView_messages.AddObject(tempheader);
-                                            this.label12.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
-                                            this.label12.Refresh();
-                                        });
-                                    }
-                                    else
-                                    {
-                                        this.dataListView_messages.AddObject(tempheader);
-                                        this.label12.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
-                                        this.label12.Refresh();
-                                    }
-                                    MsgHeader.Add(tempheader);
-                                    classbuilder.Remove(0, classbuilder.Length);
-                                    classindex++;
-                                    continue;
+                                    classbuilder.AppendLine(line);
                                 }
-                            }
-                            
-                            
-                            classbuilder.AppendLine(line);
-                            issubject = false;
-                        }
-                        cFolderInfo.MessageList = allMsgs;
-                        cFolderInfo.MessageHeaderList = MsgHeader;
-                    }
-                }
-                else if (File.Exists(cFolderInfo.rootPath))
-                {
 
-                        string line;
-
-                        StreamReader file = File.OpenText(cFolderInfo.rootPath);
-                        line = null;
-                        bool issubject = true;
-                        string szpatt_o = System.IO.Path.GetTempPath() + "\\importmime\\";
-                        if (Directory.Exists(szpatt_o))
-                        {
-                            DeleteDirectory(szpatt_o);
-                        }
-                        Directory.CreateDirectory(szpatt_o);
-                        StringBuilder classbuilder = new StringBuilder();
-                        int classindex = 0;
-                        clsMessageHeader tempheader = null;
-                        while (!file.EndOfStream)
-                        {
-
-                            line = file.ReadLine();
-                            if (file.EndOfStream && !line.StartsWith("From "))
-                            {
-                                classbuilder.AppendLine(line);
-                            }
-
-                            if (line.StartsWith("From ") || file.EndOfStream)
-                            {
-                                if (!issubject)
+                                if (line.StartsWith("From ") || file.EndOfStream)
                                 {
-                                    string szcontent = classbuilder.ToString();
-                                    if (classindex > 1000)
+                                    if (!issubject)
                                     {
-                                        MessageBox.Show("Product 1000 messages maximum, you must buy full version to complete this process.", pd.pd_title, MessageBoxButtons.OK);
-                                        break;
-                                    }
-
-                                    String szindex = classindex.ToString("000000");
-                                    String szfilename = szpatt_o + szindex + ".eml";
-                                    System.IO.File.WriteAllText(szfilename, szcontent);
-
-                                    string from = "";
-                                    string cc = "";
-                                    string bcc = "";
-                                    string subject = "";
-                                    string to = "";
-                                    string date1 = "";
-
-                                    Mime message = Mime.Parse(szfilename);
-                                    allMsgs.Add(message);
-                                    tempheader = new clsMessageHeader();
-
-                                    if (message.MimeEntities != null)
-                                    {
-                                        foreach (MimeEntity mentity in message.MimeEntities)
+                                        if (classindex > 1000)
                                         {
-                                            if (mentity.From != null)
-                                            {
-                                                try
-                                                {
-                                                    AddressList p = mentity.From;
-                                                    for (int i = 0; i < p.Count; i++)
-                                                    {
-                                                        if (p[i] != null)
-                                                        {
-                                                            try
-                                                            {
-                                                                MailboxAddress pp = (MailboxAddress)p[i];
-                                                                if (pp != null)
-                                                                {
+                                            MessageBox.Show("Product 1000 messages maximum, you must buy full version to complete this process.", pd.pd_title, MessageBoxButtons.OK);
+                                            break;
+                                        }
+                                        string szcontent = classbuilder.ToString();
 
-                                                                    from = from + pp.MailboxString + ";";
-                                                                }
-                                                            }
-                                                            catch (Exception ox)
-                                                            { }
-                                                        }
-                                                    }
+                                        String szindex = classindex.ToString("000000");
+                                        String szfilename = szpatt_o + szindex + ".eml";
+                                        System.IO.File.WriteAllText(szfilename, szcontent);
 
-                                                }
-                                                catch (Exception ox)
-                                                { }
-                                            }
-                                            if (mentity.Cc != null)
-                                            {
-                                                try
-                                                {
-                                                    AddressList p = mentity.Cc;
-                                                    for (int i = 0; i < p.Count; i++)
-                                                    {
-                                                        if (p[i] != null)
-                                                        {
-                                                            try
-                                                            {
-                                                                MailboxAddress pp = (MailboxAddress)p[i];
-                                                                if (pp != null)
-                                                                {
-                                                                    cc = cc + pp.MailboxString + ";";
-                                                                }
-                                                            }
-                                                            catch (Exception ox)
-                                                            { }
-                                                        }
-                                                    }
+                                        string from = "";
+                                        string cc = "";
+                                        string bcc = "";
+                                        string subject = "";
+                                        string to = "";
+                                        string date1 = "";
 
-                                                }
-                                                catch (Exception ox)
-                                                { }
-                                            }
-                                            if (mentity.Bcc != null)
-                                            {
-                                                try
-                                                {
-                                                    AddressList p = mentity.Bcc;
-                                                    for (int i = 0; i < p.Count; i++)
-                                                    {
-                                                        if (p[i] != null)
-                                                        {
-                                                            try
-                                                            {
-                                                                MailboxAddress pp = (MailboxAddress)p[i];
-                                                                if (pp != null)
-                                                                {
-                                                                    bcc = bcc + pp.MailboxString + ";";
-                                                                }
-                                                            }
-                                                            catch (Exception ox)
-                                                            { }
-                                                        }
-                                                    }
+                                        Mime message = Mime.Parse(szfilename);
+                                        allMsgs.Add(message);
+                                        tempheader = new clsMessageHeader();
 
-                                                }
-                                                catch (Exception ox)
-                                                { }
-                                            }
-                                            if (mentity.To != null)
+                                        if (message.MimeEntities != null)
+                                        {
+                                            foreach (MimeEntity mentity in message.MimeEntities)
                                             {
-                                                try
+                                                if (mentity.From != null)
                                                 {
-                                                    AddressList p = mentity.To;
-                                                    for (int i = 0; i < p.Count; i++)
+                                                    try
                                                     {
-                                                        if (p[i] != null)
+                                                        AddressList p = mentity.From;
+                                                        for (int i = 0; i < p.Count; i++)
                                                         {
-                                                            try
+                                                            if (p[i] != null)
                                                             {
-                                                                MailboxAddress pp = (MailboxAddress)p[i];
-                                                                if (pp != null)
+                                                                try
                                                                 {
-                                                                    string temp = pp.MailboxString;
-                                                                    temp = temp.Replace("imail-files-collector-", "");
-                                                                    if (p.Count == 1)
+                                                                    MailboxAddress pp = (MailboxAddress)p[i];
+                                                                    if (pp != null)
                                                                     {
-                                                                        to = temp;
-                                                                    }
-                                                                    else
-                                                                    {
-                                                                        to = to + temp + ";";
+
+                                                                        from = from + pp.MailboxString + ";";
                                                                     }
                                                                 }
+                                                                catch (Exception ox)
+                                                                { }
                                                             }
-                                                            catch (Exception ox)
-                                                            { }
+                                                        }
+
+                                                    }
+                                                    catch (Exception ox)
+                                                    { }
+                                                }
+                                                if (mentity.Cc != null)
+                                                {
+                                                    try
+                                                    {
+                                                        AddressList p = mentity.Cc;
+                                                        for (int i = 0; i < p.Count; i++)
+                                                        {
+                                                            if (p[i] != null)
+                                                            {
+                                                                try
+                                                                {
+                                                                    MailboxAddress pp = (MailboxAddress)p[i];
+                                                                    if (pp != null)
+                                                                    {
+                                                                        cc = cc + pp.MailboxString + ";";
+                                                                    }
+                                                                }
+                                                                catch (Exception ox)
+                                                                { }
+                                                            }
+                                                        }
+
+                                                    }
+                                                    catch (Exception ox)
+                                                    { }
+                                                }
+                                                if (mentity.Bcc != null)
+                                                {
+                                                    try
+                                                    {
+                                                        AddressList p = mentity.Bcc;
+                                                        for (int i = 0; i < p.Count; i++)
+                                                        {
+                                                            if (p[i] != null)
+                                                            {
+                                                                try
+                                                                {
+                                                                    MailboxAddress pp = (MailboxAddress)p[i];
+                                                                    if (pp != null)
+                                                                    {
+                                                                        bcc = bcc + pp.MailboxString + ";";
+                                                                    }
+                                                                }
+                                                                catch (Exception ox)
+                                                                { }
+                                                            }
+                                                        }
+
+                                                    }
+                                                    catch (Exception ox)
+                                                    { }
+                                                }
+                                                if (mentity.To != null)
+                                                {
+                                                    try
+                                                    {
+                                                        AddressList p = mentity.To;
+                                                        for (int i = 0; i < p.Count; i++)
+                                                        {
+                                                            if (p[i] != null)
+                                                            {
+                                                                try
+                                                                {
+                                                                    MailboxAddress pp = (MailboxAddress)p[i];
+                                                                    if (pp != null)
+                                                                    {
+                                                                        string temp = pp.MailboxString;
+                                                                        temp =  temp.Replace("imail-files-collector-", "");
+                                                                        if (p.Count == 1)
+                                                                        {
+                                                                            to = temp;
+                                                                        }
+                                                                        else
+                                                                        {
+                                                                            to = to + temp + ";";
+                                                                        }
+                                                                    }
+                                                                }
+                                                                catch (Exception ox)
+                                                                { }
+                                                            }
                                                         }
                                                     }
+                                                    catch (Exception ox)
+                                                    { }
                                                 }
-                                                catch (Exception ox)
-                                                { }
-                                            }
 
-                                            if (mentity.Subject != null)
+                                                if (mentity.Subject != null)
+                                                {
+                                                    subject = mentity.Subject;
+                                                }
+                                            }
+                                            date1 = message.MainEntity.Date.ToString();
+                                            DateTime myDefaultDate = default(DateTime);
+                                            if (date1.ToString() == myDefaultDate.ToString())
                                             {
-                                                subject = mentity.Subject;
+                                                date1 = extraxtDate(szcontent).ToString();
                                             }
-
                                         }
-                                        date1 = message.MainEntity.Date.ToString();
-                                        DateTime myDefaultDate = default(DateTime);
-                                        if (date1.ToString() == myDefaultDate.ToString())
-                                        {
-                                            date1 = extraxtDate(szcontent).ToString();
-                                        }
-                                    }
                                         tempheader.Att = false;
                                         for (int a = 0; a < message.Attachments.Length; a++)
                                         {
@@ -681,13 +450,12 @@ namespace ValleTro
                                             }
                                         }
 
-                                    from = from.Replace("<", "");
-                                    from = from.Replace("imail-files-collector-", "");
-                                    from = from.Replace(">", "");
-                                    from = from.Replace(";", "");
+                                        from = from.Replace("<", "");
+                                        from = from.Replace("imail-files-collector-", "");
+                                        from = from.Replace(">", "");
+                                        from = from.Replace(";", "");
 
-
-                                    tempheader.no = classindex;
+                                        tempheader.no = classindex;
                                         tempheader.Date = date1.ToString();
                                         tempheader.From = from;
                                         tempheader.Subject = subject;
@@ -712,12 +480,250 @@ namespace ValleTro
                                         classbuilder.Remove(0, classbuilder.Length);
                                         classindex++;
                                         continue;
+                                    }
+                                }
+                            
+                            
+                                classbuilder.AppendLine(line);
+                                issubject = false;
+                            }
+                        }
+                        cFolderInfo.MessageList = allMsgs;
+                        cFolderInfo.MessageHeaderList = MsgHeader;
+                    }
+                }
+                else if (File.Exists(cFolderInfo.rootPath))
+                {
+
+                        string line;
+
+                        StreamReader file = File.OpenText(cFolderInfo.rootPath);
+                        using (file)
+                        {
+                            line = null;
+                            bool issubject = true;
+                            string szpatt_o = System.IO.Path.GetTempPath() + "\\importmime\\";
+                            if (Directory.Exists(szpatt_o))
+                            {
+                                DeleteDirectory(szpatt_o);
+                            }
+                            Directory.CreateDirectory(szpatt_o);
+                            StringBuilder classbuilder = new StringBuilder();
+                            int classindex = 0;
+                            clsMessageHeader tempheader = null;
+                            while (!file.EndOfStream)
+                            {
+
+                                line = file.ReadLine();
+                                if (file.EndOfStream && !line.StartsWith("From "))
+                                {
+                                    classbuilder.AppendLine(line);
                                 }
 
-                            }
+                                if (line.StartsWith("From ") || file.EndOfStream)
+                                {
+                                    if (!issubject)
+                                    {
+                                        string szcontent = classbuilder.ToString();
+                                        if (classindex > 1000)
+                                        {
+                                            MessageBox.Show("Product 1000 messages maximum, you must buy full version to complete this process.", pd.pd_title, MessageBoxButtons.OK);
+                                            break;
+                                        }
+
+                                        String szindex = classindex.ToString("000000");
+                                        String szfilename = szpatt_o + szindex + ".eml";
+                                        System.IO.File.WriteAllText(szfilename, szcontent);
+
+                                        string from = "";
+                                        string cc = "";
+                                        string bcc = "";
+                                        string subject = "";
+                                        string to = "";
+                                        string date1 = "";
+
+                                        Mime message = Mime.Parse(szfilename);
+                                        allMsgs.Add(message);
+                                        tempheader = new clsMessageHeader();
+
+                                        if (message.MimeEntities != null)
+                                        {
+                                            foreach (MimeEntity mentity in message.MimeEntities)
+                                            {
+                                                if (mentity.From != null)
+                                                {
+                                                    try
+                                                    {
+                                                        AddressList p = mentity.From;
+                                                        for (int i = 0; i < p.Count; i++)
+                                                        {
+                                                            if (p[i] != null)
+                                                            {
+                                                                try
+                                                                {
+                                                                    MailboxAddress pp = (MailboxAddress)p[i];
+                                                                    if (pp != null)
+                                                                    {
+
+                                                                        from = from + pp.MailboxString + ";";
+                                                                    }
+                                                                }
+                                                                catch (Exception ox)
+                                                                { }
+                                                            }
+                                                        }
+
+                                                    }
+                                                    catch (Exception ox)
+                                                    { }
+                                                }
+                                                if (mentity.Cc != null)
+                                                {
+                                                    try
+                                                    {
+                                                        AddressList p = mentity.Cc;
+                                                        for (int i = 0; i < p.Count; i++)
+                                                        {
+                                                            if (p[i] != null)
+                                                            {
+                                                                try
+                                                                {
+                                                                    MailboxAddress pp = (MailboxAddress)p[i];
+                                                                    if (pp != null)
+                                                                    {
+                                                                        cc = cc + pp.MailboxString + ";";
+                                                                    }
+                                                                }
+                                                                catch (Exception ox)
+                                                                { }
+                                                            }
+                                                        }
+
+                                                    }
+                                                    catch (Exception ox)
+                                                    { }
+                                                }
+                                                if (mentity.Bcc != null)
+                                                {
+                                                    try
+                                                    {
+                                                        AddressList p = mentity.Bcc;
+                                                        for (int i = 0; i < p.Count; i++)
+                                                        {
+                                                            if (p[i] != null)
+                                                            {
+                                                                try
+                                                                {
+                                                                    MailboxAddress pp = (MailboxAddress)p[i];
+                                                                    if (pp != null)
+                                                                    {
+                                                                        bcc = bcc + pp.MailboxString + ";";
+                                                                    }
+                                                                }
+                                                                catch (Exception ox)
+                                                                { }
+                                                            }
+                                                        }
+
+                                                    }
+                                                    catch (Exception ox)
+                                                    { }
+                                                }
+                                                if (mentity.To != null)
+                                                {
+                                                    try
+                                                    {
+                                                        AddressList p = mentity.To;
+                                                        for (int i = 0; i < p.Count; i++)
+                                                        {
+                                                            if (p[i] != null)
+                                                            {
+                                                                try
+                                                                {
+                                                                    MailboxAddress pp = (MailboxAddress)p[i];
+                                                                    if (pp != null)
+                                                                    {
+                                                                        string temp = pp.MailboxString;
+                                                                        temp = temp.Replace("imail-files-collector-", "");
+                                                                        if (p.Count == 1)
+                                                                        {
+                                                                            to = temp;
+                                                                        }
+                                                                        else
+                                                                        {
+                                                                            to = to + temp + ";";
+                                                                        }
+                                                                    }
+                                                                }
+                                                                catch (Exception ox)
+                                                                { }
+                                                            }
+                                                        }
+                                                    }
+                                                    catch (Exception ox)
+                                                    { }
+                                                }
+
+                                                if (mentity.Subject != null)
+                                                {
+                                                    subject = mentity.Subject;
+                                                }
+
+                                            }
+                                            date1 = message.MainEntity.Date.ToString();
+                                            DateTime myDefaultDate = default(DateTime);
+                                            if (date1.ToString() == myDefaultDate.ToString())
+                                            {
+                                                date1 = extraxtDate(szcontent).ToString();
+                                            }
+                                        }
+                                            tempheader.Att = false;
+                                            for (int a = 0; a < message.Attachments.Length; a++)
+                                            {
+                                                if (message.Attachments[a].ContentDisposition_FileName != null || message.Attachments[a].ContentType_Name != null)
+                                                {
+                                                    tempheader.Att = true;
+                                                }
+                                            }
+
+                                        from = from.Replace("<", "");
+                                        from = from.Replace("imail-files-collector-", "");
+                                        from = from.Replace(">", "");
+                                        from = from.Replace(";", "");
+
+
+                                        tempheader.no = classindex;
+                                            tempheader.Date = date1.ToString();
+                                            tempheader.From = from;
+                                            tempheader.Subject = subject;
+                                            tempheader.szTo = to;
+                                            tempheader.szCc = cc;
+                                            tempheader.mimedata = message;
+                                            if (this.dataListView_messages.InvokeRequired)
+                                            {
+                                                this.dataListView_messages.Invoke((MethodInvoker)delegate {
+                                                    this.dataListView_messages.AddObject(tempheader);
+                                                    this.label12.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
+                                                    this.label12.Refresh();
+                                                });
+                                            }
+                                            else
+                                            {
+                                                this.dataListView_messages.AddObject(tempheader);
+                                                this.label12.Text = "Total Messages: " + (classindex + 1).ToString() + " Message(s)";
+                                                this.label12.Refresh();
+                                            }
+                                            MsgHeader.Add(tempheader);
+                                            classbuilder.Remove(0, classbuilder.Length);
+                                            classindex++;
+                                            continue;
+                                    }
+
+                                }
                             
-                            classbuilder.AppendLine(line);
-                            issubject = false;
+                                classbuilder.AppendLine(line);
+                                issubject = false;
+                            }
                         }
                         cFolderInfo.MessageList = allMsgs;
                         cFolderInfo.MessageHeaderList = MsgHeader;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -27,8 +28,8 @@ namespace ValleTro.Tests
         }
 
         // Opens the Browse dialog from the toolbar's handler and closes it with Okay after setting what its
-        // pickers would set.
-        static List<string> Browse(Form1 form, string folder, string temp, List<string> files = null)
+        // pickers would set; done names the message that ends the load.
+        static List<string> Browse(Form1 form, string folder, string temp, List<string> files = null, Func<string, bool> done = null)
         {
             using (var answers = Ui.Answer(f =>
             {
@@ -46,7 +47,7 @@ namespace ValleTro.Tests
             }))
             {
                 Ui.Call(form, "btnBrowse_Click", null, null);
-                Ui.Pump(() => answers.Log.Any(l => l.Contains("loaded successfully") || l.Contains("READY!")));
+                Ui.Pump(() => answers.Log.Any(done ?? (l => l.Contains("loaded successfully") || l.Contains("READY!"))));
                 return answers.Log;
             }
         }
@@ -99,6 +100,7 @@ namespace ValleTro.Tests
                 SelectNode(form, Tree(form).Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "box.mbox"), 3);
                 Assert.Equal(new[] { "Mbox one", "Mbox two", "Mbox three" }, Subjects(form));
                 Assert.Equal("Total Messages: 3 Message(s)", Ui.Get<Label>(form, "label12").Text);
+                File.Open(Path.Combine(dir, "box.mbox"), FileMode.Open, FileAccess.Read, FileShare.None).Close(); // not left open
                 var headers = List(form).Items.Cast<OLVListItem>().Select(i => (clsMessageHeader)i.RowObject).ToArray();
                 Assert.Equal(new[] { false, true, false }, headers.Select(h => h.Att));
                 Assert.Equal("bob@example.com", headers[1].From);
@@ -112,6 +114,21 @@ namespace ValleTro.Tests
                 List(form).Items[1].Selected = false;
                 List(form).Items[2].Selected = true;
                 Assert.Contains("<p>third</p>", File.ReadAllText(Path.Combine(temp, "mail.html")));
+            });
+        }
+
+        // An upper-case .EML file is listed with the others; a file that can't be read is named in a message.
+        [Fact]
+        public void FolderListsUpperCaseEmlAndReportsUnreadableFile()
+        {
+            string dir = MakeMailFolder(), empty = Path.Combine(dir, "empty.eml");
+            File.Move(Path.Combine(dir, "b.eml"), Path.Combine(dir, "B.EML"));
+            File.WriteAllText(empty, "");
+            Ui.WithMainWindow(form =>
+            {
+                Browse(form, dir, Ui.TempDir(), done: l => l.StartsWith("MessageBoxForm: " + empty + ": "));
+                Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
+                Assert.Equal(new[] { "Eml one", "Eml two" }, Subjects(form).OrderBy(s => s));
             });
         }
 
