@@ -197,14 +197,17 @@ namespace ValleTro
 
                                 AddSubFolders(sourcePst, folderInfo, tempNode);
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                MessageBox.Show(folderInfo.DisplayName + ": " + ex.Message, pd.pd_title);
                             }
                         }
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(sourcePstPath + ": " + ex.Message, pd.pd_title);
+                    return;
                 }
             }
 
@@ -260,13 +263,15 @@ namespace ValleTro
 
                         AddSubFolders(pst, folderInfo, tempNode);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(folderInfo.DisplayName + ": " + ex.Message, pd.pd_title);
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(parentFolder.DisplayName + ": " + ex.Message, pd.pd_title);
             }
         }
 
@@ -446,7 +451,7 @@ namespace ValleTro
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                MessageBox.Show(ex.Message, pd.pd_title);
             }
         }
 
@@ -561,7 +566,7 @@ namespace ValleTro
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
 

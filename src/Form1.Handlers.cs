@@ -145,7 +145,10 @@ namespace ValleTro
                         }
                     }
                 }
-                catch (Exception ex) { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, pd.pd_title);
+                }
                 if (mailHtml != "")
                 {
                     if (File.Exists(mailHtml))

@@ -132,6 +132,26 @@ namespace ValleTro.Tests
             });
         }
 
+        // A folder that is gone is reported, not loaded; a preview whose temporary folder is gone is reported.
+        [Fact]
+        public void MissingFolderAndUnwritablePreviewAreReported()
+        {
+            string dir = MakeMailFolder(), gone = Path.Combine(Ui.TempDir(), "gone");
+            Ui.WithMainWindow(form =>
+            {
+                List<string> log = Browse(form, gone, Ui.TempDir(), done: l => l.Contains(gone));
+                Assert.DoesNotContain(log, l => l.Contains("loaded successfully"));
+
+                Browse(form, dir, gone);
+                Ui.Pump(() => Tree(form).Enabled && List(form).Items.Count == 2);
+                using (var answers = Ui.Answer(f => DialogResult.OK))
+                {
+                    List(form).Items[0].Selected = true;
+                    Assert.Contains(answers.Log, l => l.Contains(Path.Combine(gone, "mail.html")));
+                }
+            });
+        }
+
         [Fact]
         public void UncheckingFolderUnchecksItsChildren()
         {
