@@ -1645,62 +1645,69 @@ namespace ValleTro
                                         }
                                         string fileName = node.TreePath;
                                         StreamReader file = System.IO.File.OpenText(fileName);
-                                        string line = null;
-                                        bool isFirstLine = true;
-
-                                        string _tempPath = System.IO.Path.GetTempPath() + "eml" + Path.DirectorySeparatorChar;
-                                        if (System.IO.Directory.Exists(_tempPath))
-                                            DeleteDirectoryContents(_tempPath);
-                                        System.IO.Directory.CreateDirectory(_tempPath);
-
-                                        StringBuilder emlContentbuffer = new StringBuilder();
-
-                                        int snum = 0;
-
-                                        while (!file.EndOfStream)
+                                        try
                                         {
-                                            line = file.ReadLine();
-                                            if (file.EndOfStream && !line.StartsWith("From "))
-                                            {
-                                                emlContentbuffer.AppendLine(line);
-                                            }
+                                            string line = null;
+                                            bool isFirstLine = true;
 
-                                            if ((line.StartsWith("From ") || file.EndOfStream) && !isFirstLine)
+                                            string _tempPath = System.IO.Path.GetTempPath() + "eml" + Path.DirectorySeparatorChar;
+                                            if (System.IO.Directory.Exists(_tempPath))
+                                                DeleteDirectoryContents(_tempPath);
+                                            System.IO.Directory.CreateDirectory(_tempPath);
+
+                                            StringBuilder emlContentbuffer = new StringBuilder();
+
+                                            int snum = 0;
+
+                                            while (!file.EndOfStream)
                                             {
-                                                string emlData = emlContentbuffer.ToString();
-                                                if (SoftwareAs != "full" && snum > 30)
+                                                line = file.ReadLine();
+                                                if (file.EndOfStream && !line.StartsWith("From "))
                                                 {
-                                                    break;
+                                                    emlContentbuffer.AppendLine(line);
                                                 }
-                                                string fname = snum.ToString("00000");
-                                                string emlPath = _tempPath + fname + ".eml";
-                                                System.IO.File.WriteAllText(emlPath, emlData);
 
-                                                Aspose.Email.MailMessage mailMessage = Aspose.Email.MailMessage.Load(emlPath);
-                                                MapiMessage item = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
-
-                                                ImportNewOffice365Server("eml", emlPath);
-
-                                                if (lblUserName.InvokeRequired)
+                                                if ((line.StartsWith("From ") || file.EndOfStream) && !isFirstLine)
                                                 {
-                                                    lblUserName.Invoke(new MethodInvoker(delegate
+                                                    string emlData = emlContentbuffer.ToString();
+                                                    if (SoftwareAs != "full" && snum > 30)
+                                                    {
+                                                        break;
+                                                    }
+                                                    string fname = snum.ToString("00000");
+                                                    string emlPath = _tempPath + fname + ".eml";
+                                                    System.IO.File.WriteAllText(emlPath, emlData);
+
+                                                    Aspose.Email.MailMessage mailMessage = Aspose.Email.MailMessage.Load(emlPath);
+                                                    MapiMessage item = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+
+                                                    ImportNewOffice365Server("eml", emlPath);
+
+                                                    if (lblUserName.InvokeRequired)
+                                                    {
+                                                        lblUserName.Invoke(new MethodInvoker(delegate
+                                                        {
+                                                            lblStatus.Text = "Exporting File: " + mailMessage.Subject;
+                                                        }));
+                                                    }
+                                                    else
                                                     {
                                                         lblStatus.Text = "Exporting File: " + mailMessage.Subject;
-                                                    }));
+                                                    }
+
+                                                    emlContentbuffer.Remove(0, emlContentbuffer.Length);
+                                                    snum++;
                                                 }
                                                 else
                                                 {
-                                                    lblStatus.Text = "Exporting File: " + mailMessage.Subject;
+                                                    emlContentbuffer.AppendLine(line);
                                                 }
-
-                                                emlContentbuffer.Remove(0, emlContentbuffer.Length);
-                                                snum++;
+                                                isFirstLine = false;
                                             }
-                                            else
-                                            {
-                                                emlContentbuffer.AppendLine(line);
-                                            }
-                                            isFirstLine = false;
+                                        }
+                                        finally
+                                        {
+                                            file.Close();
                                         }
 
                                         if (lblUserName.InvokeRequired)
@@ -1761,62 +1768,69 @@ namespace ValleTro
                                     destfolder = createAndGetFolderOffice365(folder_path_inside, "IPF.Note");
 
                                     StreamReader file = System.IO.File.OpenText(node.rootPath);
-                                    string line = null;
-                                    bool isFirstLine = true;
-
-                                    string _tempPath = System.IO.Path.GetTempPath() + "eml" + Path.DirectorySeparatorChar;
-                                    if (System.IO.Directory.Exists(_tempPath))
-                                        DeleteDirectoryContents(_tempPath);
-                                    System.IO.Directory.CreateDirectory(_tempPath);
-
-                                    StringBuilder emlContentbuffer = new StringBuilder();
-
-                                    int snum = 0;
-
-                                    while (!file.EndOfStream)
+                                    try
                                     {
-                                        line = file.ReadLine();
-                                        if (file.EndOfStream && !line.StartsWith("From "))
-                                        {
-                                            emlContentbuffer.AppendLine(line);
-                                        }
+                                        string line = null;
+                                        bool isFirstLine = true;
 
-                                        if ((line.StartsWith("From ") || file.EndOfStream) && !isFirstLine)
+                                        string _tempPath = System.IO.Path.GetTempPath() + "eml" + Path.DirectorySeparatorChar;
+                                        if (System.IO.Directory.Exists(_tempPath))
+                                            DeleteDirectoryContents(_tempPath);
+                                        System.IO.Directory.CreateDirectory(_tempPath);
+
+                                        StringBuilder emlContentbuffer = new StringBuilder();
+
+                                        int snum = 0;
+
+                                        while (!file.EndOfStream)
                                         {
-                                            string emlData = emlContentbuffer.ToString();
-                                            if (SoftwareAs != "full" && snum > 30)
+                                            line = file.ReadLine();
+                                            if (file.EndOfStream && !line.StartsWith("From "))
                                             {
-                                                break;
+                                                emlContentbuffer.AppendLine(line);
                                             }
-                                            string fname = snum.ToString("00000");
-                                            string emlPath = _tempPath + fname + ".eml";
-                                            System.IO.File.WriteAllText(emlPath, emlData);
 
-                                            Aspose.Email.MailMessage mailMessage = Aspose.Email.MailMessage.Load(emlPath);
-                                            MapiMessage item = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
-
-                                            ImportNewOffice365Server("eml", emlPath);
-
-                                            if (lblUserName.InvokeRequired)
+                                            if ((line.StartsWith("From ") || file.EndOfStream) && !isFirstLine)
                                             {
-                                                lblUserName.Invoke(new MethodInvoker(delegate
+                                                string emlData = emlContentbuffer.ToString();
+                                                if (SoftwareAs != "full" && snum > 30)
+                                                {
+                                                    break;
+                                                }
+                                                string fname = snum.ToString("00000");
+                                                string emlPath = _tempPath + fname + ".eml";
+                                                System.IO.File.WriteAllText(emlPath, emlData);
+
+                                                Aspose.Email.MailMessage mailMessage = Aspose.Email.MailMessage.Load(emlPath);
+                                                MapiMessage item = Aspose.Email.Mapi.MapiMessage.FromMailMessage(mailMessage, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+
+                                                ImportNewOffice365Server("eml", emlPath);
+
+                                                if (lblUserName.InvokeRequired)
+                                                {
+                                                    lblUserName.Invoke(new MethodInvoker(delegate
+                                                    {
+                                                        lblStatus.Text = "Exporting File: " + item.Subject;
+                                                    }));
+                                                }
+                                                else
                                                 {
                                                     lblStatus.Text = "Exporting File: " + item.Subject;
-                                                }));
+                                                }
+
+                                                emlContentbuffer.Remove(0, emlContentbuffer.Length);
+                                                snum++;
                                             }
                                             else
                                             {
-                                                lblStatus.Text = "Exporting File: " + item.Subject;
+                                                emlContentbuffer.AppendLine(line);
                                             }
-
-                                            emlContentbuffer.Remove(0, emlContentbuffer.Length);
-                                            snum++;
+                                            isFirstLine = false;
                                         }
-                                        else
-                                        {
-                                            emlContentbuffer.AppendLine(line);
-                                        }
-                                        isFirstLine = false;
+                                    }
+                                    finally
+                                    {
+                                        file.Close();
                                     }
                                 }
                             }

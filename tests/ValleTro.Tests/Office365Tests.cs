@@ -113,6 +113,7 @@ namespace ValleTro.Tests
                 Assert.Equal(new[] { "Sub one" }, Subjects(Path.Combine(box, "Sub")));
                 Assert.Equal(new[] { "Mbox one", "Mbox two" }, Subjects(Path.Combine(box, "box.mbox")));
                 Assert.Contains("<p>last line</p>", File.ReadAllText(Directory.GetFiles(Path.Combine(box, "box.mbox")).Max()));
+                File.Open(Path.Combine(src, "box.mbox"), FileMode.Open, FileAccess.Read, FileShare.None).Close(); // not left open
             });
         }
 
