@@ -1462,8 +1462,10 @@ namespace ValleTro
                                     exchange_destFolder = folder;
                                 }
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                MessageBox.Show(ex.Message);
+                                return null;
                             }
                         }
                     }

@@ -1472,7 +1472,11 @@ namespace ValleTro
                                 objParentfolder = folder1;
                             }
                         }
-                        catch (Exception) { }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                            return null;
+                        }
                     }
                 }
                 return objParentfolder;

@@ -118,6 +118,30 @@ namespace ValleTro.Tests
         }
 
         [Fact]
+        public void AFolderThatCannotBeCreatedIsReportedAndNotFilledIntoItsParent()
+        {
+            Ui.Run(() =>
+            {
+                string src = Path.Combine(Ui.TempDir(), "Mail");
+                Directory.CreateDirectory(Path.Combine(src, "Sub"));
+                Directory.CreateDirectory(Path.Combine(src, "sub"));
+                File.WriteAllText(Path.Combine(src, "Sub", "b.eml"), Ui.Eml("ben@example.com", "Sub one", "s1"));
+                File.WriteAllText(Path.Combine(src, "sub", "c.eml"), Ui.Eml("cy@example.com", "sub two", "s2"));
+                string root = Mailbox();
+
+                string[] log = Upload(src, dlg =>
+                {
+                    Set(dlg, "txtUserName", User);
+                    Set(dlg, "txtPassword", "secret");
+                });
+
+                // the mailbox, like Exchange, takes no second folder whose name differs only in case
+                Assert.Contains("MessageBoxForm: A folder with the specified name already exists.", log);
+                Assert.Empty(Subjects(Path.Combine(root, "outlook.office365.com", User, "Mail")));
+            });
+        }
+
+        [Fact]
         public void EmptyPasswordStopsBeforeConnecting()
         {
             Ui.Run(() =>
