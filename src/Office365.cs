@@ -1660,6 +1660,10 @@ namespace ValleTro
                                         while (!reader.EndOfStream)
                                         {
                                             StrLine = reader.ReadLine();
+                                            if (reader.EndOfStream && !StrLine.StartsWith("From "))
+                                            {
+                                                mimedata.AppendLine(StrLine);
+                                            }
                                             if (StrLine.StartsWith("From ") || reader.EndOfStream)
                                             {
                                                 if (!Skip)
@@ -1764,6 +1768,10 @@ namespace ValleTro
                                 while (!reader.EndOfStream)
                                 {
                                     StrLine = reader.ReadLine();
+                                    if (reader.EndOfStream && !StrLine.StartsWith("From "))
+                                    {
+                                        mimedata.AppendLine(StrLine);
+                                    }
                                     if (StrLine.StartsWith("From ") || reader.EndOfStream)
                                     {
                                         if (!Skip)
