@@ -1645,61 +1645,68 @@ namespace ValleTro
                                             pbstatus.Style = ProgressBarStyle.Marquee;
                                         }
                                         StreamReader reader = File.OpenText(fl.TreePath);
-                                        string StrLine = null;
-                                        bool Skip = true;
-                                        long strlen = 0;
-                                        long filelen = 0;
-                                        string tempPath = Path.GetTempPath() + "\\KMBOXTMP\\";
-                                        if (Directory.Exists(tempPath))
+                                        try
                                         {
-                                            DeleteDirectory(tempPath);
-                                        }
-                                        Directory.CreateDirectory(tempPath);
-                                        StringBuilder mimedata = new StringBuilder();
-                                        int fileCounter = 0;
-                                        while (!reader.EndOfStream)
-                                        {
-                                            StrLine = reader.ReadLine();
-                                            if (reader.EndOfStream && !StrLine.StartsWith("From "))
+                                            string StrLine = null;
+                                            bool Skip = true;
+                                            long strlen = 0;
+                                            long filelen = 0;
+                                            string tempPath = Path.GetTempPath() + "\\KMBOXTMP\\";
+                                            if (Directory.Exists(tempPath))
                                             {
-                                                mimedata.AppendLine(StrLine);
+                                                DeleteDirectory(tempPath);
                                             }
-                                            if (StrLine.StartsWith("From ") || reader.EndOfStream)
+                                            Directory.CreateDirectory(tempPath);
+                                            StringBuilder mimedata = new StringBuilder();
+                                            int fileCounter = 0;
+                                            while (!reader.EndOfStream)
                                             {
-                                                if (!Skip)
+                                                StrLine = reader.ReadLine();
+                                                if (reader.EndOfStream && !StrLine.StartsWith("From "))
                                                 {
-                                                    string mime = mimedata.ToString();
-                                                    if (SoftwareAs != "OSTSilent" && fileCounter > 30)
+                                                    mimedata.AppendLine(StrLine);
+                                                }
+                                                if (StrLine.StartsWith("From ") || reader.EndOfStream)
+                                                {
+                                                    if (!Skip)
                                                     {
-                                                        break;
-                                                    }
-                                                    string index = fileCounter.ToString("000000");
-                                                    string filename = tempPath + index + ".eml";
-                                                    File.WriteAllText(filename, mime);
-                                                    MailMessage mailMessage = MailMessage.Load(filename);
-                                                    MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
-                                                    ImportOffice365Server(" File Format", filename);
-                                                    if (lblstatus.InvokeRequired)
-                                                    {
-                                                        lblstatus.Invoke((MethodInvoker)delegate ()
+                                                        string mime = mimedata.ToString();
+                                                        if (SoftwareAs != "OSTSilent" && fileCounter > 30)
+                                                        {
+                                                            break;
+                                                        }
+                                                        string index = fileCounter.ToString("000000");
+                                                        string filename = tempPath + index + ".eml";
+                                                        File.WriteAllText(filename, mime);
+                                                        MailMessage mailMessage = MailMessage.Load(filename);
+                                                        MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
+                                                        ImportOffice365Server(" File Format", filename);
+                                                        if (lblstatus.InvokeRequired)
+                                                        {
+                                                            lblstatus.Invoke((MethodInvoker)delegate ()
+                                                            {
+                                                                lblbrand.Text = "Importing Email: " + mailMessage.Subject;
+                                                            });
+                                                        }
+                                                        else
                                                         {
                                                             lblbrand.Text = "Importing Email: " + mailMessage.Subject;
-                                                        });
+                                                        }
+                                                        strlen = strlen + mimedata.Length;
+                                                        double percent = (100.0d) * strlen / filelen;
+                                                        mimedata.Remove(0, mimedata.Length);
+                                                        fileCounter++;
+                                                        Skip = false;
+                                                        continue;
                                                     }
-                                                    else
-                                                    {
-                                                        lblbrand.Text = "Importing Email: " + mailMessage.Subject;
-                                                    }
-                                                    strlen = strlen + mimedata.Length;
-                                                    double percent = (100.0d) * strlen / filelen;
-                                                    mimedata.Remove(0, mimedata.Length);
-                                                    fileCounter++;
-                                                    Skip = false;
-                                                    continue;
                                                 }
+                                                mimedata.AppendLine(StrLine);
+                                                Skip = false;
                                             }
-                                            mimedata.AppendLine(StrLine);
-                                            Skip = false;
+                                        }
+                                        finally
+                                        {
+                                            reader.Close();
                                         }
                                         if (lblstatus.InvokeRequired)
                                         {
@@ -1753,62 +1760,69 @@ namespace ValleTro
                                 }
                                 objImportFolder = GetFolder(folderPath, "IPF.Note");
                                 StreamReader reader = File.OpenText(fl.rootPath);
-                                string StrLine = null;
-                                bool Skip = true;
-                                long strlen = 0;
-                                long filelen = 0;
-                                string tempPath = Path.GetTempPath() + "\\KMBOXTMP\\";
-                                if (Directory.Exists(tempPath))
+                                try
                                 {
-                                    DeleteDirectory(tempPath);
-                                }
-                                Directory.CreateDirectory(tempPath);
-                                StringBuilder mimedata = new StringBuilder();
-                                int fileCounter = 0;
-                                while (!reader.EndOfStream)
-                                {
-                                    StrLine = reader.ReadLine();
-                                    if (reader.EndOfStream && !StrLine.StartsWith("From "))
+                                    string StrLine = null;
+                                    bool Skip = true;
+                                    long strlen = 0;
+                                    long filelen = 0;
+                                    string tempPath = Path.GetTempPath() + "\\KMBOXTMP\\";
+                                    if (Directory.Exists(tempPath))
                                     {
-                                        mimedata.AppendLine(StrLine);
+                                        DeleteDirectory(tempPath);
                                     }
-                                    if (StrLine.StartsWith("From ") || reader.EndOfStream)
+                                    Directory.CreateDirectory(tempPath);
+                                    StringBuilder mimedata = new StringBuilder();
+                                    int fileCounter = 0;
+                                    while (!reader.EndOfStream)
                                     {
-                                        if (!Skip)
+                                        StrLine = reader.ReadLine();
+                                        if (reader.EndOfStream && !StrLine.StartsWith("From "))
                                         {
-                                            MapiMessage message;
-                                            string mime = mimedata.ToString();
-                                            if (SoftwareAs != "OSTSilent" && fileCounter > 30)
+                                            mimedata.AppendLine(StrLine);
+                                        }
+                                        if (StrLine.StartsWith("From ") || reader.EndOfStream)
+                                        {
+                                            if (!Skip)
                                             {
-                                                break;
-                                            }
-                                            string index = fileCounter.ToString("000000");
-                                            string filename = tempPath + index + ".eml";
-                                            File.WriteAllText(filename, mime);
-                                            MailMessage mailMessage = MailMessage.Load(filename);
-                                            message = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
-                                            ImportOffice365Server(" File Format", filename);
-                                            if (lblstatus.InvokeRequired)
-                                            {
-                                                lblstatus.Invoke((MethodInvoker)delegate ()
+                                                MapiMessage message;
+                                                string mime = mimedata.ToString();
+                                                if (SoftwareAs != "OSTSilent" && fileCounter > 30)
+                                                {
+                                                    break;
+                                                }
+                                                string index = fileCounter.ToString("000000");
+                                                string filename = tempPath + index + ".eml";
+                                                File.WriteAllText(filename, mime);
+                                                MailMessage mailMessage = MailMessage.Load(filename);
+                                                message = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
+                                                ImportOffice365Server(" File Format", filename);
+                                                if (lblstatus.InvokeRequired)
+                                                {
+                                                    lblstatus.Invoke((MethodInvoker)delegate ()
+                                                    {
+                                                        lblbrand.Text = "Importing Email: " + message.Subject;
+                                                    });
+                                                }
+                                                else
                                                 {
                                                     lblbrand.Text = "Importing Email: " + message.Subject;
-                                                });
+                                                }
+                                                strlen = strlen + mimedata.Length;
+                                                double percent = (100.0d) * strlen / filelen;
+                                                mimedata.Remove(0, mimedata.Length);
+                                                fileCounter++;
+                                                Skip = false;
+                                                continue;
                                             }
-                                            else
-                                            {
-                                                lblbrand.Text = "Importing Email: " + message.Subject;
-                                            }
-                                            strlen = strlen + mimedata.Length;
-                                            double percent = (100.0d) * strlen / filelen;
-                                            mimedata.Remove(0, mimedata.Length);
-                                            fileCounter++;
-                                            Skip = false;
-                                            continue;
                                         }
+                                        mimedata.AppendLine(StrLine);
+                                        Skip = false;
                                     }
-                                    mimedata.AppendLine(StrLine);
-                                    Skip = false;
+                                }
+                                finally
+                                {
+                                    reader.Close();
                                 }
                             }
                             if (lblstatus.InvokeRequired)
