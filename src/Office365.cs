@@ -1870,9 +1870,18 @@ namespace ValleTro
                     MessageBox.Show("Process is done", pd.pd_title);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                //Do nothing
+                btnCancel.Invoke((MethodInvoker)delegate ()
+                {
+                    pnlProgress.Visible = false;
+                    lblWait.Active = false;
+                    btnCancel.Enabled = true;
+                    folderTree.Enabled = true;
+                    grpLogin.Enabled = true;
+                    grpTree.Enabled = true;
+                    MessageBox.Show(ex.Message, pd.pd_title);
+                });
             }
         }
         private void DeleteDirectory(string path)
