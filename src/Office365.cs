@@ -957,7 +957,7 @@ namespace ValleTro
                     string strTitle = itemx.ProfessionalInfo.Title;
                     if (!string.IsNullOrEmpty(strTitle))
                     {
-                        entryItem.Surname = strTitle;
+                        entryItem.JobTitle = strTitle;
                     }
                     string strAssistant = itemx.ProfessionalInfo.Assistant;
                     if (!string.IsNullOrEmpty(strAssistant))
