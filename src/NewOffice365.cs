@@ -720,12 +720,14 @@ namespace ValleTro
             auth_done = false;
 
             Thread authThread = new Thread(new ThreadStart(AuthenticationModelWorking));
+            BtnLogin.Enabled = false;
             authThread.Start();
             while (!auth_done)
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(100);
             }
+            BtnLogin.Enabled = true;
         }
 
         private void AuthenticationModelWorking()

@@ -749,12 +749,14 @@ namespace ValleTro
             isConnected = false;
             connectionError = "";
             Thread thread = new Thread(new ThreadStart(ConnectServer));
+            btnConnect.Enabled = false;
             thread.Start();
             while (thread.IsAlive)
             {
                 Application.DoEvents();
                 Thread.Sleep(100);
             }
+            btnConnect.Enabled = true;
             if (!isConnected)
             {
                 connectionError = "Connection failed.";
