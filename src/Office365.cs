@@ -734,10 +734,6 @@ namespace ValleTro
                 }
                 catch (Exception) { }
             }
-            else
-            {
-                MessageBox.Show("Could not connect. Please verify your credentials", pd.pd_title);
-            }
         }
 
         void CreateService(string userName, string password, string Version, string exchServerUrl)
