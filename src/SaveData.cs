@@ -419,6 +419,10 @@ namespace ValleTro
                                             while (!s.EndOfStream && stop_flag == 0)
                                             {
                                                 line = s.ReadLine();
+                                                if (s.EndOfStream && !line.StartsWith("From "))
+                                                {
+                                                    data.AppendLine(line);
+                                                }
                                                 if (line.StartsWith("From ") || s.EndOfStream)
                                                 {
                                                     // EML String으로 리턴..
@@ -541,6 +545,10 @@ namespace ValleTro
                                         while (!s.EndOfStream && stop_flag == 0)
                                         {
                                             line = s.ReadLine();
+                                            if (s.EndOfStream && !line.StartsWith("From "))
+                                            {
+                                                data.AppendLine(line);
+                                            }
                                             if (line.StartsWith("From ") || s.EndOfStream)
                                             { 
                                                 // EML String으로 리턴..
@@ -789,6 +797,10 @@ namespace ValleTro
                                             while (!s.EndOfStream && stop_flag == 0)
                                             {
                                                 line = s.ReadLine();
+                                                if (s.EndOfStream && !line.StartsWith("From "))
+                                                {
+                                                    data.AppendLine(line);
+                                                }
                                                 if (line.StartsWith("From ") || s.EndOfStream)
                                                 {
 
@@ -942,6 +954,10 @@ namespace ValleTro
                                         while (!s.EndOfStream && stop_flag == 0)
                                         {
                                             line = s.ReadLine();
+                                            if (s.EndOfStream && !line.StartsWith("From "))
+                                            {
+                                                data.AppendLine(line);
+                                            }
                                             if (line.StartsWith("From ") || s.EndOfStream)
                                             {
 
