@@ -404,68 +404,75 @@ namespace ValleTro
                                                 log_progressbar.Style = ProgressBarStyle.Marquee;
                                             }
                                                 StreamReader s = File.OpenText(node.TreePath);
-                                            String line = null;
-                                            // 찾은 데이터를 임시파일로 저장 후 해당 파일을 변환해 봅니다...
-                                            Boolean first_flag = true;
-                                            // 임시 폴더에 쌓인 내용 지우기...
-                                            String tmpDir = System.IO.Path.GetTempPath() + "eml_tmp\\";
-                                            if (Directory.Exists(tmpDir))
+                                            try
                                             {
-                                                DeleteDirectory(tmpDir);
-                                            }
-                                            Directory.CreateDirectory(tmpDir);
-                                            StringBuilder data = new StringBuilder();
-                                            int workpack = 0;
-                                            while (!s.EndOfStream && stop_flag == 0)
-                                            {
-                                                line = s.ReadLine();
-                                                if (s.EndOfStream && !line.StartsWith("From "))
+                                                String line = null;
+                                                // 찾은 데이터를 임시파일로 저장 후 해당 파일을 변환해 봅니다...
+                                                Boolean first_flag = true;
+                                                // 임시 폴더에 쌓인 내용 지우기...
+                                                String tmpDir = System.IO.Path.GetTempPath() + "eml_tmp\\";
+                                                if (Directory.Exists(tmpDir))
                                                 {
-                                                    data.AppendLine(line);
+                                                    DeleteDirectory(tmpDir);
                                                 }
-                                                if (line.StartsWith("From ") || s.EndOfStream)
+                                                Directory.CreateDirectory(tmpDir);
+                                                StringBuilder data = new StringBuilder();
+                                                int workpack = 0;
+                                                while (!s.EndOfStream && stop_flag == 0)
                                                 {
-                                                    // EML String으로 리턴..
-                                                    if (first_flag == false)
+                                                    line = s.ReadLine();
+                                                    if (s.EndOfStream && !line.StartsWith("From "))
                                                     {
-                                                        string data2 = data.ToString();
-                                                        if (SoftwareAs != "1") {
-                                                            if (workpack > 30) {
-                                                                break;
-                                                            }
-                                                        }
-                                                        string tmpCnt= workpack.ToString("### ### ### ### ###");
-                                                        string tmpName = tmpDir + tmpCnt +".eml";
-                                                        System.IO.File.WriteAllText(tmpName, data2);
-
-                                                        Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
-
-                                                        Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage (message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
-                                                        rootFolder.AddMessage(mapiMessage);
-
-                                                        if (log_label.InvokeRequired)
+                                                        data.AppendLine(line);
+                                                    }
+                                                    if (line.StartsWith("From ") || s.EndOfStream)
+                                                    {
+                                                        // EML String으로 리턴..
+                                                        if (first_flag == false)
                                                         {
-                                                            log_label.Invoke(new MethodInvoker(delegate
+                                                            string data2 = data.ToString();
+                                                            if (SoftwareAs != "1") {
+                                                                if (workpack > 30) {
+                                                                    break;
+                                                                }
+                                                            }
+                                                            string tmpCnt= workpack.ToString("### ### ### ### ###");
+                                                            string tmpName = tmpDir + tmpCnt +".eml";
+                                                            System.IO.File.WriteAllText(tmpName, data2);
+
+                                                            Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
+
+                                                            Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage (message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                            rootFolder.AddMessage(mapiMessage);
+
+                                                            if (log_label.InvokeRequired)
+                                                            {
+                                                                log_label.Invoke(new MethodInvoker(delegate
+                                                                {
+                                                                    log_label.Text = "Progress : " + mapiMessage.Subject;
+                                                                }));
+                                                            }
+                                                            else
                                                             {
                                                                 log_label.Text = "Progress : " + mapiMessage.Subject;
-                                                            }));
-                                                        }
-                                                        else
-                                                        {
-                                                            log_label.Text = "Progress : " + mapiMessage.Subject;
+                                                            }
+
+                                                            data.Remove(0, data.Length);
+                                                            workpack++;
+                                                            continue;
                                                         }
 
-                                                        data.Remove(0, data.Length);
-                                                        workpack++;
-                                                        continue;
                                                     }
 
-                                                }
+                                                    data.AppendLine(line);
+                                                    first_flag = false;
 
-                                                data.AppendLine(line);
-                                                first_flag = false;
-
-                                        }
+                                            }
+                                            }
+                                            finally
+                                            {
+                                                s.Close();
+                                            }
                                             if (log_label.InvokeRequired)
                                             {
                                                 log_label.Invoke(new MethodInvoker(delegate
@@ -530,72 +537,79 @@ namespace ValleTro
                                         AddFolder(PSTFolderPath, "IPF.Note");
                                         initFolder(PSTFolderPath);
                                         StreamReader s = File.OpenText(node.rootPath);
-                                        String line = null;
-                                        // 찾은 데이터를 임시파일로 저장 후 해당 파일을 변환해 봅니다...
-                                        Boolean first_flag = true;
-                                        // 임시 폴더에 쌓인 내용 지우기...
-                                        String tmpDir = System.IO.Path.GetTempPath() + "eml_tmp\\";
-                                        if (Directory.Exists(tmpDir))
+                                        try
                                         {
-                                            DeleteDirectory(tmpDir);
-                                        }
-                                        Directory.CreateDirectory(tmpDir);
-                                        StringBuilder data = new StringBuilder();
-                                        int workpack = 0;
-                                        while (!s.EndOfStream && stop_flag == 0)
-                                        {
-                                            line = s.ReadLine();
-                                            if (s.EndOfStream && !line.StartsWith("From "))
+                                            String line = null;
+                                            // 찾은 데이터를 임시파일로 저장 후 해당 파일을 변환해 봅니다...
+                                            Boolean first_flag = true;
+                                            // 임시 폴더에 쌓인 내용 지우기...
+                                            String tmpDir = System.IO.Path.GetTempPath() + "eml_tmp\\";
+                                            if (Directory.Exists(tmpDir))
                                             {
-                                                data.AppendLine(line);
+                                                DeleteDirectory(tmpDir);
                                             }
-                                            if (line.StartsWith("From ") || s.EndOfStream)
-                                            { 
-                                                // EML String으로 리턴..
-                                                if (first_flag == false)
+                                            Directory.CreateDirectory(tmpDir);
+                                            StringBuilder data = new StringBuilder();
+                                            int workpack = 0;
+                                            while (!s.EndOfStream && stop_flag == 0)
+                                            {
+                                                line = s.ReadLine();
+                                                if (s.EndOfStream && !line.StartsWith("From "))
                                                 {
+                                                    data.AppendLine(line);
+                                                }
+                                                if (line.StartsWith("From ") || s.EndOfStream)
+                                                { 
+                                                    // EML String으로 리턴..
+                                                    if (first_flag == false)
+                                                    {
                                                     
 
-                                                    string data2 = data.ToString();
+                                                        string data2 = data.ToString();
 
-                                                    if (SoftwareAs != "1")
-                                                    {
-                                                        if (workpack > 30)
+                                                        if (SoftwareAs != "1")
                                                         {
-                                                            break;
+                                                            if (workpack > 30)
+                                                            {
+                                                                break;
+                                                            }
                                                         }
-                                                    }
-                                                    string tmpCnt = workpack.ToString("### ### ### ### ###");
-                                                    string tmpName = tmpDir + tmpCnt + ".eml";
-                                                    System.IO.File.WriteAllText(tmpName, data2);
-                                                    Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
+                                                        string tmpCnt = workpack.ToString("### ### ### ### ###");
+                                                        string tmpName = tmpDir + tmpCnt + ".eml";
+                                                        System.IO.File.WriteAllText(tmpName, data2);
+                                                        Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
                                                     
 
-                                                    Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
-                                                    rootFolder.AddMessage(mapiMessage);
-                                                    if (log_label.InvokeRequired)
-                                                    {
-                                                        log_label.Invoke(new MethodInvoker(delegate
+                                                        Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                        rootFolder.AddMessage(mapiMessage);
+                                                        if (log_label.InvokeRequired)
+                                                        {
+                                                            log_label.Invoke(new MethodInvoker(delegate
+                                                            {
+                                                                log_label.Text = "Progress : " + mapiMessage.Subject;
+                                                            }));
+                                                        }
+                                                        else
                                                         {
                                                             log_label.Text = "Progress : " + mapiMessage.Subject;
-                                                        }));
-                                                    }
-                                                    else
-                                                    {
-                                                        log_label.Text = "Progress : " + mapiMessage.Subject;
-                                                    }
+                                                        }
 
-                                                    data.Remove(0, data.Length);
-                                                    workpack++;
-                                                    continue;
+                                                        data.Remove(0, data.Length);
+                                                        workpack++;
+                                                        continue;
+
+                                                    }
 
                                                 }
 
+                                                data.AppendLine(line);
+                                                first_flag = false;
+
                                             }
-
-                                            data.AppendLine(line);
-                                            first_flag = false;
-
+                                        }
+                                        finally
+                                        {
+                                            s.Close();
                                         }
 
                                     }
@@ -782,102 +796,109 @@ namespace ValleTro
                                                 log_progressbar.Style = ProgressBarStyle.Marquee;
                                             }
                                             StreamReader s = File.OpenText(node.TreePath);
-                                            String line = null;
-                                            // 찾은 데이터를 임시파일로 저장 후 해당 파일을 변환해 봅니다...
-                                            Boolean first_flag = true;
-                                            // 임시 폴더에 쌓인 내용 지우기...
-                                            String tmpDir = System.IO.Path.GetTempPath() + "eml_tmp\\";
-                                            if (Directory.Exists(tmpDir))
+                                            try
                                             {
-                                                DeleteDirectory(tmpDir);
-                                            }
-                                            Directory.CreateDirectory(tmpDir);
-                                            StringBuilder data = new StringBuilder();
-                                            int workpack = 0;
-                                            while (!s.EndOfStream && stop_flag == 0)
-                                            {
-                                                line = s.ReadLine();
-                                                if (s.EndOfStream && !line.StartsWith("From "))
+                                                String line = null;
+                                                // 찾은 데이터를 임시파일로 저장 후 해당 파일을 변환해 봅니다...
+                                                Boolean first_flag = true;
+                                                // 임시 폴더에 쌓인 내용 지우기...
+                                                String tmpDir = System.IO.Path.GetTempPath() + "eml_tmp\\";
+                                                if (Directory.Exists(tmpDir))
                                                 {
-                                                    data.AppendLine(line);
+                                                    DeleteDirectory(tmpDir);
                                                 }
-                                                if (line.StartsWith("From ") || s.EndOfStream)
+                                                Directory.CreateDirectory(tmpDir);
+                                                StringBuilder data = new StringBuilder();
+                                                int workpack = 0;
+                                                while (!s.EndOfStream && stop_flag == 0)
                                                 {
-
-                                                    // EML String으로 리턴..
-                                                    if (first_flag == false)
+                                                    line = s.ReadLine();
+                                                    if (s.EndOfStream && !line.StartsWith("From "))
                                                     {
-                                                        string data2 = data.ToString();
-                                                        if (SoftwareAs != "1") {
-                                                            if (workpack > 30) {
-                                                                break;
+                                                        data.AppendLine(line);
+                                                    }
+                                                    if (line.StartsWith("From ") || s.EndOfStream)
+                                                    {
+
+                                                        // EML String으로 리턴..
+                                                        if (first_flag == false)
+                                                        {
+                                                            string data2 = data.ToString();
+                                                            if (SoftwareAs != "1") {
+                                                                if (workpack > 30) {
+                                                                    break;
+                                                                }
                                                             }
-                                                        }
-                                                        string tmpCnt= workpack.ToString("### ### ### ### ###");
-                                                        string tmpName = tmpDir + tmpCnt + ".eml";
-                                                        System.IO.File.WriteAllText(tmpName, data2);
+                                                            string tmpCnt= workpack.ToString("### ### ### ### ###");
+                                                            string tmpName = tmpDir + tmpCnt + ".eml";
+                                                            System.IO.File.WriteAllText(tmpName, data2);
                                                         
-                                                        Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
-                                                        Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                            Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
+                                                            Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
 
-                                                        String folFileName = mapiMessage.Subject;
-                                                        folFileName = folFileName.Replace("/", " ");
-                                                        folFileName = folFileName.Replace("\\", " ");
-                                                        folFileName = folFileName.Replace(":", " ");
-                                                        folFileName = folFileName.Replace("?", " ");
-                                                        folFileName = folFileName.Replace("\"", "");
-                                                        folFileName = folFileName.Replace("*", "");
-                                                        folFileName = RemoveInvalidFileNameChars(folFileName);
-                                                        while (new[] { ".eml", ".emlx", ".msg", ".htm" }.Any(ext => File.Exists(exportPath + "\\" + folFileName + ext)))
-                                                        {
-                                                            folFileName = folFileName + " (" + workpack + ")";
-                                                        }
-
-                                                        try
-                                                        {
-                                                            if (OutPutType == "EML") {
-                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
-                                                            }
-                                                            else if (OutPutType == "EMLX1")
+                                                            String folFileName = mapiMessage.Subject;
+                                                            folFileName = folFileName.Replace("/", " ");
+                                                            folFileName = folFileName.Replace("\\", " ");
+                                                            folFileName = folFileName.Replace(":", " ");
+                                                            folFileName = folFileName.Replace("?", " ");
+                                                            folFileName = folFileName.Replace("\"", "");
+                                                            folFileName = folFileName.Replace("*", "");
+                                                            folFileName = RemoveInvalidFileNameChars(folFileName);
+                                                            while (new[] { ".eml", ".emlx", ".msg", ".htm" }.Any(ext => File.Exists(exportPath + "\\" + folFileName + ext)))
                                                             {
-                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                                                folFileName = folFileName + " (" + workpack + ")";
                                                             }
-                                                            else if (OutPutType == "MSG")
+
+                                                            try
                                                             {
-                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".msg");
+                                                                if (OutPutType == "EML") {
+                                                                    mapiMessage.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
+                                                                }
+                                                                else if (OutPutType == "EMLX1")
+                                                                {
+                                                                    mapiMessage.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+                                                                }
+                                                                else if (OutPutType == "MSG")
+                                                                {
+                                                                    mapiMessage.Save(exportPath + "\\" + folFileName + ".msg");
+                                                                }
+                                                                else if (OutPutType == "HTML")
+                                                                {
+                                                                    mapiMessage.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
+
+                                                                }
                                                             }
-                                                            else if (OutPutType == "HTML")
+                                                            catch
                                                             {
-                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
 
                                                             }
-                                                        }
-                                                        catch
-                                                        {
 
-                                                        }
-
-                                                        if (log_label.InvokeRequired)
-                                                        {
-                                                            log_label.Invoke(new MethodInvoker(delegate
+                                                            if (log_label.InvokeRequired)
+                                                            {
+                                                                log_label.Invoke(new MethodInvoker(delegate
+                                                                {
+                                                                    log_label.Text = "Progress : " + mapiMessage.Subject;
+                                                                }));
+                                                            }
+                                                            else
                                                             {
                                                                 log_label.Text = "Progress : " + mapiMessage.Subject;
-                                                            }));
-                                                        }
-                                                        else
-                                                        {
-                                                            log_label.Text = "Progress : " + mapiMessage.Subject;
-                                                        }
+                                                            }
 
-                                                        data.Remove(0, data.Length);
-                                                        workpack++;
-                                                        continue;
+                                                            data.Remove(0, data.Length);
+                                                            workpack++;
+                                                            continue;
+                                                        }
                                                     }
+
+                                                    data.AppendLine(line);
+                                                    first_flag = false;
+
                                                 }
-
-                                                data.AppendLine(line);
-                                                first_flag = false;
-
+                                            }
+                                            finally
+                                            {
+                                                s.Close();
                                             }
 
                                             if (log_label.InvokeRequired)
@@ -939,109 +960,116 @@ namespace ValleTro
                                         String exportPath = OutPutPath + "\\" + RemovePathCharacters(folderPath);
                                         Directory.CreateDirectory(exportPath);
                                         StreamReader s = File.OpenText(node.rootPath);
-                                        String line = null;
-                                        // 찾은 데이터를 임시파일로 저장 후 해당 파일을 변환해 봅니다...
-                                        Boolean first_flag = true;
-                                        // 임시 폴더에 쌓인 내용 지우기...
-                                        String tmpDir = System.IO.Path.GetTempPath() + "eml_tmp\\";
-                                        if (Directory.Exists(tmpDir))
+                                        try
                                         {
-                                            DeleteDirectory(tmpDir);
-                                        }
-                                        Directory.CreateDirectory(tmpDir);
-                                        StringBuilder data = new StringBuilder();
-                                        int workpack = 0;
-                                        while (!s.EndOfStream && stop_flag == 0)
-                                        {
-                                            line = s.ReadLine();
-                                            if (s.EndOfStream && !line.StartsWith("From "))
+                                            String line = null;
+                                            // 찾은 데이터를 임시파일로 저장 후 해당 파일을 변환해 봅니다...
+                                            Boolean first_flag = true;
+                                            // 임시 폴더에 쌓인 내용 지우기...
+                                            String tmpDir = System.IO.Path.GetTempPath() + "eml_tmp\\";
+                                            if (Directory.Exists(tmpDir))
                                             {
-                                                data.AppendLine(line);
+                                                DeleteDirectory(tmpDir);
                                             }
-                                            if (line.StartsWith("From ") || s.EndOfStream)
+                                            Directory.CreateDirectory(tmpDir);
+                                            StringBuilder data = new StringBuilder();
+                                            int workpack = 0;
+                                            while (!s.EndOfStream && stop_flag == 0)
                                             {
-
-                                                // EML String으로 리턴..
-                                                if (first_flag == false)
+                                                line = s.ReadLine();
+                                                if (s.EndOfStream && !line.StartsWith("From "))
                                                 {
-                                                    string data2 = data.ToString();
+                                                    data.AppendLine(line);
+                                                }
+                                                if (line.StartsWith("From ") || s.EndOfStream)
+                                                {
 
-                                                    if (SoftwareAs != "1")
+                                                    // EML String으로 리턴..
+                                                    if (first_flag == false)
                                                     {
-                                                        if (workpack > 30)
+                                                        string data2 = data.ToString();
+
+                                                        if (SoftwareAs != "1")
                                                         {
-                                                            break;
+                                                            if (workpack > 30)
+                                                            {
+                                                                break;
+                                                            }
                                                         }
-                                                    }
-                                                    string tmpCnt = workpack.ToString("### ### ### ### ###");
-                                                    string tmpName = tmpDir + tmpCnt + ".eml";
-                                                    System.IO.File.WriteAllText(tmpName, data2);
+                                                        string tmpCnt = workpack.ToString("### ### ### ### ###");
+                                                        string tmpName = tmpDir + tmpCnt + ".eml";
+                                                        System.IO.File.WriteAllText(tmpName, data2);
 
-                                                    Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
-                                                    Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
+                                                        Aspose.Email.MailMessage message = Aspose.Email.MailMessage.Load(tmpName);
+                                                        Aspose.Email.Mapi.MapiMessage mapiMessage = Aspose.Email.Mapi.MapiMessage.FromMailMessage(message, Aspose.Email.Mapi.MapiConversionOptions.UnicodeFormat);
 
-                                                    String folFileName = mapiMessage.Subject;
-                                                    folFileName = folFileName.Replace("/", " ");
-                                                    folFileName = folFileName.Replace("\\", " ");
-                                                    folFileName = folFileName.Replace(":", " ");
-                                                    folFileName = folFileName.Replace("?", " ");
-                                                    folFileName = folFileName.Replace("\"", "");
-                                                    folFileName = folFileName.Replace("*", "");
-                                                    folFileName = RemoveInvalidFileNameChars(folFileName);
-                                                    while (new[] { ".eml", ".emlx", ".msg", ".htm" }.Any(ext => File.Exists(exportPath + "\\" + folFileName + ext)))
-                                                    {
-                                                        folFileName = folFileName + " (" + workpack + ")";
-                                                    }
-
-                                                    try
-                                                    {
-                                                        if (OutPutType == "EML") {
-                                                            mapiMessage.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
-
-                                                        }
-                                                        else if (OutPutType == "EMLX1")
+                                                        String folFileName = mapiMessage.Subject;
+                                                        folFileName = folFileName.Replace("/", " ");
+                                                        folFileName = folFileName.Replace("\\", " ");
+                                                        folFileName = folFileName.Replace(":", " ");
+                                                        folFileName = folFileName.Replace("?", " ");
+                                                        folFileName = folFileName.Replace("\"", "");
+                                                        folFileName = folFileName.Replace("*", "");
+                                                        folFileName = RemoveInvalidFileNameChars(folFileName);
+                                                        while (new[] { ".eml", ".emlx", ".msg", ".htm" }.Any(ext => File.Exists(exportPath + "\\" + folFileName + ext)))
                                                         {
-                                                            mapiMessage.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
-
+                                                            folFileName = folFileName + " (" + workpack + ")";
                                                         }
-                                                        else if (OutPutType == "MSG")
+
+                                                        try
                                                         {
-                                                            mapiMessage.Save(exportPath + "\\" + folFileName + ".msg");
+                                                            if (OutPutType == "EML") {
+                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".eml", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlFormat));
+
+                                                            }
+                                                            else if (OutPutType == "EMLX1")
+                                                            {
+                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".emlx", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.EmlxFormat));
+
+                                                            }
+                                                            else if (OutPutType == "MSG")
+                                                            {
+                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".msg");
+                                                            }
+                                                            else if (OutPutType == "HTML")
+                                                            {
+                                                                mapiMessage.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
+
+                                                            }
                                                         }
-                                                        else if (OutPutType == "HTML")
+                                                        catch (System.Exception e3)
                                                         {
-                                                            mapiMessage.Save(exportPath + "\\" + folFileName + ".htm", Aspose.Email.SaveOptions.CreateSaveOptions(Aspose.Email.MailMessageSaveType.HtmlFormat));
-
+                                                            MessageBox.Show(e3.Message);
                                                         }
-                                                    }
-                                                    catch (System.Exception e3)
-                                                    {
-                                                        MessageBox.Show(e3.Message);
-                                                    }
 
-                                                    if (log_label.InvokeRequired)
-                                                    {
-                                                        log_label.Invoke(new MethodInvoker(delegate
+                                                        if (log_label.InvokeRequired)
+                                                        {
+                                                            log_label.Invoke(new MethodInvoker(delegate
+                                                            {
+                                                                log_label.Text = "Progress : " + mapiMessage.Subject;
+                                                            }));
+                                                        }
+                                                        else
                                                         {
                                                             log_label.Text = "Progress : " + mapiMessage.Subject;
-                                                        }));
-                                                    }
-                                                    else
-                                                    {
-                                                        log_label.Text = "Progress : " + mapiMessage.Subject;
-                                                    }
+                                                        }
 
-                                                    data.Remove(0, data.Length);
-                                                    workpack++;
-                                                    continue;
+                                                        data.Remove(0, data.Length);
+                                                        workpack++;
+                                                        continue;
+
+                                                    }
 
                                                 }
 
+                                                data.AppendLine(line);
+                                                first_flag = false;
+
                                             }
-
-                                            data.AppendLine(line);
-                                            first_flag = false;
-
+                                        }
+                                        finally
+                                        {
+                                            s.Close();
                                         }
 
                                     }

@@ -885,61 +885,68 @@ namespace ValleTro
                                                 this.progBPST.Style = ProgressBarStyle.Marquee;
                                             }
                                             StreamReader sr = File.OpenText(node.TreePath);
+                                            try
+                                            {
 
-                                            string read = null;
-                                            bool isFirst = true;
-                                            string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
-                                            if (Directory.Exists(tpath))
-                                            {
-                                                this.DeleteAllFiles(tpath);
-                                            }
-                                            Directory.CreateDirectory(tpath);
-                                            var sb = new StringBuilder();
-                                            int j = 0;
-                                            while (!sr.EndOfStream && this.CancelSave == 0)
-                                            {
-                                                read = sr.ReadLine();
-                                                if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
+                                                string read = null;
+                                                bool isFirst = true;
+                                                string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
+                                                if (Directory.Exists(tpath))
                                                 {
-                                                    sb.AppendLine(read);
+                                                    this.DeleteAllFiles(tpath);
                                                 }
-                                                if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
+                                                Directory.CreateDirectory(tpath);
+                                                var sb = new StringBuilder();
+                                                int j = 0;
+                                                while (!sr.EndOfStream && this.CancelSave == 0)
                                                 {
-                                                    if (!isFirst)
+                                                    read = sr.ReadLine();
+                                                    if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
                                                     {
-                                                        string s = sb.ToString();
-                                                        if (this.SoftwareAs != StringTable.LoadString(1150))
-                                                        {
-                                                            if (j > 30)
-                                                            {
-                                                                break;
-                                                            }
-                                                        }
-                                                        string iStr = j.ToString(StringTable.LoadString(10190));
-                                                        string path = tpath + iStr + StringTable.LoadString(9642);
-                                                        File.WriteAllText(path, s);
-                                                        MailMessage mailMessage = MailMessage.Load(path);
-                                                        MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
-
-                                                        this.curr_folder.AddMessage(mapiMessage);
-                                                        if (this.lblNoOfItemsLeft.InvokeRequired == true)
-                                                        {
-                                                            this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
-                                                            {
-                                                                this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
-                                                            });
-                                                        }
-                                                        else
-                                                        {
-                                                            this.lblNoOfItemsLeft.Text = StringTable.LoadString(15304) + mapiMessage.Subject;
-                                                        }
-                                                        sb.Remove(0, sb.Length);
-                                                        j++;
-                                                        continue;
+                                                        sb.AppendLine(read);
                                                     }
+                                                    if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
+                                                    {
+                                                        if (!isFirst)
+                                                        {
+                                                            string s = sb.ToString();
+                                                            if (this.SoftwareAs != StringTable.LoadString(1150))
+                                                            {
+                                                                if (j > 30)
+                                                                {
+                                                                    break;
+                                                                }
+                                                            }
+                                                            string iStr = j.ToString(StringTable.LoadString(10190));
+                                                            string path = tpath + iStr + StringTable.LoadString(9642);
+                                                            File.WriteAllText(path, s);
+                                                            MailMessage mailMessage = MailMessage.Load(path);
+                                                            MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
+
+                                                            this.curr_folder.AddMessage(mapiMessage);
+                                                            if (this.lblNoOfItemsLeft.InvokeRequired == true)
+                                                            {
+                                                                this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
+                                                                {
+                                                                    this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
+                                                                });
+                                                            }
+                                                            else
+                                                            {
+                                                                this.lblNoOfItemsLeft.Text = StringTable.LoadString(15304) + mapiMessage.Subject;
+                                                            }
+                                                            sb.Remove(0, sb.Length);
+                                                            j++;
+                                                            continue;
+                                                        }
+                                                    }
+                                                    sb.AppendLine(read);
+                                                    isFirst = false;
                                                 }
-                                                sb.AppendLine(read);
-                                                isFirst = false;
+                                            }
+                                            finally
+                                            {
+                                                sr.Close();
                                             }
                                             if (this.lblNoOfItemsLeft.InvokeRequired == true)
                                             {
@@ -999,61 +1006,68 @@ namespace ValleTro
                                         this.initFolder(destinationpath);
 
                                         StreamReader sr = File.OpenText(node.rootPath);
+                                        try
+                                        {
 
-                                        string read = null;
-                                        bool isFirst = true;
-                                        string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
-                                        if (Directory.Exists(tpath))
-                                        {
-                                            this.DeleteAllFiles(tpath);
-                                        }
-                                        Directory.CreateDirectory(tpath);
-                                        var sb = new StringBuilder();
-                                        int j = 0;
-                                        while (!sr.EndOfStream && this.CancelSave == 0)
-                                        {
-                                            read = sr.ReadLine();
-                                            if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
+                                            string read = null;
+                                            bool isFirst = true;
+                                            string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
+                                            if (Directory.Exists(tpath))
                                             {
-                                                sb.AppendLine(read);
+                                                this.DeleteAllFiles(tpath);
                                             }
-                                            if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
+                                            Directory.CreateDirectory(tpath);
+                                            var sb = new StringBuilder();
+                                            int j = 0;
+                                            while (!sr.EndOfStream && this.CancelSave == 0)
                                             {
-                                                if (!isFirst)
+                                                read = sr.ReadLine();
+                                                if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
                                                 {
-                                                    string s = sb.ToString();
-                                                    if (this.SoftwareAs != StringTable.LoadString(1150))
+                                                    sb.AppendLine(read);
+                                                }
+                                                if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
+                                                {
+                                                    if (!isFirst)
                                                     {
-                                                        if (j > 30)
+                                                        string s = sb.ToString();
+                                                        if (this.SoftwareAs != StringTable.LoadString(1150))
                                                         {
-                                                            break;
+                                                            if (j > 30)
+                                                            {
+                                                                break;
+                                                            }
                                                         }
-                                                    }
-                                                    string iStr = j.ToString(StringTable.LoadString(10190));
-                                                    string path = tpath + iStr + StringTable.LoadString(9642);
-                                                    File.WriteAllText(path, s);
-                                                    MailMessage mailMessage = MailMessage.Load(path);
-                                                    MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
+                                                        string iStr = j.ToString(StringTable.LoadString(10190));
+                                                        string path = tpath + iStr + StringTable.LoadString(9642);
+                                                        File.WriteAllText(path, s);
+                                                        MailMessage mailMessage = MailMessage.Load(path);
+                                                        MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
 
-                                                    this.curr_folder.AddMessage(mapiMessage);
-                                                    if (this.lblNoOfItemsLeft.InvokeRequired == true)
-                                                    {
-                                                        this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
+                                                        this.curr_folder.AddMessage(mapiMessage);
+                                                        if (this.lblNoOfItemsLeft.InvokeRequired == true)
+                                                        {
+                                                            this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
+                                                            {
+                                                                this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
+                                                            });
+                                                        }
+                                                        else
                                                         {
                                                             this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
-                                                        });
+                                                        }
+                                                        sb.Remove(0, sb.Length);
+                                                        j++;
+                                                        continue;
                                                     }
-                                                    else
-                                                    {
-                                                        this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
-                                                    }
-                                                    sb.Remove(0, sb.Length);
-                                                    j++;
-                                                    continue;
                                                 }
+                                                sb.AppendLine(read);
+                                                isFirst = false;
                                             }
-                                            sb.AppendLine(read);
-                                            isFirst = false;
+                                        }
+                                        finally
+                                        {
+                                            sr.Close();
                                         }
                                     }
                                 }
@@ -1237,6 +1251,160 @@ namespace ValleTro
                                                 this.progBPST.Style = ProgressBarStyle.Marquee;
                                             }
                                             StreamReader sr = File.OpenText(node.TreePath);
+                                            try
+                                            {
+
+                                                string read = null;
+                                                bool isFirst = true;
+                                                string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
+                                                if (Directory.Exists(tpath))
+                                                {
+                                                    this.DeleteAllFiles(tpath);
+                                                }
+                                                Directory.CreateDirectory(tpath);
+                                                var sb = new StringBuilder();
+                                                int j = 0;
+                                                while (!sr.EndOfStream && this.CancelSave == 0)
+                                                {
+                                                    read = sr.ReadLine();
+                                                    if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
+                                                    {
+                                                        sb.AppendLine(read);
+                                                    }
+                                                    if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
+                                                    {
+                                                        if (!isFirst)
+                                                        {
+                                                            string s = sb.ToString();
+                                                            if (this.SoftwareAs != StringTable.LoadString(1150))
+                                                            {
+                                                                if (j > 30)
+                                                                {
+                                                                    break;
+                                                                }
+                                                            }
+                                                            string iStr = j.ToString(StringTable.LoadString(10190));
+                                                            string path = tpath + iStr + StringTable.LoadString(9642);
+                                                            File.WriteAllText(path, s);
+                                                            MailMessage mailMessage = MailMessage.Load(path);
+                                                            MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
+                                                            string filename = mapiMessage.Subject;
+                                                            filename = filename.Replace(StringTable.LoadString(9602), StringTable.LoadString(3408));
+                                                            filename = filename.Replace(StringTable.LoadString(15444), StringTable.LoadString(3408));
+                                                            filename = filename.Replace(StringTable.LoadString(15458), StringTable.LoadString(3408));
+                                                            filename = filename.Replace(StringTable.LoadString(9768), StringTable.LoadString(3408));
+                                                            filename = filename.Replace(StringTable.LoadString(15464), "");
+                                                            filename = filename.Replace(StringTable.LoadString(15470), "");
+                                                            filename = RemoveInvalidCharacters(filename);
+                                                            while (new[] { StringTable.LoadString(15476), StringTable.LoadString(9774), StringTable.LoadString(9642), StringTable.LoadString(15488) }.Any(ext => File.Exists(destinationDirectory + StringTable.LoadString(15444) + filename + ext)))
+                                                            {
+                                                                filename = filename + " (" + j + ")";
+                                                            }
+                                                            try
+                                                            {
+                                                                if (this.currentFileType == StringTable.LoadString(15402))
+                                                                {
+                                                                    mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15476));
+                                                                }
+                                                                else if (this.currentFileType == StringTable.LoadString(9654))
+                                                                {
+                                                                    mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9774), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                                                }
+                                                                else if (this.currentFileType == StringTable.LoadString(15434))
+                                                                {
+                                                                    mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9642), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
+                                                                }
+                                                                else if (this.currentFileType == StringTable.LoadString(15422))
+                                                                {
+                                                                    mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
+                                                                }
+                                                            }
+                                                            catch
+                                                            {
+                                                            }
+                                                            if (this.lblNoOfItemsLeft.InvokeRequired == true)
+                                                            {
+                                                                this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
+                                                                {
+                                                                    this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
+                                                                });
+                                                            }
+                                                            else
+                                                            {
+                                                                this.lblNoOfItemsLeft.Text = StringTable.LoadString(15304) + mapiMessage.Subject;
+                                                            }
+                                                            sb.Remove(0, sb.Length);
+                                                            j++;
+                                                            continue;
+                                                        }
+                                                    }
+                                                    sb.AppendLine(read);
+                                                    isFirst = false;
+                                                }
+                                            }
+                                            finally
+                                            {
+                                                sr.Close();
+                                            }
+                                            if (this.lblNoOfItemsLeft.InvokeRequired == true)
+                                            {
+                                                this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
+                                                {
+                                                    this.progBPST.Style = ProgressBarStyle.Blocks;
+                                                });
+                                            }
+                                            else
+                                            {
+                                                this.progBPST.Style = ProgressBarStyle.Blocks;
+                                            }
+                                        }
+                                    }
+                                    catch
+                                    {
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                if (this.lblNoOfItemsLeft.InvokeRequired == true)
+                                {
+                                    this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
+                                    {
+                                        this.progBPST.Style = ProgressBarStyle.Marquee;
+                                    });
+                                }
+                                else
+                                {
+                                    this.progBPST.Style = ProgressBarStyle.Marquee;
+                                }
+                                if (File.Exists(node.rootPath))
+                                {
+                                    if (this.IsChecked(node.currentNode))
+                                    {
+                                        string destinationpath = "";
+                                        string SelectedFoldertobeArchivedPath = "";
+
+                                        SelectedFoldertobeArchivedPath = Path.GetDirectoryName(node.rootPath);
+                                        destinationpath = node.TreePath.Replace(SelectedFoldertobeArchivedPath, "");
+                                        if (destinationpath == "")
+                                        {
+                                            destinationpath = Path.GetDirectoryName(node.rootPath);
+                                            destinationpath = node.TreePath.Replace(destinationpath, "");
+                                        }
+                                        if (destinationpath == "")
+                                        {
+                                            destinationpath = StringTable.LoadString(15342);
+                                        }
+                                        if (destinationpath.Contains(StringTable.LoadString(9642)) || destinationpath.Contains(StringTable.LoadString(9774)))
+                                        {
+                                            destinationpath = StringTable.LoadString(15342);
+                                        }
+                                        string destinationDirectory = this.archiveAllMessagesPath + StringTable.LoadString(15444) + this.RemoveSeparators(destinationpath);
+                                        Directory.CreateDirectory(destinationDirectory);
+
+                                        StreamReader sr = File.OpenText(node.rootPath);
+                                        try
+                                        {
 
                                             string read = null;
                                             bool isFirst = true;
@@ -1303,8 +1471,9 @@ namespace ValleTro
                                                                 mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
                                                             }
                                                         }
-                                                        catch
+                                                        catch (Exception ex)
                                                         {
+                                                            MessageBox.Show(ex.Message);
                                                         }
                                                         if (this.lblNoOfItemsLeft.InvokeRequired == true)
                                                         {
@@ -1315,7 +1484,7 @@ namespace ValleTro
                                                         }
                                                         else
                                                         {
-                                                            this.lblNoOfItemsLeft.Text = StringTable.LoadString(15304) + mapiMessage.Subject;
+                                                            this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
                                                         }
                                                         sb.Remove(0, sb.Length);
                                                         j++;
@@ -1325,151 +1494,10 @@ namespace ValleTro
                                                 sb.AppendLine(read);
                                                 isFirst = false;
                                             }
-                                            if (this.lblNoOfItemsLeft.InvokeRequired == true)
-                                            {
-                                                this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
-                                                {
-                                                    this.progBPST.Style = ProgressBarStyle.Blocks;
-                                                });
-                                            }
-                                            else
-                                            {
-                                                this.progBPST.Style = ProgressBarStyle.Blocks;
-                                            }
                                         }
-                                    }
-                                    catch
-                                    {
-                                    }
-                                }
-                            }
-                            else
-                            {
-                                if (this.lblNoOfItemsLeft.InvokeRequired == true)
-                                {
-                                    this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
-                                    {
-                                        this.progBPST.Style = ProgressBarStyle.Marquee;
-                                    });
-                                }
-                                else
-                                {
-                                    this.progBPST.Style = ProgressBarStyle.Marquee;
-                                }
-                                if (File.Exists(node.rootPath))
-                                {
-                                    if (this.IsChecked(node.currentNode))
-                                    {
-                                        string destinationpath = "";
-                                        string SelectedFoldertobeArchivedPath = "";
-
-                                        SelectedFoldertobeArchivedPath = Path.GetDirectoryName(node.rootPath);
-                                        destinationpath = node.TreePath.Replace(SelectedFoldertobeArchivedPath, "");
-                                        if (destinationpath == "")
+                                        finally
                                         {
-                                            destinationpath = Path.GetDirectoryName(node.rootPath);
-                                            destinationpath = node.TreePath.Replace(destinationpath, "");
-                                        }
-                                        if (destinationpath == "")
-                                        {
-                                            destinationpath = StringTable.LoadString(15342);
-                                        }
-                                        if (destinationpath.Contains(StringTable.LoadString(9642)) || destinationpath.Contains(StringTable.LoadString(9774)))
-                                        {
-                                            destinationpath = StringTable.LoadString(15342);
-                                        }
-                                        string destinationDirectory = this.archiveAllMessagesPath + StringTable.LoadString(15444) + this.RemoveSeparators(destinationpath);
-                                        Directory.CreateDirectory(destinationDirectory);
-
-                                        StreamReader sr = File.OpenText(node.rootPath);
-
-                                        string read = null;
-                                        bool isFirst = true;
-                                        string tpath = Path.GetTempPath() + StringTable.LoadString(10160);
-                                        if (Directory.Exists(tpath))
-                                        {
-                                            this.DeleteAllFiles(tpath);
-                                        }
-                                        Directory.CreateDirectory(tpath);
-                                        var sb = new StringBuilder();
-                                        int j = 0;
-                                        while (!sr.EndOfStream && this.CancelSave == 0)
-                                        {
-                                            read = sr.ReadLine();
-                                            if (sr.EndOfStream && !read.StartsWith(StringTable.LoadString(10176)))
-                                            {
-                                                sb.AppendLine(read);
-                                            }
-                                            if (read.StartsWith(StringTable.LoadString(10176)) || sr.EndOfStream)
-                                            {
-                                                if (!isFirst)
-                                                {
-                                                    string s = sb.ToString();
-                                                    if (this.SoftwareAs != StringTable.LoadString(1150))
-                                                    {
-                                                        if (j > 30)
-                                                        {
-                                                            break;
-                                                        }
-                                                    }
-                                                    string iStr = j.ToString(StringTable.LoadString(10190));
-                                                    string path = tpath + iStr + StringTable.LoadString(9642);
-                                                    File.WriteAllText(path, s);
-                                                    MailMessage mailMessage = MailMessage.Load(path);
-                                                    MapiMessage mapiMessage = MapiMessage.FromMailMessage(mailMessage, MapiConversionOptions.UnicodeFormat);
-                                                    string filename = mapiMessage.Subject;
-                                                    filename = filename.Replace(StringTable.LoadString(9602), StringTable.LoadString(3408));
-                                                    filename = filename.Replace(StringTable.LoadString(15444), StringTable.LoadString(3408));
-                                                    filename = filename.Replace(StringTable.LoadString(15458), StringTable.LoadString(3408));
-                                                    filename = filename.Replace(StringTable.LoadString(9768), StringTable.LoadString(3408));
-                                                    filename = filename.Replace(StringTable.LoadString(15464), "");
-                                                    filename = filename.Replace(StringTable.LoadString(15470), "");
-                                                    filename = RemoveInvalidCharacters(filename);
-                                                    while (new[] { StringTable.LoadString(15476), StringTable.LoadString(9774), StringTable.LoadString(9642), StringTable.LoadString(15488) }.Any(ext => File.Exists(destinationDirectory + StringTable.LoadString(15444) + filename + ext)))
-                                                    {
-                                                        filename = filename + " (" + j + ")";
-                                                    }
-                                                    try
-                                                    {
-                                                        if (this.currentFileType == StringTable.LoadString(15402))
-                                                        {
-                                                            mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15476));
-                                                        }
-                                                        else if (this.currentFileType == StringTable.LoadString(9654))
-                                                        {
-                                                            mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9774), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
-                                                        }
-                                                        else if (this.currentFileType == StringTable.LoadString(15434))
-                                                        {
-                                                            mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(9642), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlFormat));
-                                                        }
-                                                        else if (this.currentFileType == StringTable.LoadString(15422))
-                                                        {
-                                                            mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
-                                                        }
-                                                    }
-                                                    catch (Exception ex)
-                                                    {
-                                                        MessageBox.Show(ex.Message);
-                                                    }
-                                                    if (this.lblNoOfItemsLeft.InvokeRequired == true)
-                                                    {
-                                                        this.lblNoOfItemsLeft.Invoke((MethodInvoker)delegate ()
-                                                        {
-                                                            this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
-                                                        });
-                                                    }
-                                                    else
-                                                    {
-                                                        this.lblNoOfItemsLeft.Text = StringTable.LoadString(15366) + mapiMessage.Subject;
-                                                    }
-                                                    sb.Remove(0, sb.Length);
-                                                    j++;
-                                                    continue;
-                                                }
-                                            }
-                                            sb.AppendLine(read);
-                                            isFirst = false;
+                                            sr.Close();
                                         }
                                     }
                                 }

@@ -101,8 +101,10 @@ namespace ValleTro.Tests
         {
             Ui.Run(() =>
             {
-                var (output, log) = Convert(MakeMail(), "PST");
+                string source = MakeMail();
+                var (output, log) = Convert(source, "PST");
                 Assert.Single(log, l => l.Contains(Form1.LoadString(15034)));
+                File.AppendAllText(Path.Combine(source, "box.mbox"), ""); // the mbox file is no longer held open
                 Assert.StartsWith("Convert_", Path.GetFileName(output));
                 using (PersonalStorage pst = PersonalStorage.FromFile(Path.Combine(output, "Outlook Data.pst")))
                 {
@@ -150,6 +152,7 @@ namespace ValleTro.Tests
                 Assert.All(alphas, alpha => Assert.Contains("Subject: Alpha", alpha));
                 Assert.Single(alphas, alpha => alpha.Contains("alpha body"));
                 Assert.Single(alphas, alpha => alpha.Contains("second alpha"));
+                File.AppendAllText(Path.Combine(source, "box.mbox"), ""); // the mbox file is no longer held open
                 string three = File.ReadAllText(Path.Combine(mail, "box.mbox", "Mbox 3.eml"));
                 Assert.StartsWith("From: box@example.com", three);
                 Assert.Contains("mbox body 3", three);
