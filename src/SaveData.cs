@@ -385,7 +385,7 @@ namespace ValleTro
                                                                 log_label.Text = "Progress : " + counter.ToString() + "/" + _counter.ToString() + " " + theFile.FullName.ToString() + " （か）";
                                                             }
                                                         }
-                                                    } catch { }
+                                                    } catch (Exception e2) { MessageBox.Show(e2.Message); }
                                                     
                                                 }
                                             }
@@ -489,9 +489,9 @@ namespace ValleTro
                                         }
 
                                     }
-                                    catch
+                                    catch (System.Exception e4)
                                     {
-
+                                        MessageBox.Show(e4.Message);
                                     }
                                     
                                 }
@@ -868,9 +868,9 @@ namespace ValleTro
 
                                                                 }
                                                             }
-                                                            catch
+                                                            catch (System.Exception e3)
                                                             {
-
+                                                                MessageBox.Show(e3.Message);
                                                             }
 
                                                             if (log_label.InvokeRequired)
@@ -917,8 +917,9 @@ namespace ValleTro
                                         }
 
                                     }
-                                    catch
+                                    catch (System.Exception e4)
                                     {
+                                        MessageBox.Show(e4.Message);
                                     }
                                 }
 

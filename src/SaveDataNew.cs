@@ -865,8 +865,9 @@ namespace ValleTro
                                                             }
                                                         }
                                                     }
-                                                    catch
+                                                    catch (Exception ex)
                                                     {
+                                                        MessageBox.Show(ex.Message);
                                                     }
                                                 }
                                             }
@@ -961,8 +962,9 @@ namespace ValleTro
                                             }
                                         }
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
+                                        MessageBox.Show(ex.Message);
                                     }
                                 }
                             }
@@ -1319,8 +1321,9 @@ namespace ValleTro
                                                                     mapiMessage.Save(destinationDirectory + StringTable.LoadString(15444) + filename + StringTable.LoadString(15488), SaveOptions.CreateSaveOptions(MailMessageSaveType.HtmlFormat));
                                                                 }
                                                             }
-                                                            catch
+                                                            catch (Exception ex)
                                                             {
+                                                                MessageBox.Show(ex.Message);
                                                             }
                                                             if (this.lblNoOfItemsLeft.InvokeRequired == true)
                                                             {
@@ -1359,8 +1362,9 @@ namespace ValleTro
                                             }
                                         }
                                     }
-                                    catch
+                                    catch (Exception ex)
                                     {
+                                        MessageBox.Show(ex.Message);
                                     }
                                 }
                             }

@@ -96,14 +96,23 @@ namespace ValleTro.Tests
             return Directory.GetFiles(dir, pattern).Select(Path.GetFileName).OrderBy(n => n).ToArray();
         }
 
+        // The message boxes that a conversion showed between the trial prompt and its done message.
+        static List<string> Reports(List<string> log)
+        {
+            int start = log.FindIndex(l => l.Contains(Form1.LoadString(15034))), end = log.FindIndex(l => l.Contains(Form1.LoadString(15502)));
+            return log.GetRange(start + 1, end - start - 1).Where(l => l.StartsWith("MessageBoxForm: ")).ToList();
+        }
+
         [Fact]
         public void PstHoldsTheFolderTreeAndEveryMessage()
         {
             Ui.Run(() =>
             {
                 string source = MakeMail();
+                File.WriteAllText(Path.Combine(source, "empty.eml"), ""); // cannot be read: reported, the others converted
                 var (output, log) = Convert(source, "PST");
                 Assert.Single(log, l => l.Contains(Form1.LoadString(15034)));
+                Assert.Single(Reports(log));
                 File.AppendAllText(Path.Combine(source, "box.mbox"), ""); // the mbox file is no longer held open
                 Assert.StartsWith("Convert_", Path.GetFileName(output));
                 using (PersonalStorage pst = PersonalStorage.FromFile(Path.Combine(output, "Outlook Data.pst")))
@@ -186,6 +195,20 @@ namespace ValleTro.Tests
                 string html = File.ReadAllText(Path.Combine(mail, "box.mbox", "Mbox 2.html"));
                 Assert.Contains("<title>Mbox 2</title>", html);
                 Assert.Contains("<p>mbox body 2</p>", html);
+            });
+        }
+
+        [Fact]
+        public void MboxMessageThatCannotBeSavedIsReported()
+        {
+            Ui.Run(() =>
+            {
+                string source = MakeMail();
+                File.WriteAllText(Path.Combine(source, "long.mbox"), "From box@example.com Mon Sep  2 10:00:00 2024\n" +
+                    Ui.Eml("box@example.com", new string('x', 300), "too long a name") + Mbox(1)); // its subject is too long for a file name
+                var (output, log) = Convert(source, "EML");
+                Assert.Single(Reports(log));
+                Assert.True(File.Exists(Path.Combine(output, "mail", "long.mbox", "Mbox 1.eml")));
             });
         }
 
