@@ -94,6 +94,7 @@ namespace ValleTro
                             String[] regVersions = regKey.GetSubKeyNames();
                             for (int i = 0; i < regVersions.Length; i++)
                             {
+                                double.TryParse(regVersions[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out currentValue);
                                 if (currentValue > maxValue)
                                 {
                                     maxValue = currentValue;

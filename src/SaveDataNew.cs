@@ -605,6 +605,7 @@ namespace ValleTro
 							for (int i = 0; i < subKeyNames.Length; i++)
 							{
 								double KeyVersion = 0.0;
+								double.TryParse(subKeyNames[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out KeyVersion);
 								if (KeyVersion > HighestVersion)
 								{
 									HighestVersion = KeyVersion;
