@@ -2019,9 +2019,9 @@ namespace ValleTro
         {
             if (folderTreeView.InvokeRequired)
             {
+                Thread.Sleep(2000);
                 folderTreeView.Invoke(new MethodInvoker(delegate
                 {
-                    Thread.Sleep(2000);
                     LoadFolderTree("Root");
                     folderTreeView.ExpandAll();
                 }));
