@@ -1699,7 +1699,7 @@ namespace ValleTro
 
         public String RemoveSpecialCharacters(String str)
         {
-            return Regex.Replace(str, @"/:*?""<>|", " ", RegexOptions.Compiled);
+            return Regex.Replace(str, @"[/:*?""<>|]", " ", RegexOptions.Compiled);
         }
         
         private String DecodeBase64(String value)
