@@ -1346,7 +1346,7 @@ namespace ValleTro
                 // header..
 
                 m.To = new AddressList();
-                sendTo.Trim();
+                sendTo = sendTo.Trim();
                 if (sendTo != "")
                 {
                     try
@@ -1401,7 +1401,7 @@ namespace ValleTro
                     try
                     {
                         m.From = new AddressList();
-                        sendFrom.Trim();
+                        sendFrom = sendFrom.Trim();
                         var tList1 = System.Text.RegularExpressions.Regex.Split(sendFrom, @";");
 
                         foreach (var tSub in tList1)
@@ -1452,7 +1452,7 @@ namespace ValleTro
                     try
                     {
                         m.Cc = new AddressList();
-                        sendCC.Trim();
+                        sendCC = sendCC.Trim();
                         var tList1 = System.Text.RegularExpressions.Regex.Split(sendCC, @";");
 
                         foreach (var tSub in tList1)
@@ -1503,7 +1503,7 @@ namespace ValleTro
                     try
                     {
                         m.Bcc = new AddressList();
-                        sendBcc.Trim();
+                        sendBcc = sendBcc.Trim();
                         var tList1 = System.Text.RegularExpressions.Regex.Split(sendBcc, @";");
 
                         foreach (var tSub in tList1)

@@ -1773,7 +1773,7 @@ namespace ValleTro
 				Mime mimeMessage = new Mime();
 				MimeEntity mime = mimeMessage.MainEntity;
 				mime.To = new AddressList();
-				to.Trim();
+				to = to.Trim();
 				string[] segment;
 				if (to != "")
 				{
@@ -1822,7 +1822,7 @@ namespace ValleTro
 					try
 					{
 						mime.From = new AddressList();
-						from.Trim();
+						from = from.Trim();
 						string[] segment2 = Regex.Split(from, StringTable.LoadString(9788));
 						foreach (string v in segment2)
 						{
@@ -1866,7 +1866,7 @@ namespace ValleTro
 					try
 					{
 						mime.Cc = new AddressList();
-						cc.Trim();
+						cc = cc.Trim();
 						string[] segment3 = Regex.Split(cc, StringTable.LoadString(9788));
 						foreach (string u in segment3)
 						{
@@ -1910,7 +1910,7 @@ namespace ValleTro
 					try
 					{
 						mime.Bcc = new AddressList();
-                        Bcc.Trim();
+                        Bcc = Bcc.Trim();
 						string[] segment4 = Regex.Split(Bcc, StringTable.LoadString(9788));
 						foreach (string w in segment4)
 						{
